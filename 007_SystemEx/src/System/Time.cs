@@ -62,6 +62,9 @@ namespace System
             return InnerMostException(e).Message;
         }
     }
+    public interface ITimeServerQuery
+    {
+    }
     /// <summary>
     /// Each query runs on a pool thread and signals DoneEvent when it finishes; DateTimeResult
     /// stays NoDate when the server gave no usable answer.

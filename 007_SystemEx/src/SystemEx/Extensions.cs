@@ -172,5 +172,10 @@ namespace SystemEx
             }
             return result.ToString();
         }
+
+        public static int toInt(this string s)
+        {
+            return int.Parse(s.Trim(), System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

@@ -60,14 +60,15 @@ namespace SystemEx
 
             var file = new FileAppender();
             file.Name = name;
-            file.Layout = new PatternLayout
+            var layout = new PatternLayout
             {
                 ConversionPattern = "%d [%t] %-5p - %m%n"
             };
+            layout.ActivateOptions();
+            file.Layout = layout;
             file.File = filePath;
             // Existing log files are appended to, not replaced.
             file.AppendToFile = true;
-            file.Layout.ActivateOptions();
             file.ActivateOptions();
 
             rootLogger.AddAppender(file);
