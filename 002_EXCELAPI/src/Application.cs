@@ -31,9 +31,9 @@ namespace EXCEL_API
                 throw new System.Exception("Excel is not installed on this computer!");
             }
 
-            // Use CreateInstance instead of new Microsoft.Office.Interop.Excel.Application() so
-            // COM interface is not cached and will always create new Excel instance on first use
-            _xlsApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            // The Excel replacement is a managed class, made directly: COM activation does not
+            // exist under Mono.
+            _xlsApp = new Microsoft.Office.Interop.Excel.Application();
             // Applied after creation so a hidden instance stays hidden unless the caller asks
             // otherwise.
             Visible = visible;
@@ -43,7 +43,8 @@ namespace EXCEL_API
         {
             get
             {
-                return (Type.GetTypeFromProgID("Excel.Application") != null);
+                // The Excel replacement comes with this library; the ProgID lookup throws under Mono.
+                return true;
             }
         }
 
@@ -125,7 +126,8 @@ namespace EXCEL_API
                 _xlsApp.Quit();
                 // Releasing the COM reference lets the Excel process exit; setting null makes a
                 // second Dispose do nothing.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(_xlsApp);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(_xlsApp))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(_xlsApp);
                 _xlsApp = null;
             }
         }

@@ -211,7 +211,8 @@ namespace EXCEL_API
                 _xlsWorkbook.Close(false);
                 // Releases only this wrapper's reference; Worksheet objects handed out hold their
                 // own.
-                Marshal.ReleaseComObject(_xlsWorkbook);
+                if (Marshal.IsComObject(_xlsWorkbook))
+                    Marshal.ReleaseComObject(_xlsWorkbook);
                 _xlsWorkbook = null;
             }
         }

@@ -77,6 +77,27 @@ namespace EXCEL_API
             return new Range(_xlsWorksheet.Range[_xlsWorksheet.Cells[startRowIx, startColIx], _xlsWorksheet.Cells[endRowIx, endColIx]]);
         }
 
+        /// <summary>
+        /// A1 reference such as "B3".
+        /// </summary>
+        public Cell GetCell(string cellRef)
+        {
+            return new Cell(_xlsWorksheet.Range[cellRef]);
+        }
+
+        public void SetCellValue(string cellRef, string value)
+        {
+            _xlsWorksheet.Range[cellRef].Value = value;
+        }
+
+        /// <summary>
+        /// The block from start's top-left to end's bottom-right corner.
+        /// </summary>
+        public Range GetRange(Range start, Range end)
+        {
+            return new Range(_xlsWorksheet.Range[start._range, end._range]);
+        }
+
         public Range GetUsedRange()
         {
             return new Range(_xlsWorksheet.UsedRange);
