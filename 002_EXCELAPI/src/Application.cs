@@ -31,9 +31,14 @@ namespace EXCEL_API
                 throw new System.Exception("Excel is not installed on this computer!");
             }
 
-            // The Excel replacement is a managed class, made directly: COM activation does not
-            // exist under Mono.
-            _xlsApp = new Microsoft.Office.Interop.Excel.Application();
+            // COM activation does not exist under Mono: there the Excel replacement, a managed
+            // class, is made directly.
+            if (Type.GetType("Mono.Runtime") != null)
+                _xlsApp = new Microsoft.Office.Interop.Excel.Application();
+            else
+            // Use CreateInstance instead of new Microsoft.Office.Interop.Excel.Application() so
+            // COM interface is not cached and will always create new Excel instance on first use
+            _xlsApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
             // Applied after creation so a hidden instance stays hidden unless the caller asks
             // otherwise.
             Visible = visible;
@@ -43,8 +48,10 @@ namespace EXCEL_API
         {
             get
             {
-                // The Excel replacement comes with this library; the ProgID lookup throws under Mono.
-                return true;
+                // Under Mono the ProgID lookup throws; the Excel replacement comes with this library.
+                if (Type.GetType("Mono.Runtime") != null)
+                    return true;
+                return (Type.GetTypeFromProgID("Excel.Application") != null);
             }
         }
 
