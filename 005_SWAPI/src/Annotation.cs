@@ -43,7 +43,7 @@ namespace SW_API
             {
                 // Reads the format at index 0, changes it, then writes it back to index 0, so
                 // every unchanged field is carried over from the current format.
-                TextFormat tf = _annotation.GetTextFormat(0) as TextFormat;
+                var tf = _annotation.GetTextFormat(0) as SolidWorks.Interop.sldworks.TextFormat;
 
                 tf.BackWards = BackWards.HasValue ? BackWards.Value : tf.BackWards;
                 tf.Bold = Bold.HasValue ? Bold.Value : tf.Bold;

@@ -75,7 +75,7 @@ namespace SW_API
         public void CollapseRow(int rowIx)
         {
             // Shorthand for Collapse with the ROWS object type.
-            _bomTableAnnotation.Collapse((int)BOMTableObjectType.ROWS, rowIx);
+            _bomTableAnnotation.Collapse((int)BOMTableObjectType.RowIndex, rowIx);
         }
 
         /// <summary>

@@ -218,7 +218,7 @@ namespace SW_API
             set
             {
                 // The target point is set as a new math point built from the three coordinates.
-                _camera.TargetPointPosition = SW_CreatePoint(_swInstance.MathUtility._mathUtility, 
+                _camera.TargetPointPosition = SWExtension.SW_CreatePoint(_swInstance.MathUtility._mathUtility, 
                     new double[] { value.X, value.Y, value.Z }) as SolidWorks.Interop.sldworks.MathPoint;
             }
         }
@@ -346,7 +346,7 @@ namespace SW_API
         {
             // The camera must be the current selection so the edit command opens its property
             // page.
-            Select();
+            Select(false, 0);
 
             // RunCommand opens the edit feature page; a false result means no page opened.
             if (!_swInstance.GetActiveDocument().RunCommand(EditFeatureCommand, string.Empty))

@@ -3,7 +3,6 @@ using SolidWorks.Interop.swconst;
 using SolidWorks.Interop.sldworks;
 using System.Collections.Generic;
 using SystemEx;
-using SystemEx.Diagnostics;
 using System.Linq;
 
 namespace SW_API

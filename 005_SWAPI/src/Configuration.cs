@@ -6,11 +6,9 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Forms;
-using AppExtension;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
 using SolidWorksTools;
-using SystemEx.IO;
 
 namespace SW_API
 {

@@ -1,10 +1,8 @@
 using System.Linq.Expressions;
 using System.Windows.Forms;
-using AppExtension;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
 using SolidWorksTools;
-using SystemEx.IO;
 
 namespace SW_API
 {

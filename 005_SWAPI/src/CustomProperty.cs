@@ -3,11 +3,9 @@ namespace SW_API
     using System;
     using System.Linq.Expressions;
     using System.Windows.Forms;
-    using AppExtension;
     using SolidWorks.Interop.sldworks;
     using SolidWorks.Interop.swconst;
     using SolidWorksTools;
-    using SystemEx.IO;
 
     
     /// <summary>

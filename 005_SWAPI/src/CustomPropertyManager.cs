@@ -7,11 +7,9 @@ namespace SW_API
     using System.Linq;
     using System.Linq.Expressions;
     using System.Windows.Forms;
-    using AppExtension;
     using SolidWorks.Interop.sldworks;
     using SolidWorks.Interop.swconst;
     using SolidWorksTools;
-    using SystemEx.IO;
 
 
     /// <summary>

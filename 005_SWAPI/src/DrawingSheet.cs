@@ -260,7 +260,7 @@ namespace SW_API
                         // table annotations, so it has to match the position of that table in the
                         // returned array.
                         var table = (object)drawingSheet.ReturnTableAnnotations()[(int)tableType];
-                        TableAnnotation tableAnnotation = (TableAnnotation)table;
+                        var tableAnnotation = (SolidWorks.Interop.sldworks.TableAnnotation)table;
                         tableAnnotation.Position = pos;
                         break;
                 }

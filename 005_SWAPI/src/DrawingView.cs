@@ -1,6 +1,5 @@
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
-using SW_API.Logger;
 using SystemEx;
 using System;
 using System.Collections.Generic;

@@ -395,7 +395,7 @@ namespace SW_API
             {
                 // In assembly context the enable flag is ignored and highlighting is always
                 // switched on.
-                foreach (var body in AsComponent().GetBodies(releaseCollection: true))
+                foreach (var body in AsComponent().GetBodies())
                 {
                     body.Highlight(true);
                 }
@@ -414,7 +414,7 @@ namespace SW_API
 
                 foreach (var cmp in multibodyComponentsCollection)
                 {
-                    var bodiesCollection = cmp.GetBodies(releaseCollection: true);
+                    var bodiesCollection = cmp.GetBodies();
 
                     foreach (var body in bodiesCollection)
                     {
@@ -453,7 +453,7 @@ namespace SW_API
 
                 foreach (var cmp in componentsCollection)
                 {
-                    var bodiesCollection = cmp.GetBodies(releaseCollection: true);
+                    var bodiesCollection = cmp.GetBodies();
 
                     foreach (var body in bodiesCollection)
                     {
@@ -489,7 +489,7 @@ namespace SW_API
 
                 foreach (var cmp in componentsCollection)
                 {
-                    var featuresList = cmp.GetFeatures(releaseCollection: true);
+                    var featuresList = cmp.GetFeatures();
 
                     foreach (var feature in featuresList)
                     {
@@ -509,7 +509,7 @@ namespace SW_API
 
                 foreach (var cmp in multibodyComponentsCollection)
                 {
-                    var bodiesCollection = cmp.GetBodies(releaseCollection: true);
+                    var bodiesCollection = cmp.GetBodies();
 
                     foreach (var body in bodiesCollection)
                     {

@@ -127,7 +127,7 @@ namespace SW_API
             if (otherObj == null && thisObj == null) return true;
             if (thisObj == null || otherObj == null) return false;
             
-            return _swInstance.IsSame(thisObj, otherObj) == (int)swObjectEquality.swObjectSame;
+            return _swInstance._sldWorks.IsSame(thisObj, otherObj) == (int)swObjectEquality.swObjectSame;
         }
 
         public override int GetHashCode()

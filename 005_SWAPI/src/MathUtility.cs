@@ -199,7 +199,7 @@ namespace SW_API
 
         internal SolidWorks.Interop.sldworks.MathPoint ToMathPointSafe(SolidWorks.Interop.sldworks.SketchPoint skPoint)
         {
-            object pointObject = this._mathUtility.CreatePoint(skPoint.SW_ToDoubleArray());
+            object pointObject = this._mathUtility.CreatePoint(skPoint.ToDoubleArray());
             SolidWorks.Interop.sldworks.MathPoint mathPoint;
             // A null from the application is turned into an exception so callers never have to
             // check for it.

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using SW_API.Extensions;
 using SystemEx;
 
 namespace SW_API

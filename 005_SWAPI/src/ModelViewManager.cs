@@ -1,4 +1,3 @@
-using SW_API.Extensions;
 
 namespace SW_API
 {

@@ -2,8 +2,6 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using NLog;
 using SW_API;
-using SW_API.Enums;
-using SW_API.Extensions;
 
 namespace SW_API
 {

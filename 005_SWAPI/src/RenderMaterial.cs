@@ -1667,7 +1667,7 @@ namespace SW_API
             {
                 options.Entities = new List<Entity>() { e };
                 var a = m.getDisplayStateSpecMaterialPropertyValues(options);
-                var b = m.setDisplayStateSpecMaterialPropertyValues(options, a);
+                m.setDisplayStateSpecMaterialPropertyValues(options, a);
             }
             return true;
         }

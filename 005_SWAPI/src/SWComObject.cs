@@ -8,7 +8,7 @@ namespace SW_API
     /// </summary>
     [Serializable]
     [AttributeUsage(AttributeTargets.Class, Inherited = true)]
-    public class ClsidAttribute : Attribute
+    public class ClsidAttribute : System.Attribute
     {
         /// <summary>
         /// clsid

@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
+using SW = SolidWorks.Interop.sldworks;
 
 namespace SW_API {
 	#region --- SWExtension ---
@@ -88,14 +89,14 @@ namespace SW_API {
 		}
 
 		// Configuration SafeExtensions
-		public static void SW_GetParameters( this Configuration configuration, out object keys, out object values ) {
+		public static void SW_GetParameters( this SW.Configuration configuration, out object keys, out object values ) {
 			try {
 				configuration.GetParameters( out keys, out values );
 			} catch ( Exception ex ) {
 				throw new SWAPIException("SW_GetParameters failed!", ex);
 			}
 		}
-		public static void SW_SetParameters( this Configuration configuration, string[] keys, ref string[] values ) {
+		public static void SW_SetParameters( this SW.Configuration configuration, string[] keys, ref string[] values ) {
 			try {
 				// SetParameters takes its arrays by ref as object, so the string arrays are boxed
 				// into locals first; values written back by the call land in k and v, not in the
@@ -107,7 +108,7 @@ namespace SW_API {
 				throw new SWAPIException( "SW_GetParameters failed!", ex );
 			}
 		}
-		public static void SW_AddCustomProperty( this Configuration configuration, string fieldName, CustomInfoType fieldType, string fieldValue, CustomPropertyAddOption overwrite ) {
+		public static void SW_AddCustomProperty( this SW.Configuration configuration, string fieldName, CustomInfoType fieldType, string fieldValue, CustomPropertyAddOption overwrite ) {
 			try {
 				// Add3 returns a status code; only 0 (added) and 2 (set existing) count as
 				// success, and any other code throws with the configuration and field named.
@@ -125,7 +126,7 @@ namespace SW_API {
 		}
 
 		// ConfigurationManager SafeExtensions
-		public static bool SW_GetConfigurationParams( this ConfigurationManager confMgr, string confName, out string[] keys, out string[] values ) {
+		public static bool SW_GetConfigurationParams( this SW.ConfigurationManager confMgr, string confName, out string[] keys, out string[] values ) {
 			try {
 				// The out values arrive as object; a result that is not a string array becomes
 				// null in keys or values rather than throwing.
@@ -137,14 +138,14 @@ namespace SW_API {
 				throw new SWAPIException( ExceptionEx.FunctionFailedError, ex );
 			}
 		}
-		public static bool SW_SetConfigurationParams( this ConfigurationManager confMgr, string confName, ref object keys, ref object values ) {
+		public static bool SW_SetConfigurationParams( this SW.ConfigurationManager confMgr, string confName, ref object keys, ref object values ) {
 			try {
 				return confMgr.SetConfigurationParams( confName, ref keys, ref values );
 			} catch ( Exception ex ) {
 				throw new SWAPIException( ExceptionEx.FunctionFailedError, ex );
 			}
 		}
-		public static Configuration SW_AddConfiguration( this ConfigurationManager confMgr, string name, string comment, string alternateName, int options, string parentConfigName, string description ) {
+		public static SW.Configuration SW_AddConfiguration( this SW.ConfigurationManager confMgr, string name, string comment, string alternateName, int options, string parentConfigName, string description ) {
 			try {				
 				return confMgr.AddConfiguration( name, comment, alternateName, options, parentConfigName, description );
 			} catch ( Exception ex ) {
@@ -251,12 +252,12 @@ namespace SW_API {
 			}
 		}
 
-		public static IEnumerable<Annotation> SW_InsertModalAnnotation( this DrawingDoc drawing, ImportModelItemSource option, AnnotationInsertTypes type, bool allViews, bool duplicataDims, bool hiddenFeatureDims, bool usePlacemantInSketch ) {
+		public static IEnumerable<SW.Annotation> SW_InsertModalAnnotation( this DrawingDoc drawing, ImportModelItemSource option, AnnotationInsertTypes type, bool allViews, bool duplicataDims, bool hiddenFeatureDims, bool usePlacemantInSketch ) {
 			try {
 				// Only an object[] result is cast to annotations; anything else logs a warning and
 				// returns null instead of throwing.
 				if ( drawing.InsertModelAnnotations3( ( int )option, ( int )type, allViews, duplicataDims, hiddenFeatureDims, usePlacemantInSketch ) is object[] objs ) {
-					return objs.Cast<Annotation>();
+					return objs.Cast<SW.Annotation>();
 				}
 				SWLogger.Warn( "No model annotations were inserted to drawing view." );
 				return null;
@@ -395,7 +396,7 @@ namespace SW_API {
 				throw new SWAPIException( ExceptionEx.FunctionFailedError, ex );
 			}
 		}
-		public static bool SW_ModifyDefinition( this SolidWorks.Interop.sldworks.Feature instance, LocalLinearPatternFeatureData data, ModelDoc2 topDoc, Component2 component ) {
+		public static bool SW_ModifyDefinition( this SolidWorks.Interop.sldworks.Feature instance, SW.LocalLinearPatternFeatureData data, ModelDoc2 topDoc, Component2 component ) {
 			try {
 				return instance.ModifyDefinition( data, topDoc, component );
 			} catch ( Exception ex ) {
@@ -461,7 +462,7 @@ namespace SW_API {
 		}
 
 		// FeatureManager SafeExtensions
-		public static RefPlane SW_InsertCoincidentRefPlane( this FeatureManager featureManager) {
+		public static SW.RefPlane SW_InsertCoincidentRefPlane( this SW.FeatureManager featureManager) {
 			try {
 				//    swRefPlaneReferenceConstraint_Coincident      = 4
 				// we use the 4's for 'swRefPlaneReferenceConstraint_Coincident'
@@ -474,13 +475,13 @@ namespace SW_API {
 				if ( refPlane == null ) {
 					throw new SWAPIException( "FeatureManager InsertRefPlane returned null" );
 				}
-				return refPlane as RefPlane;
+				return refPlane as SW.RefPlane;
 			} catch ( Exception ex ) {
 				throw new SWAPIException( ExceptionEx.FunctionFailedError, ex );
 			}
 		}
 
-		public static SolidWorks.Interop.sldworks.Feature SW_CreateFeatureCutThin( this FeatureManager featureManager, double widthOfCut, double depthOfCut, bool reverseDirection ) {
+		public static SolidWorks.Interop.sldworks.Feature SW_CreateFeatureCutThin( this SW.FeatureManager featureManager, double widthOfCut, double depthOfCut, bool reverseDirection ) {
 			try {
 				// Positional arguments must keep their order; the depth is given twice and the
 				// width sits after the thickness flags.
@@ -515,7 +516,7 @@ namespace SW_API {
 				throw new SWAPIException( ExceptionEx.FunctionFailedError, ex );
 			}
 		}
-		public static SolidWorks.Interop.sldworks.Feature SW_CreateFeatureCut( this FeatureManager featureManager, double depthOfExtrusion, bool reverseDirection ) {
+		public static SolidWorks.Interop.sldworks.Feature SW_CreateFeatureCut( this SW.FeatureManager featureManager, double depthOfExtrusion, bool reverseDirection ) {
 			try {
 				// Same positional layout as the thin cut, without the width and thin-wall
 				// arguments.
@@ -548,7 +549,7 @@ namespace SW_API {
 			}
 		}
 
-		public static SolidWorks.Interop.sldworks.Feature SW_CreateBlindExtrusion( this FeatureManager featureManager, double depthOfExtrusion, bool reverseDirection ) {
+		public static SolidWorks.Interop.sldworks.Feature SW_CreateBlindExtrusion( this SW.FeatureManager featureManager, double depthOfExtrusion, bool reverseDirection ) {
 			try {
 				// Same positional layout as the cut, minus the cut-specific flags.
 				return featureManager.FeatureExtrusion3( true, false, reverseDirection,
@@ -577,7 +578,7 @@ namespace SW_API {
 			}
 		}
 
-		public static SolidWorks.Interop.sldworks.Feature SW_ComponentLinearPattern( this FeatureManager featureManager, uint num1, double spacing1, uint num2 = 1, double spacing2 = 1.0 ) {
+		public static SolidWorks.Interop.sldworks.Feature SW_ComponentLinearPattern( this SW.FeatureManager featureManager, uint num1, double spacing1, uint num2 = 1, double spacing2 = 1.0 ) {
 			try {
 				// Counts are uint so negatives cannot be passed; the defaults of 1 and 1.0 leave
 				// the second direction at a single instance.
@@ -589,11 +590,11 @@ namespace SW_API {
 		}
 
 		// MathPoint SafeExtensions
-		public static MathPoint SW_MultiplyTransform( this MathPoint instance, MathTransform mt ) {
+		public static SW.MathPoint SW_MultiplyTransform( this SW.MathPoint instance, MathTransform mt ) {
 			try {
 				// Uses the wrapped transform held inside the MathTransform wrapper, not the
 				// wrapper itself.
-				MathPoint result = instance.MultiplyTransform( mt._mathTransform ) as MathPoint;
+				SW.MathPoint result = instance.MultiplyTransform( mt._mathTransform ) as SW.MathPoint;
 				if ( result == null ) {
 					throw new SWAPIException( "SW API - MathPoint::MultiplyTransform failed!" );
 				}
@@ -604,7 +605,7 @@ namespace SW_API {
 		}
 
 		// MathUtility SafeExtensions
-		public static SolidWorks.Interop.sldworks.MathTransform SW_CreateTransform( this MathUtility instance, double[] transform ) {
+		public static SolidWorks.Interop.sldworks.MathTransform SW_CreateTransform( this SW.MathUtility instance, double[] transform ) {
 			try {
 				SolidWorks.Interop.sldworks.MathTransform result = instance.CreateTransform( transform ) as SolidWorks.Interop.sldworks.MathTransform;
 				if ( result == null ) {
@@ -616,9 +617,9 @@ namespace SW_API {
 			}
 		}
 
-		public static MathPoint SW_CreatePoint( this MathUtility instance, double[] point ) {
+		public static SW.MathPoint SW_CreatePoint( this SW.MathUtility instance, double[] point ) {
 			try {
-				MathPoint result = instance.CreatePoint( point ) as MathPoint;
+				SW.MathPoint result = instance.CreatePoint( point ) as SW.MathPoint;
 				if ( result == null ) {
 					throw new SWAPIException( "SW API - MathTransform::CreatePoint failed!" );
 				}
@@ -649,10 +650,10 @@ namespace SW_API {
 			}
 		}
 
-		public static Note SW_InsertNote( this ModelDoc2 modelDoc, string text ) {
+		public static SW.Note SW_InsertNote( this ModelDoc2 modelDoc, string text ) {
 			try {
 				// A null or non-Note result throws, so callers never receive null.
-				Note note = modelDoc.InsertNote( text ) as Note;
+				SW.Note note = modelDoc.InsertNote( text ) as SW.Note;
 				if ( note == null ) {
 					throw new SWAPIException( "Insert note failed!" );
 				}
@@ -806,22 +807,22 @@ namespace SW_API {
 		}
 
 		// SketchPoint SafeExtensions
-		public static double [] ToDoubleArray( this SketchPoint skPoint ) {
+		public static double [] ToDoubleArray( this SW.SketchPoint skPoint ) {
 			return new double [] { skPoint.X, skPoint.Y, skPoint.Z };
 		}
 
-		public static SystemEx.Vector3 ToVector3( this MathPoint mp ) {
+		public static SystemEx.Vector3 ToVector3( this SW.MathPoint mp ) {
 			// ArrayData is read once per component; each read is a separate call on the point.
 			return new SystemEx.Vector3( mp.ArrayData[ 0 ], mp.ArrayData[ 1 ], mp.ArrayData[ 2 ] );
 		}
-		public static SystemEx.Vector3 ToVector3( this MathVector mv ) {
+		public static SystemEx.Vector3 ToVector3( this SW.MathVector mv ) {
 			return new SystemEx.Vector3( mv.ArrayData[ 0 ], mv.ArrayData[ 1 ], mv.ArrayData[ 2 ] );
 
 		}
-		public static SystemEx.Vector3 ToVector3( this SketchPoint sp ) {
+		public static SystemEx.Vector3 ToVector3( this SW.SketchPoint sp ) {
 			return new SystemEx.Vector3( sp.X, sp.Y, sp.Z );
 		}
-		public static SolidWorks.Interop.sldworks.MathTransform ModelToSketchTransformSafe( this Sketch sketch ) {
+		public static SolidWorks.Interop.sldworks.MathTransform ModelToSketchTransformSafe( this SW.Sketch sketch ) {
 			// Throws instead of returning null so that Inverse below always has a transform to
 			// work on.
 			SolidWorks.Interop.sldworks.MathTransform m = sketch.ModelToSketchTransform;
@@ -830,13 +831,13 @@ namespace SW_API {
 			}
 			return m;
 		}
-		public static SolidWorks.Interop.sldworks.MathTransform InverseModelToSketchTransformSafe( this Sketch sketch ) {
+		public static SolidWorks.Interop.sldworks.MathTransform InverseModelToSketchTransformSafe( this SW.Sketch sketch ) {
 			// A null result from Inverse or the cast is returned as is.
 			return sketch.ModelToSketchTransformSafe().Inverse() as SolidWorks.Interop.sldworks.MathTransform;
 		}
 		// Sketch SafeExtensions
-		public static Sketch SketchSafe( this SketchPoint skPoint ) {
-			Sketch sketchTest = skPoint.GetSketch();
+		public static SW.Sketch SketchSafe( this SW.SketchPoint skPoint ) {
+			SW.Sketch sketchTest = skPoint.GetSketch();
 			if ( sketchTest == null ) {
 				throw new SWAPIException( "SketchPoint sketch is null!" );
 			}
@@ -853,7 +854,7 @@ namespace SW_API {
 		}
 
 		// Sketch SafeExtensions
-		public static bool SW_Is3D( this Sketch sketch ) {
+		public static bool SW_Is3D( this SW.Sketch sketch ) {
 			try {
 				return sketch.Is3D();
 			} catch ( Exception ex ) {
@@ -861,15 +862,15 @@ namespace SW_API {
 			}
 		}
 
-		public static SketchContour SW_GetSketchContour( this Sketch sketch, string ssUniqueId ) {
+		public static SW.SketchContour SW_GetSketchContour( this SW.Sketch sketch, string ssUniqueId ) {
 			try {
 				// Contour ids are built from the sketch feature name, so the sketch must also be a
 				// Feature.
 				string sketchName = ( sketch as SolidWorks.Interop.sldworks.Feature ).Name;
 				foreach ( dynamic obj in sketch.GetSketchContours() as IEnumerable<dynamic> ) {
-					SketchContour segs  = obj as SketchContour;
+					SW.SketchContour segs  = obj as SW.SketchContour;
 					foreach ( dynamic segPreCast in segs.GetSketchSegments() as IEnumerable<dynamic> ) {
-						dynamic seg = segPreCast as SketchSegment;
+						dynamic seg = segPreCast as SW.SketchSegment;
 						// Segment ids are two ints joined without separator, e.g. 12 and 3 give
 						// "123", so different pairs such as 1 and 23 build the same id.
 						int [] segId = seg.GetID();
@@ -893,7 +894,7 @@ namespace SW_API {
 				throw new SWAPIException( "SW_GetSketchContour failed!", ex );
 			}
 		}
-		public static swSketchCheckFeatureStatus_e SW_CheckFeatureUse( this Sketch sketch, swSketchCheckFeatureProfileUsage_e featureType, out int openContoursCount, out int closedContoursCount ) {
+		public static swSketchCheckFeatureStatus_e SW_CheckFeatureUse( this SW.Sketch sketch, swSketchCheckFeatureProfileUsage_e featureType, out int openContoursCount, out int closedContoursCount ) {
 			try {
 				openContoursCount = 0;
 				closedContoursCount = 0;
@@ -905,7 +906,7 @@ namespace SW_API {
 		}
 
 		// SketchContour SafeExtensions
-		public static bool SW_Select( this SketchContour contour, bool append, SelectData selectData ) {
+		public static bool SW_Select( this SW.SketchContour contour, bool append, SelectData selectData ) {
 			try {
 				return contour.Select2( append, selectData?._selectData );
 			} catch ( Exception ex ) {
@@ -914,7 +915,7 @@ namespace SW_API {
 		}
 
 		// SketchManager SafeExtensions
-		public static bool SW_CreateSketchPlane( this SketchManager sketchManager, swConstraintType_e relation1, swConstraintType_e relation2, swConstraintType_e relation3 ) {
+		public static bool SW_CreateSketchPlane( this SW.SketchManager sketchManager, swConstraintType_e relation1, swConstraintType_e relation2, swConstraintType_e relation3 ) {
 			try {
 				return sketchManager.CreateSketchPlane( ( int )relation1, ( int )relation2, ( int )relation3 );
 			} catch ( Exception ex ) {
@@ -922,7 +923,7 @@ namespace SW_API {
 			}
 		}
 
-		public static Sketch SW_InsertSketch( this SketchManager sketchManager ) {
+		public static SW.Sketch SW_InsertSketch( this SW.SketchManager sketchManager ) {
 			try {
 				// InsertSketch toggles sketch mode; true opens it, and the active sketch is read
 				// back right after.
@@ -932,7 +933,7 @@ namespace SW_API {
 				throw new SWAPIException( "SW_InsertSketch failed!", ex );
 			}
 		}
-		public static void SW_CloseSketch( this SketchManager sketchManager ) {
+		public static void SW_CloseSketch( this SW.SketchManager sketchManager ) {
 			try {
 				// Passing false toggles the open sketch closed.
 				sketchManager.InsertSketch( false );
@@ -940,7 +941,7 @@ namespace SW_API {
 				throw new SWAPIException( "SW_CloseSketch failed!", ex );
 			}
 		}
-		public static Sketch SW_Insert3DSketch( this SketchManager sketchManager ) {
+		public static SW.Sketch SW_Insert3DSketch( this SW.SketchManager sketchManager ) {
 			try {
 				sketchManager.Insert3DSketch( true );
 				return sketchManager.ActiveSketch;
@@ -948,23 +949,23 @@ namespace SW_API {
 				throw new SWAPIException( "SW_Insert3DSketch failed!", ex );
 			}
 		}
-		public static void SW_Close3DSketch( this SketchManager sketchManager ) {
+		public static void SW_Close3DSketch( this SW.SketchManager sketchManager ) {
 			try {
 				sketchManager.Insert3DSketch( false );
 			} catch ( Exception ex ) {
 				throw new SWAPIException( "SW_Close3DSketch failed!", ex );
 			}
 		}
-		public static SketchPoint SW_CreatePoint( this SketchManager sketchManager, SystemEx.Vector3 point ) {
+		public static SW.SketchPoint SW_CreatePoint( this SW.SketchManager sketchManager, SystemEx.Vector3 point ) {
 			try {
 				return sketchManager.CreatePoint( point.X, point.Y, point.Z );
 			} catch ( Exception ex ) {
 				throw new SWAPIException( "SW_CreatePoint failed!", ex );
 			}
 		}
-		public static SketchLine SW_CreateLine( this SketchManager sketchManager, SystemEx.Vector3 startPoint, SystemEx.Vector3 endPoint ) {
+		public static SW.SketchLine SW_CreateLine( this SW.SketchManager sketchManager, SystemEx.Vector3 startPoint, SystemEx.Vector3 endPoint ) {
 			try {
-				return sketchManager.CreateLine( startPoint.X, startPoint.Y, startPoint.Z, endPoint.X, endPoint.Y, endPoint.Z ) as SketchLine;
+				return sketchManager.CreateLine( startPoint.X, startPoint.Y, startPoint.Z, endPoint.X, endPoint.Y, endPoint.Z ) as SW.SketchLine;
 			} catch ( Exception ex ) {
 				throw new SWAPIException( "SW_CreateLine failed!", ex );
 			}
@@ -973,7 +974,7 @@ namespace SW_API {
 		/// Copied from intro sheet metal two macro
 		/// https://help.solidworks.com/2018/English/api/sldworksapiprogguide/RandomTopics/HowToCreateCenterlineBetweenSketchPoints.htm?format=v3&cv=0 
 		/// </summary>
-		public static SketchLine SW_CreateCenterLine( this SketchManager sketchManager, SystemEx.Vector3 startPoint, SystemEx.Vector3 endPoint ) {
+		public static SW.SketchLine SW_CreateCenterLine( this SW.SketchManager sketchManager, SystemEx.Vector3 startPoint, SystemEx.Vector3 endPoint ) {
 			try {
 				ISketchSegment skCenterlineSeg = sketchManager.CreateLine( startPoint.X, startPoint.Y, startPoint.Z, endPoint.X, endPoint.Y, endPoint.Z );
 				if ( skCenterlineSeg == null ) {
@@ -985,7 +986,7 @@ namespace SW_API {
 				if ( skCenterlineSeg.GetType() != ( int )swSketchSegments_e.swSketchLINE ) {
 					throw new SWAPIException( "Result sketch segment type is not sketch line!" );
 				}
-				return skCenterlineSeg as SketchLine;
+				return skCenterlineSeg as SW.SketchLine;
 			} catch ( Exception ex ) {
 				throw new SWAPIException( "SW_CreateCenterLine failed!", ex );
 			}
@@ -994,18 +995,18 @@ namespace SW_API {
 		/// note! 3 points entity is NOT an arc but a wrapper for Circle SketchSegment -
 		/// "PerimeterCircle" function creates a closed Circle, use "CreateArc" for controlled radius and no constraints
 		/// </summary>
-		public static SketchArc SW_CreatePerimeterCircle( this SketchManager sketchManager, SystemEx.Vector3 p1, 
+		public static SW.SketchArc SW_CreatePerimeterCircle( this SW.SketchManager sketchManager, SystemEx.Vector3 p1, 
 			SystemEx.Vector3 p2, SystemEx.Vector3 p3 ) {
 			try {
 				// Only the X and Y of each point are used; Z values are ignored.
-				return sketchManager.PerimeterCircle( p1.X, p1.Y, p2.X, p2.Y, p3.X, p3.Y ) as SketchArc;
+				return sketchManager.PerimeterCircle( p1.X, p1.Y, p2.X, p2.Y, p3.X, p3.Y ) as SW.SketchArc;
 			} catch ( Exception ex ) {
 				throw new SWAPIException( "SW_CreatePerimeterCircle failed!", ex );
 			}
 		}
-		public static SketchArc SW_CreateCircleByRadius( this SketchManager sketchManager, SystemEx.Vector3 center, double radius ) {
+		public static SW.SketchArc SW_CreateCircleByRadius( this SW.SketchManager sketchManager, SystemEx.Vector3 center, double radius ) {
 			try {
-				SketchArc circle = sketchManager.CreateCircleByRadius( center.X, center.Y, center.Z, radius ) as SketchArc;
+				SW.SketchArc circle = sketchManager.CreateCircleByRadius( center.X, center.Y, center.Z, radius ) as SW.SketchArc;
 				// Null throws here, unlike the other create calls that return null on failure.
 				if ( circle == null ) {
 					throw new SWAPIException( $"Failed to create circly by radious: {center} {radius}" );
@@ -1015,29 +1016,29 @@ namespace SW_API {
 				throw new SWAPIException( "SW_CreateCircleByRadius failed!", ex );
 			}
 		}
-		public static SketchArc SW_CreateCircle( this SketchManager sketchManager, SystemEx.Vector3 center, SystemEx.Vector3 circlePoint ) {
+		public static SW.SketchArc SW_CreateCircle( this SW.SketchManager sketchManager, SystemEx.Vector3 center, SystemEx.Vector3 circlePoint ) {
 			try {
-				return sketchManager.CreateCircle( center.X, center.Y, center.Z, circlePoint.X, circlePoint.Y, circlePoint.Z ) as SketchArc;
+				return sketchManager.CreateCircle( center.X, center.Y, center.Z, circlePoint.X, circlePoint.Y, circlePoint.Z ) as SW.SketchArc;
 			} catch ( Exception ex ) {
 				throw new SWAPIException( "SW_CreateCircle failed!", ex );
 			}
 		}
-		public static SketchArc SW_CreateArc( this SketchManager sketchManager, SystemEx.Vector3 center, SystemEx.Vector3 start, SystemEx.Vector3 end, short direction ) {
+		public static SW.SketchArc SW_CreateArc( this SW.SketchManager sketchManager, SystemEx.Vector3 center, SystemEx.Vector3 start, SystemEx.Vector3 end, short direction ) {
 			try {
-				return sketchManager.CreateArc( center.X, center.Y, center.Z, start.X, start.Y, start.Z, end.X, end.Y, end.Z, direction ) as SketchArc;
+				return sketchManager.CreateArc( center.X, center.Y, center.Z, start.X, start.Y, start.Z, end.X, end.Y, end.Z, direction ) as SW.SketchArc;
 			} catch ( Exception ex ) {
 				throw new SWAPIException( "SW_CreateArc failed!", ex );
 			}
 		}
 		// SketchPoint SafeExtensions
-		public static int [] SW_GetID( this SketchPoint sketchPoint ) {
+		public static int [] SW_GetID( this SW.SketchPoint sketchPoint ) {
 			try {
 				return sketchPoint.GetID() as int [];
 			} catch ( Exception ex ) {
 				throw new SWAPIException( "SW_GetID failed!", ex );
 			}
 		}
-		public static bool SW_Select( this SketchPoint sketchPoint, bool append, SelectData selectData ) {
+		public static bool SW_Select( this SW.SketchPoint sketchPoint, bool append, SelectData selectData ) {
 			try {
 				return sketchPoint.Select4( append, selectData?._selectData );
 			} catch ( Exception ex ) {
@@ -1046,14 +1047,14 @@ namespace SW_API {
 		}
 
 		// SketchSegment SafeExtensions
-		public static int [] SW_GetID( this SketchSegment sketchSegment ) {
+		public static int [] SW_GetID( this SW.SketchSegment sketchSegment ) {
 			try {
 				return sketchSegment.GetID() as int [];
 			} catch ( Exception ex ) {
 				throw new SWAPIException( "SW_GetID failed!", ex );
 			}
 		}
-		public static bool SW_Select( this SketchSegment sketchSegment, bool append, SelectData selectData ) {
+		public static bool SW_Select( this SW.SketchSegment sketchSegment, bool append, SelectData selectData ) {
 			try {
 				return sketchSegment.Select4( append, selectData?._selectData );
 			} catch ( Exception ex ) {
@@ -1167,9 +1168,9 @@ namespace SW_API {
 		}
 
 		// SldWorks SafeExtensions
-		public static MathUtility SW_GetMathUtility( this SolidWorks.Interop.sldworks.SldWorks instance ) {
+		public static SW.MathUtility SW_GetMathUtility( this SolidWorks.Interop.sldworks.SldWorks instance ) {
 			try {
-				return instance.GetMathUtility() as MathUtility;
+				return instance.GetMathUtility() as SW.MathUtility;
 			} catch ( Exception ex ) {
 				throw new SWAPIException( "SW_GetMathUtility failed!", ex );
 			}

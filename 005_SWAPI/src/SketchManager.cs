@@ -297,12 +297,12 @@ namespace SW_API
 			{
 				if (transform)
 				{
-					MathPoint startPointMath = _document.MathUtility.ToMathPointSafe(startPoint);
-					MathPoint endPointMath = _document.MathUtility.ToMathPointSafe(endPoint);
+					SolidWorks.Interop.sldworks.MathPoint startPointMath = _document.MathUtility.ToMathPointSafe(startPoint);
+					SolidWorks.Interop.sldworks.MathPoint endPointMath = _document.MathUtility.ToMathPointSafe(endPoint);
 					// The mapping goes through MathPoint here rather than through MultiplyVector3
 					// as CreatePoint does. Both use the same ModelToSketchTransform.
-					MathPoint sketchStartMath = startPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
-					MathPoint sketchEndMath = endPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
+					SolidWorks.Interop.sldworks.MathPoint sketchStartMath = startPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
+					SolidWorks.Interop.sldworks.MathPoint sketchEndMath = endPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
 					return new SketchLine(_sketchManager.SW_CreateLine(sketchStartMath.ToVector3(), sketchEndMath.ToVector3()), ActiveSketch);
 				}
 				else
@@ -332,10 +332,10 @@ namespace SW_API
 		{
 			try
 			{
-				MathPoint startPointMath = _document.MathUtility.ToMathPointSafe(startPoint);
-				MathPoint endPointMath = _document.MathUtility.ToMathPointSafe(endPoint);
-				MathPoint sketchStartMath = startPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
-				MathPoint sketchEndMath = endPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
+				SolidWorks.Interop.sldworks.MathPoint startPointMath = _document.MathUtility.ToMathPointSafe(startPoint);
+				SolidWorks.Interop.sldworks.MathPoint endPointMath = _document.MathUtility.ToMathPointSafe(endPoint);
+				SolidWorks.Interop.sldworks.MathPoint sketchStartMath = startPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
+				SolidWorks.Interop.sldworks.MathPoint sketchEndMath = endPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
 				return new SketchLine(_sketchManager.SW_CreateCenterLine(sketchStartMath.ToVector3(), sketchEndMath.ToVector3()), ActiveSketch);
 			}
 			catch (Exception ex)
@@ -363,8 +363,8 @@ namespace SW_API
 		{
 			try
 			{
-				MathPoint centerPointMath = _document.MathUtility.ToMathPointSafe(center3d);
-				MathPoint sketchCenterMath = centerPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
+				SolidWorks.Interop.sldworks.MathPoint centerPointMath = _document.MathUtility.ToMathPointSafe(center3d);
+				SolidWorks.Interop.sldworks.MathPoint sketchCenterMath = centerPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
 				return new SketchArc(_sketchManager.SW_CreateCircleByRadius(sketchCenterMath.ToVector3(), radius), ActiveSketch);
 			}
 			catch (Exception ex)
@@ -389,10 +389,10 @@ namespace SW_API
 		{
 			try
 			{
-				MathPoint centerPointMath = _document.MathUtility.ToMathPointSafe(center);
-				MathPoint circlePointMath = _document.MathUtility.ToMathPointSafe(circlePoint);
-				MathPoint sketchCenterMath = centerPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
-				MathPoint sketchCircleMath = circlePointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
+				SolidWorks.Interop.sldworks.MathPoint centerPointMath = _document.MathUtility.ToMathPointSafe(center);
+				SolidWorks.Interop.sldworks.MathPoint circlePointMath = _document.MathUtility.ToMathPointSafe(circlePoint);
+				SolidWorks.Interop.sldworks.MathPoint sketchCenterMath = centerPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
+				SolidWorks.Interop.sldworks.MathPoint sketchCircleMath = circlePointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
 				return new SketchArc(_sketchManager.SW_CreateCircle(sketchCenterMath.ToVector3(), sketchCircleMath.ToVector3()), ActiveSketch);
 			}
 			catch (Exception ex)
@@ -421,12 +421,12 @@ namespace SW_API
 		{
 			try
 			{
-				MathPoint centerPointMath = _document.MathUtility.ToMathPointSafe(center);
-				MathPoint startPointMath = _document.MathUtility.ToMathPointSafe(start);
-				MathPoint endPointMath = _document.MathUtility.ToMathPointSafe(end);
-				MathPoint sketchCenterMath = centerPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
-				MathPoint sketchStartMath = startPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
-				MathPoint sketchEndMath = endPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
+				SolidWorks.Interop.sldworks.MathPoint centerPointMath = _document.MathUtility.ToMathPointSafe(center);
+				SolidWorks.Interop.sldworks.MathPoint startPointMath = _document.MathUtility.ToMathPointSafe(start);
+				SolidWorks.Interop.sldworks.MathPoint endPointMath = _document.MathUtility.ToMathPointSafe(end);
+				SolidWorks.Interop.sldworks.MathPoint sketchCenterMath = centerPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
+				SolidWorks.Interop.sldworks.MathPoint sketchStartMath = startPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
+				SolidWorks.Interop.sldworks.MathPoint sketchEndMath = endPointMath.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
 				return new SketchArc(_sketchManager.SW_CreateArc(sketchCenterMath.ToVector3(), sketchStartMath.ToVector3(), sketchEndMath.ToVector3(), direction), ActiveSketch);
 			}
 			catch (Exception ex)
@@ -443,12 +443,12 @@ namespace SW_API
 		{
 			try
 			{
-				MathPoint p1MathPoint = _document.MathUtility.ToMathPointSafe(p1);
-				MathPoint p2MathPoint = _document.MathUtility.ToMathPointSafe(p2);
-				MathPoint p3MathPoint = _document.MathUtility.ToMathPointSafe(p3);
-				MathPoint sketchP1Math = p1MathPoint.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
-				MathPoint sketchP2Math = p2MathPoint.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
-				MathPoint sketchP3Math = p3MathPoint.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as MathPoint;
+				SolidWorks.Interop.sldworks.MathPoint p1MathPoint = _document.MathUtility.ToMathPointSafe(p1);
+				SolidWorks.Interop.sldworks.MathPoint p2MathPoint = _document.MathUtility.ToMathPointSafe(p2);
+				SolidWorks.Interop.sldworks.MathPoint p3MathPoint = _document.MathUtility.ToMathPointSafe(p3);
+				SolidWorks.Interop.sldworks.MathPoint sketchP1Math = p1MathPoint.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
+				SolidWorks.Interop.sldworks.MathPoint sketchP2Math = p2MathPoint.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
+				SolidWorks.Interop.sldworks.MathPoint sketchP3Math = p3MathPoint.MultiplyTransform(ActiveSketch.ModelToSketchTransform._mathTransform) as SolidWorks.Interop.sldworks.MathPoint;
 				return new SketchArc(_sketchManager.SW_CreatePerimeterCircle(sketchP1Math.ToVector3(), sketchP2Math.ToVector3(), sketchP3Math.ToVector3()), ActiveSketch);
 			}
 			catch (Exception ex)

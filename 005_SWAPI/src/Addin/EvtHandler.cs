@@ -3,7 +3,6 @@ namespace SW_API.Addin
     using System.Collections.Generic;
     using System.Linq;
 
-    using SolidWorks.Interop.sldworks;
 
     /// <summary>
     ///   ドキュメント用ユーザーイベント処理クラスの共通セット。

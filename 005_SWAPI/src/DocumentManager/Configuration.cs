@@ -144,7 +144,7 @@ namespace SW_API.DocumentManager
                         list.Add(new CustomPropertyInfo()
                         {
                             Name = props.ElementAt(i),
-                            Type = types.ElementAt(i),
+                            Type = (CustomInfoType)types.ElementAt(i),
                             LinkedTo = links.ElementAt(i),
                             Value = values.ElementAt(i)
                         });

@@ -1,9 +1,7 @@
-using ExceptionHandling.Exceptions;
 using SolidWorks.Interop.swconst;
 using SolidWorks.Interop.swdocumentmgr;
 using SolidWorksTools;
 using SolidWorksTools.File;
-using SolidWorksUtilities;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -155,7 +153,7 @@ namespace SW_API.DocumentManager
                 var newprop = new CustomPropertyInfo
                 {
                     Name = pn,
-                    Type = proptype,
+                    Type = (CustomInfoType)proptype,
                     Value = propvalue,
                     LinkedTo = propref
                 };
@@ -763,7 +761,7 @@ namespace SW_API.DocumentManager
                     var componentData = new ComponentData
                     {
                         ConfigurationID = c.ConfigurationID,
-                        DocumentType = c.DocumentType,
+                        DocumentType = (DocumentType)c.DocumentType,
                         IsVirtual = c.IsVirtual,
                         Name = c.Name2,
                         ConfigurationName = c.ConfigurationName,

@@ -1,0 +1,19 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace SW_API
+{
+    public partial class ModelView
+    {
+        /// <summary>
+        /// The returned handler is the token that unregisterDestroyNotify2EventHandler takes back.
+        /// </summary>
+        public object registerDestroyNotify2EventHandler(Func<int, int> handler)
+        {
+            var eventHandler = new SolidWorks.Interop.sldworks.DModelViewEvents_DestroyNotify2EventHandler(handler);
+            new ComAwareEventInfo(
+                typeof(SolidWorks.Interop.sldworks.DModelViewEvents_Event), "DestroyNotify2").AddEventHandler(_view, eventHandler);
+            return eventHandler;
+        }
+    }
+}
