@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace SW_API
 {
@@ -11,8 +10,7 @@ namespace SW_API
         public object registerDestroyNotify2EventHandler(Func<int, int> handler)
         {
             var eventHandler = new SolidWorks.Interop.sldworks.DModelViewEvents_DestroyNotify2EventHandler(handler);
-            new ComAwareEventInfo(
-                typeof(SolidWorks.Interop.sldworks.DModelViewEvents_Event), "DestroyNotify2").AddEventHandler(_view, eventHandler);
+            _view.DestroyNotify2 += eventHandler;
             return eventHandler;
         }
     }

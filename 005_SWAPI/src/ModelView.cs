@@ -125,7 +125,7 @@ namespace SW_API
                     {
                         // The newly fetched reference duplicates the cached one and is released
                         // here so it is not left open.
-                        Marshal.ReleaseComObject(ic);
+                        if (Marshal.IsComObject(ic)) Marshal.ReleaseComObject(ic);
                         return _camera;
                     }
                     else
@@ -421,9 +421,8 @@ namespace SW_API
         private object DestroyNotify2EventHandler;
         public void unregisterDestroyNotify2EventHandler(object eventHandler)
         {
-            new ComAwareEventInfo(
-                typeof(SolidWorks.Interop.sldworks.DModelViewEvents_Event), "DestroyNotify2").RemoveEventHandler(
-                _view, (SolidWorks.Interop.sldworks.DModelViewEvents_DestroyNotify2EventHandler)eventHandler);
+            // The view's event is removed directly: COM-aware event access is not there off Windows.
+            _view.DestroyNotify2 -= (SolidWorks.Interop.sldworks.DModelViewEvents_DestroyNotify2EventHandler)eventHandler;
         }
         /// <summary>
         /// Only destroy type 0 reaches the callback; other types are acknowledged and ignored.

@@ -21,7 +21,7 @@ namespace SW_API
 
 		internal SketchPoint(SolidWorks.Interop.sldworks.SketchPoint sketchPoint, Sketch sketch = null, SldWorks swInstance = null) : base(sketchPoint, ReleaseMode.RM_RELEASE)
 		{
-			if (_sketch == null)
+			if (sketch == null)
 			{
 				_sketch = new Sketch(sketchPoint.GetSketch(), swInstance);
 			}

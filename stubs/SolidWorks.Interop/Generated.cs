@@ -67,15 +67,6 @@ namespace SolidWorks.Interop.sldworks
     public partial class AssemblyDoc : ModelDoc2
     {
         public object[] AddComponents3(string[] names, double[] transforms, string[] coordSystemNames) => default;
-        public event System.Func<object, int> ComponentDisplayStateChangeNotify;
-        public event System.Func<object, short, short, int> ComponentStateChangeNotify;
-        public event System.Func<object, string, short, short, int> ComponentStateChangeNotify2;
-        public event System.Func<object, int> ComponentVisualPropertiesChangeNotify;
-        public object FeatureByName(string featurename) => default;
-        public void FixComponent() { }
-        public object GetBox(int p0) => default;
-        public object GetComponents(bool topLevel) => default;
-        public bool MakeIndependent(string newPath) => default;
     }
     public partial class Attribute
     {
@@ -100,31 +91,24 @@ namespace SolidWorks.Interop.sldworks
         public int Display3(object _component, int color, int selectable1) => default;
         public void DisplayWireFrameXOR(object _partDoc, int color) { }
         public Body2 ExtendSurface(object edgesToExtend, bool extendLinear, int endCondition, double dist, Vertex vertex, Face face) => default;
-        public dynamic GetBodyBox() => default;
         public bool GetCoincidenceTransform2(Body2 _body, out MathTransform transform) { transform = default; return default; }
-        public object GetEdges() => default;
         public int GetFaceCount() => default;
-        public object GetFaces() => default;
         public int GetFeatureCount() => default;
         public object GetFeatures() => default;
         public dynamic GetFirstFace() => default;
-        public object GetMassProperties(double density) => default;
         public dynamic GetMaterialPropertyName(string configName, out string databaseName) { databaseName = default; return default; }
         public string GetSelectionId() => default;
         public object GetTessellation(object p0) => default;
         public dynamic GetTexture(string configName) => default;
         public bool HasMaterialPropertyValues() => default;
         public void Hide(object _component) { }
-        public void HideBody(bool hide) { }
         public bool IsSheetMetal() => default;
         public bool IsTemporaryBody() => default;
         public double[] MaterialPropertyValues2 { get; set; }
-        public string Name { get; set; }
         public void Save(object stream) { }
         public bool Select2(bool append, SelectData _selectData) => default;
         public void SetMaterialProperty(string configName, string fileName, string materialName) { }
         public bool SetTexture(string configName, Texture _texture) => default;
-        public bool Visible { get; set; }
     }
     public partial class BodyFolder
     {
@@ -216,19 +200,12 @@ namespace SolidWorks.Interop.sldworks
     {
         public string ComponentReference { get; set; }
         public dynamic FeatureByName(string featureName) => default;
-        public Feature FirstFeature() => default;
-        public object GetBodies3(int p0, out object bodiesObj) { bodiesObj = default; return default; }
         public dynamic GetBody() => default;
         public object GetBox(bool p0, bool p1) => default;
-        public object GetChildren() => default;
         public object GetCorresponding(object p0) => default;
         public object GetCorrespondingEntity(object input) => default;
         public dynamic GetDecals() => default;
-        public int GetID() => default;
         public object GetMates() => default;
-        public ModelDoc2 GetModelDoc2() => default;
-        public Component2 GetParent() => default;
-        public string GetPathName() => default;
         public dynamic GetReferencedDisplayStates(int p0, string[] assemblyDisplayStateNames) => default;
         public object GetRenderMaterials2(int p0, object p1) => default;
         public int GetRenderMaterialsCount2(int p0, string p1) => default;
@@ -236,13 +213,8 @@ namespace SolidWorks.Interop.sldworks
         public int GetSuppression2() => default;
         public bool HasMaterialPropertyValues() => default;
         public bool IsHidden(bool considerSuppressed) => default;
-        public bool IsSuppressed() => default;
-        public string Name2 { get; set; }
-        public string ReferencedConfiguration { get; set; }
         public string ReferencedDisplayState2 { get; set; }
-        public int SetSuppression2(int p0) => default;
         public dynamic Transform2 { get; set; }
-        public int Visible { get; set; }
     }
     public partial class Configuration
     {
@@ -250,23 +222,18 @@ namespace SolidWorks.Interop.sldworks
         public bool ApplyDisplayState(string name) => default;
         public int ChildComponentDisplayInBOM { get; set; }
         public bool CreateDisplayState(string name) => default;
-        public CustomPropertyManager CustomPropertyManager { get; set; }
         public bool DeleteDisplayState(string name) => default;
         public double[] GetDisplayStateProperties(string dsName) => default;
         public object GetDisplayStates() => default;
         public void GetParameters(out object keys, out object values) { keys = default; values = default; }
         public dynamic GetRootComponent3(bool p0) => default;
         public dynamic GetScene() => default;
-        public bool IsDerived() => default;
         public bool LargeDesignReviewMark { get; set; }
-        public string Name { get; set; }
         public bool RenameDisplayState(string oldDS, string newDS) => default;
         public void SetParameters(ref object k, ref object v) { }
     }
     public partial class ConfigurationManager
     {
-        public Configuration ActiveConfiguration { get; set; }
-        public Configuration AddConfiguration(string name, string comment, string alternateName, int options, string parentConfigName, string description) => default;
         public bool GetConfigurationParams(string confName, out object o1, out object o2) { o1 = default; o2 = default; return default; }
         public int GetConfigurationParamsCount(string confName) => default;
         public bool SetConfigurationParams(string confName, ref object keys, ref object values) => default;
@@ -279,12 +246,6 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class CustomPropertyManager
     {
-        public int Add3(string fieldName, int p1, string valueString, int p3) => default;
-        public int Get5(string field0, bool p1, out string value, out string evaluatedValue, out bool wasResolved) { value = default; evaluatedValue = default; wasResolved = default; return default; }
-        public void GetAll2(ref object vNameArr, ref object vTypeArr, ref object vValueArr, ref object vResValArr) { }
-        public dynamic GetAll3(ref object names, ref object types, ref object values, ref object status, ref object links) => default;
-        public dynamic GetNames() => default;
-        public bool LinkAll { get; set; }
     }
     public partial class Decal : IDecal
     {
@@ -375,7 +336,6 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class DrawingDoc : ModelDoc2
     {
-        public void ActivateSheet(string name) { }
         public bool ActivateView(string viewToActivate) => default;
         public View ActiveDrawingView { get; set; }
         public void BreakView() { }
@@ -384,10 +344,7 @@ namespace SolidWorks.Interop.sldworks
         public View CreateDrawViewFromModelView3(string modelName, string viewName, double xPos, double yPos, double p4) => default;
         public void EditSheet() { }
         public void EditTemplate() { }
-        public object FeatureByName(string featurename) => default;
-        public Sheet GetCurrentSheet() => default;
         public View GetFirstView() => default;
-        public object GetSheetNames() => default;
         public object GetViews() => default;
         public object InsertModelAnnotations3(int p0, int p1, bool allViews, bool duplicataDims, bool hiddenFeatureDims, bool usePlacemantInSketch) => default;
         public bool PasteSheet(int p0, int p1) => default;
@@ -400,18 +357,11 @@ namespace SolidWorks.Interop.sldworks
         public dynamic GetBody() => default;
         public Curve GetCurve() => default;
         public object GetCurveParams2() => default;
-        public dynamic GetEndVertex() => default;
-        public dynamic GetStartVertex() => default;
         public dynamic GetTwoAdjacentFaces2() => default;
     }
     public partial class Entity
     {
-        public bool DeSelect() => default;
         public dynamic FindAttribute(AttributeDef _attributeDef, int whichOne) => default;
-        public dynamic GetComponent() => default;
-        public bool IsSafe { get; set; }
-        public string ModelName { get; set; }
-        public bool Select4(bool append, SelectData p1, bool p2 = default) => default;
     }
     public partial class EquationMgr
     {
@@ -442,12 +392,9 @@ namespace SolidWorks.Interop.sldworks
     {
         public int AddPropertyExtension(string value) => default;
         public dynamic GetAllDecalProperties() => default;
-        public double GetArea() => default;
-        public dynamic GetBody() => default;
         public dynamic GetBox() => default;
         public object GetClosestPointOn(double x, double y, double z) => default;
         public int GetDecalsCount() => default;
-        public dynamic GetEdges() => default;
         public int GetFaceId() => default;
         public object GetFeature() => default;
         public int GetFeatureId() => default;
@@ -480,32 +427,18 @@ namespace SolidWorks.Interop.sldworks
     public partial class Feature : Entity
     {
         public CustomPropertyManager CustomPropertyManager { get; set; }
-        public string Description { get; set; }
         public dynamic GetBody() => default;
         public bool GetBox(ref object boundingBox) => default;
         public dynamic GetChildren() => default;
-        public dynamic GetDefinition() => default;
         public int GetEditStatus() => default;
         public int GetErrorCode2(out bool isWarning) { isWarning = default; return default; }
-        public int GetFaceCount() => default;
-        public object GetFaces() => default;
         public dynamic GetFirstDisplayDimension() => default;
-        public Feature GetFirstSubFeature() => default;
-        public int GetID() => default;
         public string GetNameForSelection(out string selectType) { selectType = default; return default; }
         public dynamic GetNextDisplayDimension(object first) => default;
-        public Feature GetNextFeature() => default;
-        public Feature GetNextSubFeature() => default;
-        public dynamic GetOwnerFeature() => default;
         public dynamic GetParents() => default;
-        public dynamic GetSpecificFeature2() => default;
-        public string GetTypeName2() => default;
         public bool HasMaterialPropertyValues() => default;
-        public bool IsSuppressed() => default;
         public object IsSuppressed2(int p0, string[] configurationNames) => default;
         public bool ModifyDefinition(object _data, ModelDoc2 _modelDoc, Component2 component) => default;
-        public string Name { get; set; }
-        public bool Select2(bool append, int mark) => default;
         public bool SetSuppression2(int p0, int p1, string[] configurationNames) => default;
         public int Visible { get; set; }
     }
@@ -522,9 +455,6 @@ namespace SolidWorks.Interop.sldworks
         public Feature FeatureCutThin2(bool p0, bool p1, bool reverseDirection, int p3, int p4, double depthOfCut, double depthOfCut6, bool p7, bool p8, bool p9, bool p10, double p11, double p12, bool p13, bool p14, bool p15, bool p16, double widthOfCut, double p18, double p19, int p20, int p21, bool p22, double p23, bool p24, bool p25, int p26, double p27, bool p28) => default;
         public Feature FeatureExtrusion3(bool p0, bool p1, bool reverseDirection, int p3, int p4, double depthOfExtrusion, double depthOfExtrusion6, bool p7, bool p8, bool p9, bool p10, double p11, double p12, bool p13, bool p14, bool p15, bool p16, bool p17, bool p18, bool p19, int p20, double p21, bool p22) => default;
         public Feature FeatureLinearPattern4(int p0, double spacing1, int p2, double spacing2, bool p4, bool p5, object p6, object p7, bool p8, bool p9, bool p10, bool p11, bool p12, bool p13, bool p14, bool p15, bool p16, bool p17, double p18, double p19) => default;
-        public object GetFeatures(bool topLevelOnly) => default;
-        public object GetFlatPatternFolder() => default;
-        public object GetSheetMetalFolder() => default;
         public dynamic InsertCombineFeature(int p0, Body2 p1, Body2[] bodies) => default;
         public dynamic InsertDwgOrDxfFile2(string filePath, ImportDxfDwgData _data) => default;
         public dynamic InsertMoveCopyBody2(double transX, double transY, double transZ, int p3, double rotPointX, double rotPointY, double rotPointZ, double rotAngleX, double rotAngleY, double rotAngleZ, bool bCopy, int p11) => default;
@@ -536,7 +466,6 @@ namespace SolidWorks.Interop.sldworks
         public bool IsNameUsed(int type0, string name) => default;
         public bool MoveToFolder(string toFeature, string fromFeature, bool isFolder) => default;
         public dynamic PostIntersect(bool[] intersectionsToExclude, bool merge, bool consume) => default;
-        public dynamic PostSplitBody(Body2[] bodies, bool consumeCut, Vertex[] origins, string[] savePaths) => default;
         public object PreIntersect2(bool capPlanar, int regionType) => default;
         public object PreSplitBody2() => default;
         public void UpdateFeatureTree() { }
@@ -610,81 +539,43 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class MathPoint
     {
-        public dynamic ArrayData { get; set; }
-        public MathPoint MultiplyTransform(MathTransform _mathTransform) => default;
     }
     public partial class MathTransform
     {
-        public dynamic ArrayData { get; set; }
-        public MathTransform Inverse() => default;
-        public dynamic Multiply(MathTransform _mathTransform) => default;
     }
     public partial class MathUtility
     {
-        public MathPoint CreatePoint(double[] point) => default;
-        public MathTransform CreateTransform(double[] transform) => default;
         public dynamic CreateTransformRotateAxis(MathPoint o1, MathVector o2, double angle) => default;
-        public MathVector CreateVector(double[] vector) => default;
     }
     public partial class MathVector
     {
-        public dynamic ArrayData { get; set; }
     }
     public partial class ModelDoc2 : IModelDoc2
     {
-        public event System.Func<int> ActiveConfigChangeNotify;
-        public event System.Func<int> ActiveConfigChangePostNotify;
-        public ModelView ActiveView { get; set; }
         public dynamic AddConfiguration3(string configurationName, string p1, string p2, int p3) => default;
         public dynamic AddDiameterDimension2(double x, double y, double z) => default;
         public dynamic AddDimension2(double x, double y, double z) => default;
         public dynamic AddHorizontalDimension2(double x, double y, double z) => default;
-        public event System.Func<int, string, int> AddItemNotify;
         public dynamic AddVerticalDimension2(double x, double y, double z) => default;
         public void BlankSketch() { }
-        public void ClearSelection() { }
-        public void ClearSelection2(bool p0) { }
         public void CloseFamilyTable() { }
-        public event System.Func<object, string, int, string, int, string, int> ComponentReferredDisplayStateChangeNotify;
-        public ConfigurationManager ConfigurationManager { get; set; }
-        public bool DeleteConfiguration2(string configurationName) => default;
         public void DeleteLightSource(int iD) { }
-        public event System.Func<int, int> DestroyNotify2;
         public void EditCopy() { }
         public void EditDelete() { }
-        public bool EditRebuild3() => default;
         public void EditSketch() { }
         public bool EditSuppress2() => default;
         public void EditUndo2(int steps) { }
         public bool EditUnsuppress2() => default;
-        public ModelDocExtension Extension { get; set; }
         public object FeatureByPositionReverse(int p0) => default;
-        public FeatureManager FeatureManager { get; set; }
-        public event System.Func<int> FeatureManagerTreeRebuildNotify;
-        public event System.Func<string, int> FileSaveAsNotify2;
-        public event System.Func<string, int> FileSaveNotify;
-        public event System.Func<int> FileSavePostCancelNotify;
-        public event System.Func<int, string, int> FileSavePostNotify;
-        public Feature FirstFeature() => default;
-        public bool ForceRebuild3(bool topLevelOnly) => default;
         public dynamic get_LightSourcePropertyValues(int iD) => default;
-        public Configuration GetActiveConfiguration() => default;
         public int GetBendState() => default;
-        public dynamic GetConfigurationByName(string configurationName) => default;
-        public int GetConfigurationCount() => default;
-        public object GetConfigurationNames() => default;
         public DesignTable GetDesignTable() => default;
         public string GetEntityName(Entity p0) => default;
         public EquationMgr GetEquationMgr() => default;
-        public int GetFeatureCount() => default;
         public dynamic GetLayerManager() => default;
         public void GetLightSourceExtProperty(int id, int propertyId) { }
         public string GetLightSourceName(int iD) => default;
-        public ModelDoc2 GetNext() => default;
-        public dynamic GetPathName() => default;
-        public bool GetSaveFlag() => default;
         public int GetTessellationQuality() => default;
-        public string GetTitle() => default;
         public dynamic GetUserPreferenceTextFormat(int p0) => default;
         public object GetUserUnit(int p0) => default;
         public void HideComponent2() { }
@@ -694,9 +585,6 @@ namespace SolidWorks.Interop.sldworks
         public void InsertSketch() { }
         public void IRelease3rdPartyStorage(string stringIn) { }
         public bool IsTessellationValid() => default;
-        public event System.Func<object, int> LightingDialogCreateNotify;
-        public event System.Func<int> LoadFromStorageNotify;
-        public event System.Func<int> LoadFromStorageStoreNotify;
         public void Lock() { }
         public string MaterialIdName { get; set; }
         public dynamic MaterialPropertyValues { get; set; }
@@ -704,37 +592,25 @@ namespace SolidWorks.Interop.sldworks
         public ModelViewManager ModelViewManager { get; set; }
         public bool MultiSelectByRay(double[] rayData, int p1, bool append) => default;
         public void NameView(string viewName) { }
-        public event System.Func<int> NewSelectionNotify;
         public dynamic Parameter(string key) => default;
         public void Paste() { }
-        public bool Save3(int options, ref int err, ref int warn) => default;
         public bool SaveBMP(string fileNameIn, int widthIn, int heightIn) => default;
-        public event System.Func<int> SaveToStorageNotify;
-        public event System.Func<int> SaveToStorageStoreNotify;
         public string SceneName { get; set; }
         public string SceneUserName { get; set; }
-        public SelectionMgr SelectionManager { get; set; }
         public void set_LightSourcePropertyValues(int iD, double[] dis) { }
         public int SetBendState(int p0) => default;
         public int SetFeatureManagerWidth(int width) => default;
         public void SetSaveAsFileName(string fileName) { }
-        public void SetSaveFlag() { }
         public void SetTessellationQuality(int qualityNum) { }
-        public bool ShowConfiguration2(string configurationName) => default;
         public void ShowNamedView2(string modelViewName, int viewId) { }
-        public SketchManager SketchManager { get; set; }
         public void UnLock() { }
-        public event System.Func<int> UserSelectionPostNotify;
-        public event System.Func<int, int> UserSelectionPreNotify;
         public void ViewDisplayHiddengreyed() { }
         public void ViewDisplayHiddenremoved() { }
         public void ViewDisplayShaded() { }
         public void ViewDisplayWireframe() { }
-        public event System.Func<object, int> ViewNewNotify2;
         public void ViewOglShading() { }
         public void ViewRwShading() { }
         public void ViewZoomtofit2() { }
-        public bool Visible { get; set; }
         public void WindowRedraw() { }
     }
     public partial class ModelDocExtension
@@ -751,9 +627,7 @@ namespace SolidWorks.Interop.sldworks
         public bool DeleteDecal(int decalId, bool reassignIdsAndInvalidate) => default;
         public bool DeleteDisplayStateSpecificRenderMaterial(object pw1, object pw2) => default;
         public void DeleteScene() { }
-        public bool DeleteSelection2(int delete) => default;
         public void FinishRecordingUndoObject2(string undoObjectName, bool makeHidden) { }
-        public bool ForceRebuildAll() => default;
         public dynamic get_DisplayStateSpecMaterialPropertyValues(DisplayStateSetting _dss) => default;
         public object GetActivePropertyManagerPage() => default;
         public object GetAdvancedSaveAsOptions(int saveWithReferencesOptions) => default;
@@ -766,10 +640,8 @@ namespace SolidWorks.Interop.sldworks
         public Decal GetDecal(int decalId, string p1) => default;
         public object GetDecals() => default;
         public DisplayStateSetting GetDisplayStateSetting(int p0) => default;
-        public object GetLastFeatureAdded() => default;
         public int GetLicenseType() => default;
         public RenderMaterial GetMaterial(int p0, string name) => default;
-        public dynamic GetModelViews() => default;
         public dynamic GetMotionStudyManager() => default;
         public object GetObjectByPersistReference3(object entityId, out int errorCode) { errorCode = default; return default; }
         public PackAndGo GetPackAndGo() => default;
@@ -780,10 +652,7 @@ namespace SolidWorks.Interop.sldworks
         public object GetRenderStockReferences() => default;
         public void GetSunLightAdvancedPropertyValues(out double haze, out double sunDiameter, out int groundAlbedo, out double skyGamma) { haze = default; sunDiameter = default; groundAlbedo = default; skyGamma = default; }
         public void GetSunLightSourcePropertyValues(out MathVector nd, out double northLatitude, out double eastLongitude, out double timeZone, out string dateTime) { nd = default; northLatitude = default; eastLongitude = default; timeZone = default; dateTime = default; }
-        public double GetUserPreferenceDouble(int p0, int p1) => default;
         public int GetUserPreferenceDoubleValueRange(int p0, ref double defaultValue, ref double min, ref double max) => default;
-        public int GetUserPreferenceInteger(int p0, int p1) => default;
-        public bool GetUserPreferenceToggle(int p0, int p1) => default;
         public bool GetVisibleBox(out MathPoint ul, out MathPoint lr) { ul = default; lr = default; return default; }
         public bool GetWhatsWrong(out object featuresWithErrors, out object errorCodes, out object warningFlags) { featuresWithErrors = default; errorCodes = default; warningFlags = default; return default; }
         public bool HasMaterialPropertyValues() => default;
@@ -793,26 +662,17 @@ namespace SolidWorks.Interop.sldworks
         public bool InsertDeleteFace(int p0) => default;
         public TableAnnotation InsertGeneralTableAnnotation(bool useAnchorPoint, double x, double y, int p3, string tableTemplate, int rows, int columns) => default;
         public int IsSamePersistentID(object entityId1, object entityId2) => default;
-        public int MultiSelect2(object p0, bool append, object p2) => default;
         public int NeedsRebuild2 { get; set; }
-        public bool Rebuild(int p0) => default;
         public void Refresh3DViews() { }
         public int RenameDocument(string newName) => default;
         public bool RunCommand(int commandID, string newTitle) => default;
-        public bool SaveAs(string savePath, int p1, int options, object p3, ref int errors, ref int warnings) => default;
-        public bool SaveAs3(string savePath, int version, int options, ExportPdfData _data, object saveWithReferencesData, ref int errs, ref int warns) => default;
         public bool SaveDeFeaturedFile(string file0) => default;
         public object SavePackAndGo(PackAndGo _packAndGo) => default;
         public void SelectAll() { }
-        public bool SelectByID(string selectionName, string p1, double p2, double p3, double p4, bool append, int p6, object p7) => default;
-        public bool SelectByID2(string name, string type1, double p2, double p3, double p4, bool append, int mark, object p7, int p8) => default;
         public void set_DisplayStateSpecMaterialPropertyValues(DisplayStateSetting _dss, AppearanceSetting[] values) { }
         public void SetSunLightAdvancedPropertyValues(double haze, double sunDiameter, int groundAlbedo, double skyGamma) { }
         public void SetSunLightSourcePropertyValues(MathVector _mathVector, double northLatitude, double eastLongitude, double timeZone, string dateTime) { }
-        public dynamic SetUserPreferenceDouble(int p0, int p1, double value) => default;
-        public bool SetUserPreferenceInteger(int p0, int p1, int value) => default;
         public bool SetUserPreferenceTextFormat(int p0, int p1, TextFormat _textFormat) => default;
-        public bool SetUserPreferenceToggle(int p0, int p1, bool value) => default;
         public void SetVisibleBox(MathPoint _mathPoint, MathPoint _mathPoint1) { }
         public void StartRecordingUndoObject() { }
         public void UpdateRenderMaterialsInSceneGraph(bool p0) { }
@@ -898,13 +758,6 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class PartDoc : ModelDoc2
     {
-        public dynamic ExportFlatPattern(string path, string name, int dxfFlags) => default;
-        public object FeatureByName(string name) => default;
-        public object GetBodies2(int p0, bool visibleOnly) => default;
-        public dynamic GetMaterialPropertyName2(string configName, out string database) { database = default; return default; }
-        public void Highlight(bool enable) { }
-        public bool SaveToFile3(string path, int p1, int p2, bool preserveGeometry, string templatePath, out int errors, out int warnings) { errors = default; warnings = default; return default; }
-        public void SetMaterialPropertyName2(string configName, string databaseName, string materialName) { }
     }
     public partial class PlaneManipulator : Manipulator
     {
@@ -1083,20 +936,14 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class SelectData
     {
-        public int Mark { get; set; }
         public double X { get; set; }
         public double Y { get; set; }
         public double Z { get; set; }
     }
     public partial class SelectionMgr
     {
-        public SelectData CreateSelectData() => default;
         public bool EnableContourSelection { get; set; }
         public dynamic GetSelectByIdSpecification(object p0, out string selectionString, out string objectType, out int type3) { selectionString = default; objectType = default; type3 = default; return default; }
-        public object GetSelectedObject6(int index, int mark) => default;
-        public int GetSelectedObjectCount2(int mark) => default;
-        public object GetSelectedObjectsComponent4(int index, int mark) => default;
-        public int GetSelectedObjectType3(int index, int mark) => default;
         public object GetSelectionPoint2(int index, int mark) => default;
         public void ResumeSelectionList() { }
         public void SuspendSelectionList() { }
@@ -1105,13 +952,11 @@ namespace SolidWorks.Interop.sldworks
     {
         public string CustomPropertyView { get; set; }
         public bool FocusLocked { get; set; }
-        public string GetName() => default;
         public object GetProperties2() => default;
         public void GetSize(ref double width, ref double height) { }
         public dynamic GetTemplateName() => default;
         public object GetViews() => default;
         public dynamic ReturnTableAnnotations() => default;
-        public void SetName(string value) { }
         public void SetProperties2(int p0, int p1, double scale1, double scale2, bool firstAngle, double width, double height, bool sameCustomProperties) { }
         public void SetScale(double value, double p1, bool p2, bool p3) { }
         public bool SetZoneSizeDistribution(int p0, int rows, int cols) => default;
@@ -1133,9 +978,6 @@ namespace SolidWorks.Interop.sldworks
         public dynamic GetReferenceEntity(ref int refEntityType) => default;
         public dynamic GetSketchContours() => default;
         public object GetSketchRegions() => default;
-        public dynamic GetSketchSegments() => default;
-        public bool Is3D() => default;
-        public MathTransform ModelToSketchTransform { get; set; }
     }
     public partial class SketchArc : SketchSegment
     {
@@ -1154,32 +996,18 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class SketchLine : SketchSegment
     {
-        public object GetEndPoint2() => default;
-        public object GetStartPoint2() => default;
     }
     public partial class SketchManager
     {
-        public dynamic ActiveSketch { get; set; }
-        public bool AddToDB { get; set; }
         public object CreateArc(double x, double y, double z, double x3, double y4, double z5, double x6, double y7, double z8, short direction) => default;
         public object CreateCircle(double x, double y, double z, double x3, double y4, double z5) => default;
         public object CreateCircleByRadius(double x, double y, double z, double radius) => default;
         public object CreateCornerRectangle(double x, double y, int p2, double x3, double y4, int p5) => default;
-        public dynamic CreateLine(double x, double y, double z, double x3, double y4, double z5) => default;
-        public SketchPoint CreatePoint(double x, double y, double z) => default;
         public bool CreateSketchPlane(int p0, int p1, int p2) => default;
-        public bool DisplayWhenAdded { get; set; }
-        public void Insert3DSketch(bool p0) { }
-        public void InsertSketch(bool updateEditRebuild) { }
         public object PerimeterCircle(double x, double y, double x2, double y3, double x4, double y5) => default;
     }
     public partial class SketchPoint : Entity
     {
-        public object GetID() => default;
-        public Sketch GetSketch() => default;
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Z { get; set; }
     }
     public partial class SketchRegion
     {
@@ -1189,45 +1017,11 @@ namespace SolidWorks.Interop.sldworks
     public partial class SketchSegment : ISketchSegment
     {
         public dynamic GetCurve() => default;
-        public object GetID() => default;
-        public double GetLength() => default;
-        public Sketch GetSketch() => default;
-        public string Layer { get; set; }
     }
     public partial class SldWorks
     {
-        public object ActivateDoc3(string path, bool e, int docOption, ref int err) => default;
-        public ModelDoc2 ActiveDoc { get; set; }
-        public event System.Func<int> ActiveDocChangeNotify;
-        public event System.Func<int> ActiveModelDocChangeNotify;
-        public dynamic CloseDoc(object path) => default;
         public void Command(int p0, string[] p1) { }
-        public bool CommandInProgress { get; set; }
-        public event System.Func<int> DestroyNotify;
-        public event System.Func<string, string, int> DocumentLoadNotify2;
-        public event System.Func<object, int, string, int> FileNewNotify2;
-        public event System.Func<string, int> FileOpenPostNotify;
-        public dynamic Frame() => default;
-        public object GetAddInObject(string p0) => default;
-        public string GetDataFolder(bool p0) => default;
-        public object GetExportFileData(int p0) => default;
-        public object GetFirstDocument() => default;
-        public object GetImportFileData(string fileName) => default;
-        public int GetLatestSupportedFileVersion() => default;
-        public MathUtility GetMathUtility() => default;
-        public Modeler GetModeler() => default;
-        public int GetUserPreferenceIntegerValue(int p0) => default;
-        public string GetUserPreferenceStringValue(int p0) => default;
-        public bool GetUserPreferenceToggle(int p0) => default;
-        public bool GetUserProgressBar(out dynamic bar) { bar = default; return default; }
-        public int IsSame(object thisObj, object otherObj) => default;
         public object NewDocument(string templateName, int paperSize, int p2, int p3) => default;
-        public event System.Func<int> OnIdleNotify;
-        public ModelDoc2 OpenDoc6(string path, int docType, int docOption, string configurationName, ref int err, ref int warn) => default;
-        public dynamic QuitDoc(object path) => default;
-        public void SetUserPreferenceIntegerValue(int p0, int value) { }
-        public void SetUserPreferenceToggle(int p0, bool value) { }
-        public bool Visible { get; set; }
     }
     public partial class SolidWorksUtilities
     {
@@ -1362,10 +1156,6 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class UserProgressBar
     {
-        public bool End() => default;
-        public bool Start(int min, int max, string title) => default;
-        public int UpdateProgress(int position) => default;
-        public bool UpdateTitle(string title) => default;
     }
     public partial class UserUnit
     {
@@ -1373,7 +1163,6 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class Vertex : Entity
     {
-        public object GetPoint() => default;
     }
     public partial class View
     {
@@ -1417,46 +1206,29 @@ namespace SolidWorks.Interop.sldworks
 }
 namespace SolidWorks.Interop.swconst
 {
-    public enum swBodyType_e { swAllBodies, swSolidBody }
-    public enum swComponentSuppressionState_e { swComponentResolved, swComponentFullyResolved }
-    public enum swComponentVisibilityState_e { swComponentVisible }
     public enum swConstraintType_e { swConstraintType_COINCIDENT }
-    public enum swCustomInfoAddResult_e { swCustomInfoAddResult_AddedOrChanged }
-    public enum swCustomInfoGetResult_e { swCustomInfoGetResult_NotPresent }
-    public enum swCustomInfoType_e { swCustomInfoText, swCustomInfoDouble, swCustomInfoYesOrNo, swCustomInfoNumber, swCustomInfoDate, swCustomInfoUnknown }
-    public enum swCustomPropertyAddOption_e { swCustomPropertyDeleteAndAdd }
     public enum swDeleteSelectionOptions_e { swDelete_Absorbed, swDelete_Children }
     public enum swDestroyNotifyType_e { swDestroyNotifyDestroy }
     public enum swDisplayStateOpts_e { swSpecifyDisplayState, swThisDisplayState }
-    public enum swDocumentTypes_e { swDocASSEMBLY, swDocPART, swDocDRAWING, swDocNONE }
     public enum swDwgPaperSizes_e {  }
     public enum swDwgTemplates_e {  }
     public enum swEndConditions_e { swEndCondBlind }
     public enum swExportDataFileType_e { swExportPdfData }
     public enum swFeatureEditStatus_e { swFeatureEdit_InEditing, swFeatureEdit_NonEditable }
     public enum swFeatureError_e {  }
-    public enum swFeatureSuppressionAction_e { swSuppressFeature, swUnSuppressFeature }
-    public enum swFileLoadError_e {  }
-    public enum swFileLoadWarning_e { swFileLoadWarning_AlreadyOpen, swFileLoadWarning_ReadOnly, swFileLoadWarning_NeedsRegen }
-    public enum swFileSaveError_e {  }
     public enum swFileSaveWarning_e {  }
     public enum swHlrQuality_e { swPreciseHlr, swFastHlr }
     public enum swInConfigurationOpts_e { swThisConfiguration, swAllConfiguration, swSpecifyConfiguration }
     public enum swManipulatorType_e { swTriadManipulator, swDragArrowManipulator, swPlaneManipulator }
     public enum swMouseEventFlags_e { swMouseMove, swLeftDown, swLeftUp, swDoubleClick, swClick, swMouseEventFlagsSelectComponentsFilter }
     public enum swNeedRebuild_e { swNeedRebuild_False }
-    public enum swObjectEquality { swObjectSame }
-    public enum swOpenDocOptions_e { swOpenDocOptions_Silent, swOpenDocOptions_ReadOnly }
     public enum swRefPlaneReferenceConstraints_e { swRefPlaneReferenceConstraint_Angle, swRefPlaneReferenceConstraint_OptionFlip }
-    public enum swSaveAsOptions_e { swSaveAsOptions_Silent, swSaveAsOptions_Copy }
     public enum swSaveAsVersion_e { swSaveAsCurrentVersion }
     public enum swSelectOption_e { swSelectOptionDefault }
-    public enum swSelectType_e { swSelDATUMPLANES, swSelVERTICES, swSelEDGES, swSelEXTSKETCHPOINTS, swSelBODYFEATURES, swSelFACES }
     public enum swSetValueInConfiguration_e { swSetValue_InThisConfiguration }
     public enum swSetValueReturnStatus_e { swSetValue_Successful }
     public enum swSketchCheckFeatureProfileUsage_e {  }
     public enum swSketchCheckFeatureStatus_e {  }
-    public enum swSketchSegments_e { swSketchLINE, swSketchARC }
     public enum swStandardViews_e { swFrontView }
     public enum swThinWallSideType_e { swThinWallMidPlane }
     public enum swUserPreferenceDoubleValue_e { swDetailingArrowWidth, swDetailingArrowLength, swDetailingArrowHeight }
@@ -1490,7 +1262,6 @@ namespace SolidWorks.Interop.swdocumentmgr
     }
     public partial class SwDMClassFactoryClass
     {
-        public object GetApplication(string license_key) => default;
     }
     public partial class SwDMComponent9
     {

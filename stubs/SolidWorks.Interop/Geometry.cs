@@ -1,26 +1,194 @@
-// Stands in for the CAD host's geometry (SolidWorks.Interop.sldworks): entities, bodies, faces, edges, vertices.
+// Stands in for the CAD host's geometry (SolidWorks.Interop.sldworks): entities that can be selected, bodies
+// (name, visible, solid or sheet, box, faces, edges, vertices with coordinates), components, and the math
+// utility's points, vectors and transforms (computed for real). There is no geometry kernel.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SolidWorks.Interop.swconst;
+
 namespace SolidWorks.Interop.sldworks
 {
     public partial class Entity
     {
-        /// <summary>The entity type (the host's select-type number).</summary>
-        public new int GetType() => 0;
-    }
+        /// <summary>The document the entity belongs to.</summary>
+        public ModelDoc2 Document { get; set; }
+        internal virtual swSelectType_e SelectType => swSelectType_e.swSelNOTHING;
 
-    public partial class IBody2
-    {
-        /// <summary>0 solid, 1 sheet.</summary>
-        public new int GetType() => 0;
-    }
+        /// <summary>The entity type, as the host's select-type number.</summary>
+        public new int GetType() => (int)SelectType;
+        public string ModelName { get; set; }
+        public bool IsSafe { get; set; } = true;
 
-    public partial class ISketchSegment
-    {
-        /// <summary>0 line, 1 arc.</summary>
-        public new int GetType() => 0;
+        public bool Select4(bool append, SelectData data, bool callout = false) => Document?.SelectionManager.Add(this, append, data?.Mark ?? 0) ?? false;
+        public bool DeSelect() => Document?.SelectionManager.Remove(this) ?? false;
+        public virtual object GetComponent() => null;
     }
 
     public partial class IParameter
     {
         public new int GetType() => 0;
+    }
+
+    public partial class Face { internal override swSelectType_e SelectType => swSelectType_e.swSelFACES; }
+
+    public partial class Face2
+    {
+        public Body2 Body { get; set; }
+        public List<Edge> Edges { get; } = new List<Edge>();
+        public double Area { get; set; }
+        public dynamic GetBody() => Body;
+        public object GetEdges() => Edges.Cast<object>().ToArray();
+        public double GetArea() => Area;
+    }
+
+    public partial class Edge
+    {
+        internal override swSelectType_e SelectType => swSelectType_e.swSelEDGES;
+        public Vertex Start { get; set; }
+        public Vertex End { get; set; }
+        public object GetStartVertex() => Start;
+        public object GetEndVertex() => End;
+    }
+
+    public partial class Vertex
+    {
+        internal override swSelectType_e SelectType => swSelectType_e.swSelVERTICES;
+        public double[] Point { get; set; } = new double[3];
+        public object GetPoint() => Point;
+    }
+
+    public partial class IBody2
+    {
+        internal override swSelectType_e SelectType => IsSolid ? swSelectType_e.swSelSOLIDBODIES : swSelectType_e.swSelSURFACEBODIES;
+        public bool IsSolid { get; set; } = true;
+
+        /// <summary>0 solid, 1 sheet (the host's body types).</summary>
+        public new int GetType() => (int)(IsSolid ? swBodyType_e.swSolidBody : swBodyType_e.swSheetBody);
+    }
+
+    public partial class Body2
+    {
+        public string Name { get; set; }
+        public bool Visible { get; set; } = true;
+        /// <summary>x, y, z of the low corner, then of the high corner.</summary>
+        public double[] Box { get; set; }
+        public List<Face2> Faces { get; } = new List<Face2>();
+
+        public dynamic GetBodyBox() => Box == null ? null : (double[])Box.Clone();
+        public object GetFaces() => Faces.Cast<object>().ToArray();
+        public object GetEdges() => Faces.SelectMany(f => f.Edges).Distinct().Cast<object>().ToArray();
+        public object GetVertices() => Faces.SelectMany(f => f.Edges).SelectMany(e => new[] { e.Start, e.End }).Where(v => v != null).Distinct().Cast<object>().ToArray();
+        public bool HideBody(bool hide) { Visible = !hide; return true; }
+
+        /// <summary>The box's volume and its faces' area: centre x, y, z, volume, area, mass (density given).</summary>
+        public object GetMassProperties(double density)
+        {
+            var b = Box ?? new double[6];
+            double dx = b[3] - b[0], dy = b[4] - b[1], dz = b[5] - b[2];
+            double volume = IsSolid ? dx * dy * dz : 0;
+            return new[] { (b[0] + b[3]) / 2, (b[1] + b[4]) / 2, (b[2] + b[5]) / 2, volume, IsSolid ? 2 * (dx * dy + dy * dz + dz * dx) : Faces.Sum(f => f.Area), volume * density };
+        }
+    }
+
+    public partial class Component
+    {
+        internal override swSelectType_e SelectType => swSelectType_e.swSelCOMPONENTS;
+    }
+
+    /// <summary>A component: the document it places, in a referenced configuration, with its children.</summary>
+    public partial class Component2
+    {
+        internal string BaseName;
+        internal ModelDoc2 ModelDoc;
+        internal string Path = "";
+
+        public string Name2 { get; set; }
+        public string ReferencedConfiguration { get; set; }
+        public bool Fixed { get; set; }
+        public bool Suppressed { get; set; }
+        /// <summary>1 visible, 0 hidden.</summary>
+        public int Visible { get; set; } = (int)swComponentVisibilityState_e.swComponentVisible;
+        public Component2 Parent { get; internal set; }
+        public List<Component2> Children { get; } = new List<Component2>();
+
+        public string GetPathName() => Path;
+        public dynamic GetModelDoc2() => ModelDoc;
+        public object GetChildren() => Children.Cast<object>().ToArray();
+        public dynamic GetParent() => Parent;
+        public bool IsFixed() => Fixed;
+        public bool IsSuppressed() => Suppressed;
+        public int GetSuppression() => (int)(Suppressed ? swComponentSuppressionState_e.swComponentSuppressed : swComponentSuppressionState_e.swComponentFullyResolved);
+        public int SetSuppression2(int state) { Suppressed = state == (int)swComponentSuppressionState_e.swComponentSuppressed; return 1; }
+        public int GetID() => (Document as AssemblyDoc) == null ? 0 : Array.IndexOf((object[])((AssemblyDoc)Document).GetComponents(false), this) + 1;
+        public override object GetComponent() => this;
+        public Feature FirstFeature() => ModelDoc?.FirstFeature();
+
+        public object GetBodies3(int type, out object bodiesInfo)
+        {
+            bodiesInfo = null;
+            return (ModelDoc as PartDoc)?.GetBodies2(type, false);
+        }
+    }
+
+    public partial class MathUtility
+    {
+        public MathPoint CreatePoint(double[] point) => new MathPoint { ArrayData = (double[])point.Clone() };
+        public MathVector CreateVector(double[] vector) => new MathVector { ArrayData = (double[])vector.Clone() };
+
+        /// <summary>16 values: rotation rows 0-8, translation 9-11, scale 12.</summary>
+        public MathTransform CreateTransform(double[] transform) => new MathTransform { ArrayData = (double[])transform.Clone() };
+    }
+
+    public partial class MathPoint
+    {
+        public dynamic ArrayData { get; set; } = new double[3];
+
+        public MathPoint MultiplyTransform(MathTransform transform)
+        {
+            double[] p = ArrayData, t = transform.ArrayData;
+            var r = new double[3];
+            for (int j = 0; j < 3; j++)
+                r[j] = (p[0] * t[j] + p[1] * t[3 + j] + p[2] * t[6 + j]) * t[12] + t[9 + j];
+            return new MathPoint { ArrayData = r };
+        }
+    }
+
+    public partial class MathVector
+    {
+        public dynamic ArrayData { get; set; } = new double[3];
+    }
+
+    public partial class MathTransform
+    {
+        public dynamic ArrayData { get; set; } = new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0 };
+
+        /// <summary>This transform followed by the other.</summary>
+        public dynamic Multiply(MathTransform other)
+        {
+            double[] a = ArrayData, b = other.ArrayData;
+            var r = new double[16];
+            for (int i = 0; i < 3; i++)
+                for (int j = 0; j < 3; j++)
+                    r[i * 3 + j] = a[i * 3] * b[j] + a[i * 3 + 1] * b[3 + j] + a[i * 3 + 2] * b[6 + j];
+            for (int j = 0; j < 3; j++)
+                r[9 + j] = (a[9] * b[j] + a[10] * b[3 + j] + a[11] * b[6 + j]) * b[12] + b[9 + j];
+            r[12] = a[12] * b[12];
+            return new MathTransform { ArrayData = r };
+        }
+
+        /// <summary>The inverse of a rotation with scale and translation.</summary>
+        public MathTransform Inverse()
+        {
+            double[] a = ArrayData;
+            var r = new double[16];
+            double s = a[12] == 0 ? 1 : 1 / a[12];
+            for (int i = 0; i < 3; i++)
+                for (int j = 0; j < 3; j++)
+                    r[i * 3 + j] = a[j * 3 + i];
+            for (int j = 0; j < 3; j++)
+                r[9 + j] = -(a[9] * r[j] + a[10] * r[3 + j] + a[11] * r[6 + j]) * s;
+            r[12] = s;
+            return new MathTransform { ArrayData = r };
+        }
     }
 }

@@ -1,0 +1,208 @@
+// Stands in for the CAD application (SolidWorks.Interop.sldworks): an in-memory host with its open documents
+// and the active one, user preferences, the progress bar, the math utility and the application events.
+// It is no CAD system: documents hold plain data (see Documents.cs) and nothing is computed from geometry.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using SolidWorks.Interop.swconst;
+
+namespace SolidWorks.Interop.sldworks
+{
+    public partial class SldWorks
+    {
+        readonly Dictionary<(Type, int), object> _preferences = new Dictionary<(Type, int), object>();
+        readonly MathUtility _mathUtility = new MathUtility();
+        readonly Frame _frame = new Frame();
+        int _newDocuments;
+
+        /// <summary>The open documents, in the order they were opened.</summary>
+        public List<ModelDoc2> Documents { get; } = new List<ModelDoc2>();
+
+        /// <summary>Loaded add-ins by name; none is loaded unless a caller adds one.</summary>
+        public Dictionary<string, object> AddIns { get; } = new Dictionary<string, object>();
+
+        /// <summary>The status bar's progress bar, which keeps what was last shown on it.</summary>
+        public UserProgressBar ProgressBar { get; } = new UserProgressBar();
+
+        public ModelDoc2 ActiveDoc { get; private set; }
+        public bool CommandInProgress { get; set; }
+        public bool Visible { get; set; } = true;
+
+        public event Func<int> ActiveDocChangeNotify;
+        public event Func<int> ActiveModelDocChangeNotify;
+        public event Func<int> DestroyNotify;
+        public event Func<int> OnIdleNotify;
+        public event Func<string, string, int> DocumentLoadNotify2;
+        public event Func<object, int, string, int> FileNewNotify2;
+        public event Func<string, int> FileOpenPostNotify;
+
+        /// <summary>Opens a document built in memory and makes it the active one.</summary>
+        public T AddDocument<T>(T doc) where T : ModelDoc2
+        {
+            doc.App = this;
+            if (!Documents.Contains(doc))
+                Documents.Add(doc);
+            Activate(doc);
+            return doc;
+        }
+
+        void Activate(ModelDoc2 doc)
+        {
+            if (ActiveDoc == doc)
+                return;
+            ActiveDoc = doc;
+            ActiveDocChangeNotify?.Invoke();
+            ActiveModelDocChangeNotify?.Invoke();
+        }
+
+        /// <summary>An open document by path, title, or title without extension.</summary>
+        internal ModelDoc2 Find(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return null;
+            bool Same(string a) => string.Equals(a, name, StringComparison.OrdinalIgnoreCase);
+            return Documents.FirstOrDefault(d => Same(d.GetPathName())) ?? Documents.FirstOrDefault(d => Same(d.GetTitle()) || Same(Path.GetFileNameWithoutExtension(d.GetTitle())));
+        }
+
+        public object GetFirstDocument() => Documents.FirstOrDefault();
+
+        internal ModelDoc2 NextDocument(ModelDoc2 doc)
+        {
+            int i = Documents.IndexOf(doc);
+            return i >= 0 && i + 1 < Documents.Count ? Documents[i + 1] : null;
+        }
+
+        /// <summary>
+        /// Opens the stand-in's XML file of a document; an open document is activated and flagged as already open.
+        /// </summary>
+        public ModelDoc2 OpenDoc6(string path, int docType, int options, string configurationName, ref int errors, ref int warnings)
+        {
+            var doc = Find(path);
+            if (doc != null)
+                warnings |= (int)swFileLoadWarning_e.swFileLoadWarning_AlreadyOpen;
+            else if (!File.Exists(path))
+            {
+                errors = (int)swFileLoadError_e.swFileNotFoundError;
+                return null;
+            }
+            else
+            {
+                doc = ModelDoc2.Load(path);
+                if ((options & (int)swOpenDocOptions_e.swOpenDocOptions_ReadOnly) != 0)
+                    warnings |= (int)swFileLoadWarning_e.swFileLoadWarning_ReadOnly;
+            }
+            if (!string.IsNullOrEmpty(configurationName))
+                doc.ShowConfiguration2(configurationName);
+            bool opened = !Documents.Contains(doc);
+            AddDocument(doc);
+            if (opened)
+            {
+                DocumentLoadNotify2?.Invoke(doc.GetTitle(), path);
+                FileOpenPostNotify?.Invoke(path);
+            }
+            return doc;
+        }
+
+        public object ActivateDoc3(string name, bool silent, int options, ref int errors)
+        {
+            var doc = Find(name);
+            if (doc == null)
+                errors = (int)swFileLoadError_e.swFileNotFoundError;
+            else
+                Activate(doc);
+            return doc;
+        }
+
+        public bool CloseDoc(string name)
+        {
+            var doc = Find(name);
+            if (doc == null)
+                return false;
+            Documents.Remove(doc);
+            doc.RaiseDestroy();
+            if (ActiveDoc == doc)
+            {
+                ActiveDoc = null;
+                Activate(Documents.LastOrDefault());
+            }
+            return true;
+        }
+
+        public void QuitDoc(string name) => CloseDoc(name);
+
+        /// <summary>
+        /// A new document; its type follows the template's extension (.drwdot drawing, .asmdot assembly, else part).
+        /// </summary>
+        public object NewDocument(string templateName, int paperSize, double width, double height)
+        {
+            var ext = Path.GetExtension(templateName ?? "").ToLowerInvariant();
+            ModelDoc2 doc = ext == ".drwdot" ? new DrawingDoc() : ext == ".asmdot" ? new AssemblyDoc() : (ModelDoc2)new PartDoc();
+            doc.Title = (doc is DrawingDoc ? "Draw" : doc is AssemblyDoc ? "Assem" : "Part") + (++_newDocuments);
+            AddDocument(doc);
+            FileNewNotify2?.Invoke(doc, doc.GetType(), templateName);
+            return doc;
+        }
+
+        T Preference<T>(int id, T byDefault) => _preferences.TryGetValue((typeof(T), id), out var v) ? (T)v : byDefault;
+        bool SetPreference<T>(int id, T value) { _preferences[(typeof(T), id)] = value; return true; }
+
+        public bool GetUserPreferenceToggle(int id) => Preference(id, false);
+        public bool SetUserPreferenceToggle(int id, bool value) => SetPreference(id, value);
+        public int GetUserPreferenceIntegerValue(int id) => Preference(id, 0);
+        public bool SetUserPreferenceIntegerValue(int id, int value) => SetPreference(id, value);
+        public string GetUserPreferenceStringValue(int id) => Preference(id, "");
+        public bool SetUserPreferenceStringValue(int id, string value) => SetPreference(id, value);
+        public double GetUserPreferenceDoubleValue(int id) => Preference(id, 0.0);
+        public bool SetUserPreferenceDoubleValue(int id, double value) => SetPreference(id, value);
+
+        public bool GetUserProgressBar(out UserProgressBar progressBar)
+        {
+            progressBar = ProgressBar;
+            return true;
+        }
+
+        public MathUtility GetMathUtility() => _mathUtility;
+        public Modeler GetModeler() => new Modeler();
+        public Frame Frame() => _frame;
+        public int IsSame(object a, object b) => (int)(ReferenceEquals(a, b) ? swObjectEquality.swObjectSame : swObjectEquality.swObjectNotSame);
+        public object GetAddInObject(string name) => AddIns.TryGetValue(name, out var addin) ? addin : null;
+        public object GetExportFileData(int type) => new ExportPdfData();
+        public object GetImportFileData(string fileName) => new ImportDxfDwgData();
+        public int GetLatestSupportedFileVersion() => 20000;
+        public bool SetAddinCallbackInfo2(int instance, object addin, int cookie) => true;
+
+        /// <summary>The host's data folder (a folder under the temp folder here).</summary>
+        public string GetDataFolder(bool create)
+        {
+            var path = Path.Combine(Path.GetTempPath(), "CADHost", "data");
+            if (create)
+                Directory.CreateDirectory(path);
+            return path;
+        }
+
+        /// <summary>Tells the idle listeners the host has nothing to do.</summary>
+        public void RaiseIdle() => OnIdleNotify?.Invoke();
+    }
+
+    /// <summary>The main window; there is none here, so its handle is 0.</summary>
+    public partial class Frame
+    {
+        public long GetHWndx64() => 0;
+    }
+
+    /// <summary>Keeps the range, position and title last shown.</summary>
+    public partial class UserProgressBar
+    {
+        public int Minimum { get; private set; }
+        public int Maximum { get; private set; }
+        public int Position { get; private set; }
+        public string Title { get; private set; }
+        public bool Running { get; private set; }
+
+        public bool Start(int min, int max, string title) { Minimum = min; Maximum = max; Position = min; Title = title; Running = true; return true; }
+        public int UpdateProgress(int position) { Position = position; return 0; }
+        public bool UpdateTitle(string title) { Title = title; return true; }
+        public bool End() { Running = false; return true; }
+    }
+}

@@ -1,0 +1,105 @@
+// Stands in for the CAD host's sketches (SolidWorks.Interop.sldworks): a sketch is a feature holding points
+// and segments with coordinates; line lengths are computed from their end points.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SolidWorks.Interop.swconst;
+
+namespace SolidWorks.Interop.sldworks
+{
+    public partial class Sketch
+    {
+        public bool Is3DSketch { get; set; }
+        public List<SketchPoint> Points { get; } = new List<SketchPoint>();
+        public List<SketchSegment> Segments { get; } = new List<SketchSegment>();
+        /// <summary>Model to sketch coordinates (identity: sketch planes are not modelled).</summary>
+        public MathTransform ModelToSketchTransform { get; set; } = new MathTransform();
+
+        public bool Is3D() => Is3DSketch;
+        public dynamic GetSketchPoints2() => Points.Cast<object>().ToArray();
+        public dynamic GetSketchSegments() => Segments.Cast<object>().ToArray();
+
+        internal SketchPoint AddPoint(double x, double y, double z)
+        {
+            var p = new SketchPoint { X = x, Y = y, Z = z, Sketch = this, Document = Document, Id = Points.Count + Segments.Count + 1 };
+            Points.Add(p);
+            return p;
+        }
+    }
+
+    public partial class SketchManager
+    {
+        readonly ModelDoc2 _doc;
+        internal SketchManager(ModelDoc2 doc) { _doc = doc; }
+
+        public Sketch ActiveSketch { get; private set; }
+        public bool AddToDB { get; set; }
+        public bool DisplayWhenAdded { get; set; } = true;
+
+        void Toggle(bool open, bool is3D)
+        {
+            if (!open) { ActiveSketch = null; return; }
+            int n = 1;
+            string baseName = is3D ? "3DSketch" : "Sketch";
+            while (_doc.FeatureByName(baseName + n) != null) n++;
+            ActiveSketch = _doc.AddFeature(new Sketch { Name = baseName + n, TypeName = is3D ? "3DProfileFeature" : "ProfileFeature", Is3DSketch = is3D });
+        }
+
+        /// <summary>true opens a new sketch, false closes the open one.</summary>
+        public void InsertSketch(bool open) => Toggle(open && ActiveSketch == null, false);
+        public void Insert3DSketch(bool open) => Toggle(open && ActiveSketch == null, true);
+
+        public SketchPoint CreatePoint(double x, double y, double z) => ActiveSketch?.AddPoint(x, y, z);
+
+        public SketchSegment CreateLine(double x1, double y1, double z1, double x2, double y2, double z2)
+        {
+            if (ActiveSketch == null)
+                return null;
+            var line = new SketchLine { Sketch = ActiveSketch, Document = _doc, Start = ActiveSketch.AddPoint(x1, y1, z1), End = ActiveSketch.AddPoint(x2, y2, z2) };
+            line.Id = ActiveSketch.Points.Count + ActiveSketch.Segments.Count + 1;
+            ActiveSketch.Segments.Add(line);
+            return line;
+        }
+    }
+
+    public partial class SketchPoint
+    {
+        internal override swSelectType_e SelectType => swSelectType_e.swSelSKETCHPOINTS;
+        internal int Id;
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double Z { get; set; }
+        public Sketch Sketch { get; set; }
+        public Sketch GetSketch() => Sketch;
+        /// <summary>The point's two-part id.</summary>
+        public object GetID() => new[] { 0, Id };
+    }
+
+    public partial class ISketchSegment
+    {
+        internal override swSelectType_e SelectType => swSelectType_e.swSelSKETCHSEGS;
+
+        /// <summary>The host's segment type: 0 line, 1 arc.</summary>
+        public new int GetType() => (int)(this is SketchLine ? swSketchSegments_e.swSketchLINE : swSketchSegments_e.swSketchARC);
+    }
+
+    public partial class SketchSegment
+    {
+        internal int Id;
+        public Sketch Sketch { get; set; }
+        public bool ConstructionGeometry { get; set; }
+        public string Layer { get; set; }
+        public Sketch GetSketch() => Sketch;
+        public object GetID() => new[] { 1, Id };
+        public virtual double GetLength() => 0;
+    }
+
+    public partial class SketchLine
+    {
+        public SketchPoint Start { get; set; }
+        public SketchPoint End { get; set; }
+        public object GetStartPoint2() => Start;
+        public object GetEndPoint2() => End;
+        public override double GetLength() => Math.Sqrt(Math.Pow(End.X - Start.X, 2) + Math.Pow(End.Y - Start.Y, 2) + Math.Pow(End.Z - Start.Z, 2));
+    }
+}
