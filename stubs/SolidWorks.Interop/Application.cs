@@ -206,3 +206,62 @@ namespace SolidWorks.Interop.sldworks
         public bool End() { Running = false; return true; }
     }
 }
+
+// Members the tree calls whose results no job reads: they do nothing and return the default.
+namespace SolidWorks.Interop.sldworks
+{
+    public partial class CommandTab
+    {
+        public bool Active { get; set; }
+        public CommandTabBox AddCommandTabBox() => default;
+        public CommandTabBox AddSeparator(CommandTabBox _commandTabBox, int commandID) => default;
+        public object CommandTabBoxes() => default;
+        public int GetCommandTabBoxCount() => default;
+        public string Name { get; set; }
+        public void RemoveCommandTabBox(CommandTabBox _commandTabBox) { }
+        public bool Visible { get; set; }
+    }
+    public partial class CommandTabBox
+    {
+        public bool AddCommands(int[] commandIDs, int[] textDisplayStyles) => default;
+    }
+    public partial class ExportPdfData
+    {
+        public bool ExportAs3D { get; set; }
+        public object GetSheets() => default;
+        public int GetWhichSheets() => default;
+        public bool SetSheets(int p0, string[] p1) => default;
+        public bool ViewPdfAfterSaving { get; set; }
+    }
+    public partial class Frame
+    {
+        public bool AddMenuPopupIcon3(int docType, int selectType, string hintString, int identifier, string callbackFunction, string callbackUpdateFunction, string customNames, object imageList) => default;
+    }
+    public partial class ImportDxfDwgData
+    {
+        public bool get_AddSketchConstraints(string activeSheetName) => default;
+        public int get_LengthUnit(string activeSheetName) => default;
+        public bool set_AddSketchConstraints(string activeSheetName, bool value) => default;
+        public object set_LengthUnit(string activeSheetName, int p1) => default;
+        public bool SetPosition(string activeSheetName, int positioning, double x, double y) => default;
+    }
+    public partial class Modeler
+    {
+        public Body2 CreateBodyFromBox3(double[] arrayData) => default;
+        public object CreateSphericalSurface2(double[] p0, double[] p1, double[] p2, double radius) => default;
+        public double FindTwoEdgeMaxDeviation(Edge _edge, Edge _edge1) => default;
+        public dynamic Restore(System.Runtime.InteropServices.ComTypes.IStream stream) => default;
+    }
+    public partial class SldWorks
+    {
+        public void Command(int p0, string[] p1) { }
+        public object NewDocument(string templateName, int paperSize, int p2, int p3) => default;
+    }
+    public partial class UserProgressBar
+    {
+    }
+    public partial class UserUnit
+    {
+        public string ConvertToUserUnit(double value, bool p1, bool p2) => default;
+    }
+}

@@ -756,3 +756,261 @@ namespace SolidWorks.Interop.sldworks
         public bool Rebuild(int options) => _doc.EditRebuild3();
     }
 }
+
+// Members the tree calls whose results no job reads: they do nothing and return the default.
+namespace SolidWorks.Interop.sldworks
+{
+    public partial class AssemblyDoc : ModelDoc2
+    {
+        public object[] AddComponents3(string[] names, double[] transforms, string[] coordSystemNames) => default;
+    }
+    public partial class Attribute
+    {
+        public bool Delete(bool buildTree) => default;
+        public dynamic GetBody() => default;
+        public dynamic GetEntity2() => default;
+        public string GetName() => default;
+        public object GetParameter(string nameIn) => default;
+        public Component2 IGetComponent2() => default;
+    }
+    public partial class AttributeDef
+    {
+        public bool AddParameter(string nameIn, int type1, double defaultValue, int p3) => default;
+        public object CreateInstance5(ModelDoc2 _modelDoc, object p1, string nameIn, int options, int configurationOption) => default;
+        public bool Register() => default;
+    }
+    public partial class Configuration
+    {
+        public bool AddRebuildSaveMark { get; set; }
+        public bool ApplyDisplayState(string name) => default;
+        public int ChildComponentDisplayInBOM { get; set; }
+        public bool CreateDisplayState(string name) => default;
+        public bool DeleteDisplayState(string name) => default;
+        public double[] GetDisplayStateProperties(string dsName) => default;
+        public object GetDisplayStates() => default;
+        public void GetParameters(out object keys, out object values) { keys = default; values = default; }
+        public dynamic GetRootComponent3(bool p0) => default;
+        public dynamic GetScene() => default;
+        public bool LargeDesignReviewMark { get; set; }
+        public bool RenameDisplayState(string oldDS, string newDS) => default;
+        public void SetParameters(ref object k, ref object v) { }
+    }
+    public partial class ConfigurationManager
+    {
+        public bool GetConfigurationParams(string confName, out object o1, out object o2) { o1 = default; o2 = default; return default; }
+        public int GetConfigurationParamsCount(string confName) => default;
+        public bool SetConfigurationParams(string confName, ref object keys, ref object values) => default;
+    }
+    public partial class CustomPropertyManager
+    {
+    }
+    public partial class DesignTable
+    {
+        public bool Attach() => default;
+        public bool AutoAddNewConfigs { get; set; }
+        public bool AutoAddNewParams { get; set; }
+        public void Detach() { }
+        public dynamic EditTable2(bool newWindow) => default;
+        public string GetEntryText(int row, int col) => default;
+        public object GetEntryValue(int row, int col) => default;
+        public string GetTitle() => default;
+        public int GetTotalColumnCount() => default;
+        public int GetTotalRowCount() => default;
+        public bool IsActive() => default;
+        public bool SaveAsExcelFile(string outputPath) => default;
+        public dynamic UpdateTable(int forceUpdate, bool p1) => default;
+    }
+    public partial class EquationMgr
+    {
+        public void Delete(int i) { }
+        public void EvaluateAll() { }
+        public bool get_Disabled(int i) => default;
+        public string get_Equation(int i) => default;
+        public bool get_GlobalVariable(int i) => default;
+        public int GetConfigurationOption(int i) => default;
+        public int GetCount() => default;
+        public void set_Equation(int index, string fullEquation) { }
+        public int SetEquationAndConfigurationOption(int index, string fullEquation, int configurationOption, string[] configurationNames) => default;
+        public int Status { get; set; }
+        public dynamic Value { get; set; }
+    }
+    public partial class IModelDoc2
+    {
+    }
+    public partial class IParameter
+    {
+        public object GetDoubleValue() => default;
+        public string GetName() => default;
+        public object GetStringValue() => default;
+        public void GetVector(out double x, out double y, out double z) { x = default; y = default; z = default; }
+        public void SetDoubleValue(double val) { }
+        public void SetStringValue(string value) { }
+        public void SetVector(double x, double y, double z) { }
+    }
+    public partial class Mate2
+    {
+    }
+    public partial class MateInPlace
+    {
+    }
+    public partial class ModelDoc2 : IModelDoc2
+    {
+        public dynamic AddConfiguration3(string configurationName, string p1, string p2, int p3) => default;
+        public dynamic AddDiameterDimension2(double x, double y, double z) => default;
+        public dynamic AddDimension2(double x, double y, double z) => default;
+        public dynamic AddHorizontalDimension2(double x, double y, double z) => default;
+        public dynamic AddVerticalDimension2(double x, double y, double z) => default;
+        public void BlankSketch() { }
+        public void CloseFamilyTable() { }
+        public void DeleteLightSource(int iD) { }
+        public void EditCopy() { }
+        public void EditDelete() { }
+        public void EditSketch() { }
+        public bool EditSuppress2() => default;
+        public void EditUndo2(int steps) { }
+        public bool EditUnsuppress2() => default;
+        public object FeatureByPositionReverse(int p0) => default;
+        public dynamic get_LightSourcePropertyValues(int iD) => default;
+        public int GetBendState() => default;
+        public DesignTable GetDesignTable() => default;
+        public string GetEntityName(Entity p0) => default;
+        public EquationMgr GetEquationMgr() => default;
+        public dynamic GetLayerManager() => default;
+        public void GetLightSourceExtProperty(int id, int propertyId) { }
+        public string GetLightSourceName(int iD) => default;
+        public int GetTessellationQuality() => default;
+        public dynamic GetUserPreferenceTextFormat(int p0) => default;
+        public object GetUserUnit(int p0) => default;
+        public void HideComponent2() { }
+        public dynamic IGet3rdPartyStorage(string stringIn, bool isStoring) => default;
+        public void InsertExtendSurface(bool extendLinear, int p1, double distance) { }
+        public object InsertNote(string text) => default;
+        public void InsertSketch() { }
+        public void IRelease3rdPartyStorage(string stringIn) { }
+        public bool IsTessellationValid() => default;
+        public void Lock() { }
+        public string MaterialIdName { get; set; }
+        public dynamic MaterialPropertyValues { get; set; }
+        public string MaterialUserName { get; set; }
+        public ModelViewManager ModelViewManager { get; set; }
+        public bool MultiSelectByRay(double[] rayData, int p1, bool append) => default;
+        public void NameView(string viewName) { }
+        public dynamic Parameter(string key) => default;
+        public void Paste() { }
+        public bool SaveBMP(string fileNameIn, int widthIn, int heightIn) => default;
+        public string SceneName { get; set; }
+        public string SceneUserName { get; set; }
+        public void set_LightSourcePropertyValues(int iD, double[] dis) { }
+        public int SetBendState(int p0) => default;
+        public int SetFeatureManagerWidth(int width) => default;
+        public void SetSaveAsFileName(string fileName) { }
+        public void SetTessellationQuality(int qualityNum) { }
+        public void ShowNamedView2(string modelViewName, int viewId) { }
+        public void UnLock() { }
+        public void ViewDisplayHiddengreyed() { }
+        public void ViewDisplayHiddenremoved() { }
+        public void ViewDisplayShaded() { }
+        public void ViewDisplayWireframe() { }
+        public void ViewOglShading() { }
+        public void ViewRwShading() { }
+        public void ViewZoomtofit2() { }
+        public void WindowRedraw() { }
+    }
+    public partial class ModelDocExtension
+    {
+        public dynamic AddComment(string comment) => default;
+        public bool AddDecal(Decal rawDecal, out int pw1) { pw1 = default; return default; }
+        public bool AddDisplayStateSpecificRenderMaterial(RenderMaterial _rm, int displayStateOpts, string[] dss, out int pw1, out int pw2) { pw1 = default; pw2 = default; return default; }
+        public bool AlignDimensions(int p0, double spaceValue) => default;
+        public Decal CreateDecal() => default;
+        public dynamic CreateMassProperty() => default;
+        public RenderMaterial CreateRenderMaterial(string p2mPath) => default;
+        public dynamic CreateTexture(string fileName, double scale, double angle, bool blend) => default;
+        public bool DeleteAllDecals() => default;
+        public bool DeleteDecal(int decalId, bool reassignIdsAndInvalidate) => default;
+        public bool DeleteDisplayStateSpecificRenderMaterial(object pw1, object pw2) => default;
+        public void DeleteScene() { }
+        public void FinishRecordingUndoObject2(string undoObjectName, bool makeHidden) { }
+        public dynamic get_DisplayStateSpecMaterialPropertyValues(DisplayStateSetting _dss) => default;
+        public object GetActivePropertyManagerPage() => default;
+        public object GetAdvancedSaveAsOptions(int saveWithReferencesOptions) => default;
+        public AppearanceSetting GetAppearanceSetting() => default;
+        public Camera GetCameraById(int i) => default;
+        public int GetCameraCount() => default;
+        public Camera GetCameraDefinition() => default;
+        public object GetCorresponding(object p0) => default;
+        public object GetCorrespondingEntity(object p0) => default;
+        public Decal GetDecal(int decalId, string p1) => default;
+        public object GetDecals() => default;
+        public DisplayStateSetting GetDisplayStateSetting(int p0) => default;
+        public int GetLicenseType() => default;
+        public RenderMaterial GetMaterial(int p0, string name) => default;
+        public dynamic GetMotionStudyManager() => default;
+        public object GetObjectByPersistReference3(object entityId, out int errorCode) { errorCode = default; return default; }
+        public PackAndGo GetPackAndGo() => default;
+        public object GetPersistReference3(object swObject11) => default;
+        public object GetRenderCustomReferences() => default;
+        public dynamic GetRenderMaterials2(int namedView, string[] arr) => default;
+        public int GetRenderMaterialsCount2(int namedView, string[] arr) => default;
+        public object GetRenderStockReferences() => default;
+        public void GetSunLightAdvancedPropertyValues(out double haze, out double sunDiameter, out int groundAlbedo, out double skyGamma) { haze = default; sunDiameter = default; groundAlbedo = default; skyGamma = default; }
+        public void GetSunLightSourcePropertyValues(out MathVector nd, out double northLatitude, out double eastLongitude, out double timeZone, out string dateTime) { nd = default; northLatitude = default; eastLongitude = default; timeZone = default; dateTime = default; }
+        public int GetUserPreferenceDoubleValueRange(int p0, ref double defaultValue, ref double min, ref double max) => default;
+        public bool GetVisibleBox(out MathPoint ul, out MathPoint lr) { ul = default; lr = default; return default; }
+        public bool GetWhatsWrong(out object featuresWithErrors, out object errorCodes, out object warningFlags) { featuresWithErrors = default; errorCodes = default; warningFlags = default; return default; }
+        public bool HasMaterialPropertyValues() => default;
+        public bool HideFeatureManager(bool hide) => default;
+        public BomTableAnnotation InsertBomTable3(string templateName, int posX, int posY, int p3, string configurationName, bool hidden, int p6, bool detailedCutList) => default;
+        public Camera InsertCamera() => default;
+        public bool InsertDeleteFace(int p0) => default;
+        public TableAnnotation InsertGeneralTableAnnotation(bool useAnchorPoint, double x, double y, int p3, string tableTemplate, int rows, int columns) => default;
+        public int IsSamePersistentID(object entityId1, object entityId2) => default;
+        public int NeedsRebuild2 { get; set; }
+        public void Refresh3DViews() { }
+        public int RenameDocument(string newName) => default;
+        public bool RunCommand(int commandID, string newTitle) => default;
+        public bool SaveDeFeaturedFile(string file0) => default;
+        public object SavePackAndGo(PackAndGo _packAndGo) => default;
+        public void SelectAll() { }
+        public void set_DisplayStateSpecMaterialPropertyValues(DisplayStateSetting _dss, AppearanceSetting[] values) { }
+        public void SetSunLightAdvancedPropertyValues(double haze, double sunDiameter, int groundAlbedo, double skyGamma) { }
+        public void SetSunLightSourcePropertyValues(MathVector _mathVector, double northLatitude, double eastLongitude, double timeZone, string dateTime) { }
+        public bool SetUserPreferenceTextFormat(int p0, int p1, TextFormat _textFormat) => default;
+        public void SetVisibleBox(MathPoint _mathPoint, MathPoint _mathPoint1) { }
+        public void StartRecordingUndoObject() { }
+        public void UpdateRenderMaterialsInSceneGraph(bool p0) { }
+        public void ViewZoomToSheet() { }
+    }
+    public partial class PackAndGo
+    {
+        public string AddPrefix { get; set; }
+        public string AddSuffix { get; set; }
+        public bool FlattenToSingleFolder { get; set; }
+        public void GetDocumentNames(out object names) { names = default; }
+        public bool IncludeDrawings { get; set; }
+        public bool IncludeSimulationResults { get; set; }
+        public bool IncludeSuppressed { get; set; }
+        public bool IncludeToolboxComponents { get; set; }
+        public void SetSaveToName(bool overrideNames, string saveToPath) { }
+    }
+    public partial class Parameter : IParameter
+    {
+    }
+    public partial class PartDoc : ModelDoc2
+    {
+    }
+    public partial class SelectData
+    {
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double Z { get; set; }
+    }
+    public partial class SelectionMgr
+    {
+        public bool EnableContourSelection { get; set; }
+        public dynamic GetSelectByIdSpecification(object p0, out string selectionString, out string objectType, out int type3) { selectionString = default; objectType = default; type3 = default; return default; }
+        public object GetSelectionPoint2(int index, int mark) => default;
+        public void ResumeSelectionList() { }
+        public void SuspendSelectionList() { }
+    }
+}

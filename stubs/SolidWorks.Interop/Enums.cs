@@ -30,3 +30,40 @@ namespace SolidWorks.Interop.swconst
         swSelDRAWINGVIEWS = 12, swSelSHEETS = 19, swSelCOMPONENTS = 20, swSelBODYFEATURES = 22, swSelEXTSKETCHPOINTS = 25, swSelSURFACEBODIES = 75, swSelSOLIDBODIES = 76
     }
 }
+
+// Members the tree calls whose results no job reads: they do nothing and return the default.
+namespace SolidWorks.Interop.swconst
+{
+    public enum swConstraintType_e { swConstraintType_COINCIDENT }
+    public enum swDeleteSelectionOptions_e { swDelete_Absorbed, swDelete_Children }
+    public enum swDestroyNotifyType_e { swDestroyNotifyDestroy }
+    public enum swDisplayStateOpts_e { swSpecifyDisplayState, swThisDisplayState }
+    public enum swDwgPaperSizes_e {  }
+    public enum swDwgTemplates_e {  }
+    public enum swEndConditions_e { swEndCondBlind }
+    public enum swExportDataFileType_e { swExportPdfData }
+    public enum swFeatureEditStatus_e { swFeatureEdit_InEditing, swFeatureEdit_NonEditable }
+    public enum swFeatureError_e {  }
+    public enum swFileSaveWarning_e {  }
+    public enum swHlrQuality_e { swPreciseHlr, swFastHlr }
+    public enum swInConfigurationOpts_e { swThisConfiguration, swAllConfiguration, swSpecifyConfiguration }
+    public enum swManipulatorType_e { swTriadManipulator, swDragArrowManipulator, swPlaneManipulator }
+    public enum swMouseEventFlags_e { swMouseMove, swLeftDown, swLeftUp, swDoubleClick, swClick, swMouseEventFlagsSelectComponentsFilter }
+    public enum swNeedRebuild_e { swNeedRebuild_False }
+    public enum swRefPlaneReferenceConstraints_e { swRefPlaneReferenceConstraint_Angle, swRefPlaneReferenceConstraint_OptionFlip }
+    public enum swSaveAsVersion_e { swSaveAsCurrentVersion }
+    public enum swSelectOption_e { swSelectOptionDefault }
+    public enum swSetValueInConfiguration_e { swSetValue_InThisConfiguration }
+    public enum swSetValueReturnStatus_e { swSetValue_Successful }
+    public enum swSketchCheckFeatureProfileUsage_e {  }
+    public enum swSketchCheckFeatureStatus_e {  }
+    public enum swStandardViews_e { swFrontView }
+    public enum swThinWallSideType_e { swThinWallMidPlane }
+    public enum swUserPreferenceDoubleValue_e { swDetailingArrowWidth, swDetailingArrowLength, swDetailingArrowHeight }
+    public enum swUserPreferenceOption_e { swDetailingNoOptionSpecified }
+    public enum swUserPreferenceStringValue_e { swDefaultTemplatePart, swDefaultTemplateAssembly, swDefaultTemplateDrawing }
+    public enum swUserPreferenceToggle_e { swImageQualityApplyToAllReferencedPartDocs, swViewDisplayHideAllTypes }
+    public enum swViewDisplayMode_e { swViewDisplayMode_Wireframe, swViewDisplayMode_HiddenLinesRemoved, swViewDisplayMode_HiddenLinesGrayed, swViewDisplayMode_Shaded, swViewDisplayMode_ShadedWithEdges, swViewDisplayMode_ShadedCurvatureOn, swViewDisplayMode_ShadedCurvatureOFF, swViewDisplayMode_StripesOn, swViewDisplayMode_StripesOff, swViewDisplayMode_PerspectiveOn, swViewDisplayMode_PerspectiveOff, swViewDisplayMode_Faceted, swViewDisplayMode_IntegratedPreview }
+    public enum swVisibilityState_e { swVisibilityStateShown }
+    public enum swWindowState_e { swWindowNormal, swWindowMinimized, swWindowMaximized }
+}

@@ -118,3 +118,168 @@ namespace SolidWorks.Interop.sldworks
         }
     }
 }
+
+// Members the tree calls whose results no job reads: they do nothing and return the default.
+namespace SolidWorks.Interop.sldworks
+{
+    public partial class BodyFolder
+    {
+        public dynamic GetBodies() => default;
+        public int GetBodyCount() => default;
+        public int GetCutListType() => default;
+        public Feature GetFeature() => default;
+        public int Type { get; set; }
+        public bool UpdateCutList() => default;
+    }
+    public partial class BomFeature
+    {
+        public string Configuration { get; set; }
+        public bool FollowAssemblyOrder2 { get; set; }
+    }
+    public partial class DimPatternFeatureData
+    {
+        public bool AccessSelections(ModelDoc2 _modelDoc, Component2 p1) => default;
+        public bool AddDimension() => default;
+        public bool AddInstanceAt(bool p0, int p1) => default;
+        public bool DeleteDimension(string controllingDimension) => default;
+        public bool DeleteInstanceAt(int ix) => default;
+        public void ExportToExcel(string path, bool p1) { }
+        public int GetControllingDimensionCount() => default;
+        public string GetControllingDimensionName(int controllingDimIndex) => default;
+        public int GetInstanceCount() => default;
+        public string GetInstanceDimensionName(string insName, string cdName) => default;
+        public string GetInstanceNameByIndex(int ix) => default;
+        public void ImportFromExcel(string path) { }
+        public void ReleaseSelectionAccess() { }
+        public void SetInstanceDimensionValue(int ix, string controllingdimension, double value) { }
+    }
+    public partial class Feature : Entity
+    {
+        public CustomPropertyManager CustomPropertyManager { get; set; }
+        public dynamic GetBody() => default;
+        public bool GetBox(ref object boundingBox) => default;
+        public dynamic GetChildren() => default;
+        public int GetEditStatus() => default;
+        public int GetErrorCode2(out bool isWarning) { isWarning = default; return default; }
+        public dynamic GetFirstDisplayDimension() => default;
+        public string GetNameForSelection(out string selectType) { selectType = default; return default; }
+        public dynamic GetNextDisplayDimension(object first) => default;
+        public dynamic GetParents() => default;
+        public bool HasMaterialPropertyValues() => default;
+        public object IsSuppressed2(int p0, string[] configurationNames) => default;
+        public bool ModifyDefinition(object _data, ModelDoc2 _modelDoc, Component2 component) => default;
+        public bool SetSuppression2(int p0, int p1, string[] configurationNames) => default;
+        public int Visible { get; set; }
+    }
+    public partial class FeatureManager
+    {
+        public object CreateDefinition(int p0) => default;
+        public Feature CreateFeature(object _sweepFeatureData) => default;
+        public dynamic CreateSaveBodyFeature(Body2[] p0, string[] p1, string assemblyName, bool p3, bool p4) => default;
+        public bool EnableFeatureTree { get; set; }
+        public bool EnableFeatureTreeWindow { get; set; }
+        public Feature FeatureAdvancedTableDrivenPattern() => default;
+        public Feature FeatureBossThicken(double thickness, int p1, int faceIndex, bool fillVolume, bool merge, bool useFeatScope, bool useAutoSelect) => default;
+        public Feature FeatureCut3(bool p0, bool p1, bool reverseDirection, int p3, int p4, double depthOfExtrusion, double depthOfExtrusion6, bool p7, bool p8, bool p9, bool p10, double p11, double p12, bool p13, bool p14, bool p15, bool p16, bool p17, bool p18, bool p19, bool p20, bool p21, bool p22, int p23, double p24, bool p25) => default;
+        public Feature FeatureCutThin2(bool p0, bool p1, bool reverseDirection, int p3, int p4, double depthOfCut, double depthOfCut6, bool p7, bool p8, bool p9, bool p10, double p11, double p12, bool p13, bool p14, bool p15, bool p16, double widthOfCut, double p18, double p19, int p20, int p21, bool p22, double p23, bool p24, bool p25, int p26, double p27, bool p28) => default;
+        public Feature FeatureExtrusion3(bool p0, bool p1, bool reverseDirection, int p3, int p4, double depthOfExtrusion, double depthOfExtrusion6, bool p7, bool p8, bool p9, bool p10, double p11, double p12, bool p13, bool p14, bool p15, bool p16, bool p17, bool p18, bool p19, int p20, double p21, bool p22) => default;
+        public Feature FeatureLinearPattern4(int p0, double spacing1, int p2, double spacing2, bool p4, bool p5, object p6, object p7, bool p8, bool p9, bool p10, bool p11, bool p12, bool p13, bool p14, bool p15, bool p16, bool p17, double p18, double p19) => default;
+        public dynamic InsertCombineFeature(int p0, Body2 p1, Body2[] bodies) => default;
+        public dynamic InsertDwgOrDxfFile2(string filePath, ImportDxfDwgData _data) => default;
+        public dynamic InsertMoveCopyBody2(double transX, double transY, double transZ, int p3, double rotPointX, double rotPointY, double rotPointZ, double rotAngleX, double rotAngleY, double rotAngleZ, bool bCopy, int p11) => default;
+        public RefPlane InsertRefPlane(int p0, double angle, int p2, double p3, int p4, double p5) => default;
+        public dynamic InsertScale(short p0, bool p1, double xScale, double yScale, double zScale) => default;
+        public dynamic InsertSewRefSurface(bool useGapFilters, bool tryToFormSolid, bool mergeEntities, double knitTolerance, double maxValueForGapRange) => default;
+        public dynamic InsertSubFolder() => default;
+        public bool InsertVaryInstanceOverride(string dim, int p1, int p2, int direction, int instanceRowIndex, int instanceColumnIndex, double overrideValue) => default;
+        public bool IsNameUsed(int type0, string name) => default;
+        public bool MoveToFolder(string toFeature, string fromFeature, bool isFolder) => default;
+        public dynamic PostIntersect(bool[] intersectionsToExclude, bool merge, bool consume) => default;
+        public object PreIntersect2(bool capPlanar, int regionType) => default;
+        public object PreSplitBody2() => default;
+        public void UpdateFeatureTree() { }
+    }
+    public partial class FlatPatternFolder
+    {
+        public object GetFeature() => default;
+        public object GetFlatPatterns() => default;
+    }
+    public partial class ILight : Feature
+    {
+    }
+    public partial class Light : ILight
+    {
+    }
+    public partial class LocalLinearPatternFeatureData
+    {
+        public bool AccessSelections(ModelDoc2 _modelDoc, Component2 p1) => default;
+        public dynamic SkippedItemArray { get; set; }
+    }
+    public partial class RefPlane : Feature
+    {
+        public object CornerPoints { get; set; }
+    }
+    public partial class RefPoint : Feature
+    {
+        public MathPoint GetRefPoint() => default;
+    }
+    public partial class SheetMetalFeatureData
+    {
+        public void AccessSelections(object p0, object p1) { }
+        public void ReleaseSelectionAccess() { }
+        public double Thickness { get; set; }
+    }
+    public partial class SheetMetalFolder
+    {
+        public object GetFeature() => default;
+        public object GetSheetMetals() => default;
+    }
+    public partial class SweepFeatureData
+    {
+        public bool AdvancedSmoothing { get; set; }
+        public bool AlignWithEndFaces { get; set; }
+        public bool AutoSelect { get; set; }
+        public bool CircularProfile { get; set; }
+        public double CircularProfileDiameter { get; set; }
+        public bool D1ReverseTwistDir { get; set; }
+        public int Direction { get; set; }
+        public short EndTangencyType { get; set; }
+        public bool FeatureScope { get; set; }
+        public bool MaintainTangency { get; set; }
+        public bool Merge { get; set; }
+        public bool MergeSmoothFaces { get; set; }
+        public int PathAlignmentType { get; set; }
+        public void SetTwistAngle(int angle) { }
+        public void SetWallThickness(bool foward, double wallThickness) { }
+        public short StartTangencyType { get; set; }
+        public bool TangentPropagation { get; set; }
+        public bool ThinFeature { get; set; }
+        public short ThinWallType { get; set; }
+        public short TwistControlType { get; set; }
+    }
+    public partial class TabAndSlotFeatureData
+    {
+        public object SelectionAddNewGroup() => default;
+    }
+    public partial class ThickenFeatureData
+    {
+    }
+    public partial class WeldmentCutListFeature
+    {
+        public object GetTableAnnotations() => default;
+    }
+    public partial class TabAndSlotGroupData
+    {
+        public double D1OffsetFromStart { get; set; }
+        public bool Offset { get; set; }
+        public dynamic SelectionSlotFace { get; set; }
+        public Edge SelectionTabEdge { get; set; }
+        public double Spacing { get; set; }
+        public int SpacingNumberOfInstances { get; set; }
+        public dynamic TabFace { get; set; }
+        public int TabHeightType { get; set; }
+        public double TabHeightValue { get; set; }
+        public double TabLength { get; set; }
+        public double TabThickness { get; set; }
+    }
+}

@@ -192,3 +192,158 @@ namespace SolidWorks.Interop.sldworks
         }
     }
 }
+
+// Members the tree calls whose results no job reads: they do nothing and return the default.
+namespace SolidWorks.Interop.sldworks
+{
+    public partial class Body2 : IBody2
+    {
+        public bool ApplyTransform(MathTransform p0) => default;
+        public dynamic Copy2(bool preserveFaceIDs) => default;
+        public bool DisableDisplay { get; set; }
+        public int Display3(object _component, int color, int selectable1) => default;
+        public void DisplayWireFrameXOR(object _partDoc, int color) { }
+        public Body2 ExtendSurface(object edgesToExtend, bool extendLinear, int endCondition, double dist, Vertex vertex, Face face) => default;
+        public bool GetCoincidenceTransform2(Body2 _body, out MathTransform transform) { transform = default; return default; }
+        public int GetFaceCount() => default;
+        public int GetFeatureCount() => default;
+        public object GetFeatures() => default;
+        public dynamic GetFirstFace() => default;
+        public dynamic GetMaterialPropertyName(string configName, out string databaseName) { databaseName = default; return default; }
+        public string GetSelectionId() => default;
+        public object GetTessellation(object p0) => default;
+        public dynamic GetTexture(string configName) => default;
+        public bool HasMaterialPropertyValues() => default;
+        public void Hide(object _component) { }
+        public bool IsSheetMetal() => default;
+        public bool IsTemporaryBody() => default;
+        public double[] MaterialPropertyValues2 { get; set; }
+        public void Save(object stream) { }
+        public bool Select2(bool append, SelectData _selectData) => default;
+        public void SetMaterialProperty(string configName, string fileName, string materialName) { }
+        public bool SetTexture(string configName, Texture _texture) => default;
+    }
+    public partial class BSurfParamData
+    {
+        public int ControlPointColumnCount { get; set; }
+        public int ControlPointRowCount { get; set; }
+        public object GetControlPoints(int j, int i) => default;
+        public dynamic UKnots { get; set; }
+        public dynamic VKnots { get; set; }
+    }
+    public partial class Component : Entity
+    {
+    }
+    public partial class Component2 : Component
+    {
+        public string ComponentReference { get; set; }
+        public dynamic FeatureByName(string featureName) => default;
+        public dynamic GetBody() => default;
+        public object GetBox(bool p0, bool p1) => default;
+        public object GetCorresponding(object p0) => default;
+        public object GetCorrespondingEntity(object input) => default;
+        public dynamic GetDecals() => default;
+        public object GetMates() => default;
+        public dynamic GetReferencedDisplayStates(int p0, string[] assemblyDisplayStateNames) => default;
+        public object GetRenderMaterials2(int p0, object p1) => default;
+        public int GetRenderMaterialsCount2(int p0, string p1) => default;
+        public string GetSelectByIDString() => default;
+        public int GetSuppression2() => default;
+        public bool HasMaterialPropertyValues() => default;
+        public bool IsHidden(bool considerSuppressed) => default;
+        public string ReferencedDisplayState2 { get; set; }
+        public dynamic Transform2 { get; set; }
+    }
+    public partial class Curve
+    {
+        public double[] CircleParams { get; set; }
+        public double GetLength3(double p0, double p1) => default;
+        public bool IsCircle() => default;
+    }
+    public partial class Edge : Entity
+    {
+        public dynamic GetBody() => default;
+        public Curve GetCurve() => default;
+        public object GetCurveParams2() => default;
+        public dynamic GetTwoAdjacentFaces2() => default;
+    }
+    public partial class Entity
+    {
+        public dynamic FindAttribute(AttributeDef _attributeDef, int whichOne) => default;
+    }
+    public partial class Face : Entity
+    {
+    }
+    public partial class Face2 : Face
+    {
+        public int AddPropertyExtension(string value) => default;
+        public dynamic GetAllDecalProperties() => default;
+        public dynamic GetBox() => default;
+        public object GetClosestPointOn(double x, double y, double z) => default;
+        public int GetDecalsCount() => default;
+        public int GetFaceId() => default;
+        public object GetFeature() => default;
+        public int GetFeatureId() => default;
+        public int GetLoopCount() => default;
+        public dynamic GetLoops() => default;
+        public object GetPropertyExtension(int idMinusOne) => default;
+        public Surface GetSurface() => default;
+        public object GetTessNorms() => default;
+        public object GetTessTextures() => default;
+        public int GetTessTriangleCount() => default;
+        public object GetTessTriangles(bool convert = default) => default;
+        public object GetTessTriStripEdges() => default;
+        public object GetTessTriStripNorms() => default;
+        public object GetTessTriStrips(bool convert) => default;
+        public dynamic GetTexture(string configurationName) => default;
+        public dynamic GetUVBounds() => default;
+        public bool HasMaterialPropertyValues() => default;
+        public void Highlight(bool enable) { }
+        public void IGetDecalProperties(Decal p0, ref FaceDecalProperties decalProperties) { }
+        public bool IsSame(Face2 _face) => default;
+        public string MaterialIdName { get; set; }
+        public double[] MaterialPropertyValues { get; set; }
+        public string MaterialUserName { get; set; }
+        public dynamic Normal { get; set; }
+        public double[] ReverseEvaluate(double x, double y, double z) => default;
+    }
+    public partial class IBody2 : Entity
+    {
+    }
+    public partial class Loop2
+    {
+        public dynamic GetEdges() => default;
+        public Loop2 GetNext() => default;
+    }
+    public partial class MathPoint
+    {
+    }
+    public partial class MathTransform
+    {
+    }
+    public partial class MathUtility
+    {
+        public dynamic CreateTransformRotateAxis(MathPoint o1, MathVector o2, double angle) => default;
+    }
+    public partial class MathVector
+    {
+    }
+    public partial class Surface
+    {
+        public object CreateTrimmedSheet5(object trimSheetList, bool p1, double p2) => default;
+        public object GetBSurfParams3(bool p0, bool p1, SurfaceParameterizationData myParamData, double p3, out bool outIsRational) { outIsRational = default; return default; }
+        public object Parameterization2() => default;
+    }
+    public partial class SurfaceParameterizationData
+    {
+        public object UProperties { get; set; }
+        public object VProperties { get; set; }
+    }
+    public partial class Tessellation
+    {
+        public int IGetFaceFacets2(Face2 _face) => default;
+    }
+    public partial class Vertex : Entity
+    {
+    }
+}

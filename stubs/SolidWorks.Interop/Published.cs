@@ -1,5 +1,5 @@
 // Stands in for the CAD host's published interfaces (the ones the add-in implements) and its add-in tools:
-// SolidWorks.Interop.swpublished, SolidWorksTools, SolidWorksTools.File, SolidWorksUtilities.
+// SolidWorks.Interop.swpublished, SolidWorksTools and SolidWorksTools.File.
 using System;
 using System.IO;
 using System.Reflection;

@@ -103,3 +103,58 @@ namespace SolidWorks.Interop.sldworks
         public override double GetLength() => Math.Sqrt(Math.Pow(End.X - Start.X, 2) + Math.Pow(End.Y - Start.Y, 2) + Math.Pow(End.Z - Start.Z, 2));
     }
 }
+
+// Members the tree calls whose results no job reads: they do nothing and return the default.
+namespace SolidWorks.Interop.sldworks
+{
+    public partial class ISketchSegment : Entity
+    {
+        public bool ConstructionGeometry { get; set; }
+    }
+    public partial class Sketch : Feature
+    {
+        public int CheckFeatureUse(int p0, ref int openContoursCount, ref int closedContoursCount) => default;
+        public dynamic GetReferenceEntity(ref int refEntityType) => default;
+        public dynamic GetSketchContours() => default;
+        public object GetSketchRegions() => default;
+    }
+    public partial class SketchArc : SketchSegment
+    {
+        public object GetCenterPoint2() => default;
+        public object GetEndPoint2() => default;
+        public object GetNormalVector() => default;
+        public double GetRadius() => default;
+        public int GetRotationDir() => default;
+        public object GetStartPoint2() => default;
+    }
+    public partial class SketchContour
+    {
+        public dynamic GetSketchSegments() => default;
+        public bool IsClosed() => default;
+        public bool Select2(bool append, SelectData p1) => default;
+    }
+    public partial class SketchLine : SketchSegment
+    {
+    }
+    public partial class SketchManager
+    {
+        public object CreateArc(double x, double y, double z, double x3, double y4, double z5, double x6, double y7, double z8, short direction) => default;
+        public object CreateCircle(double x, double y, double z, double x3, double y4, double z5) => default;
+        public object CreateCircleByRadius(double x, double y, double z, double radius) => default;
+        public object CreateCornerRectangle(double x, double y, int p2, double x3, double y4, int p5) => default;
+        public bool CreateSketchPlane(int p0, int p1, int p2) => default;
+        public object PerimeterCircle(double x, double y, double x2, double y3, double x4, double y5) => default;
+    }
+    public partial class SketchPoint : Entity
+    {
+    }
+    public partial class SketchRegion
+    {
+        public Loop2 GetFirstLoop() => default;
+        public bool Select2(bool append, SelectData p1) => default;
+    }
+    public partial class SketchSegment : ISketchSegment
+    {
+        public dynamic GetCurve() => default;
+    }
+}
