@@ -51,7 +51,7 @@ namespace dordeza
             {
                 // Product, CompanyShort and Version return an empty string when the attribute is
                 // missing from the assembly.
-                var t = Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyProductAttribute), false) as AssemblyProductAttribute;
+                var t = System.Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyProductAttribute), false) as AssemblyProductAttribute;
                 if (t == null)
                 {
                     return "";
@@ -65,7 +65,7 @@ namespace dordeza
         {
             get
             {
-                var t = Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyCompanyShortAttribute), false) as AssemblyCompanyShortAttribute;
+                var t = System.Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyCompanyShortAttribute), false) as AssemblyCompanyShortAttribute;
                 if (t == null)
                 {
                     return "";
@@ -79,7 +79,7 @@ namespace dordeza
         {
             get
             {
-                var t = Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyFileVersionAttribute), false) as AssemblyFileVersionAttribute;
+                var t = System.Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyFileVersionAttribute), false) as AssemblyFileVersionAttribute;
                 if (t == null)
                 {
                     return "";

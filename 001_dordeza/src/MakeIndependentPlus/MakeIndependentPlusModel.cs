@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
-using static SW_API.DocumentManager;
+using Document = SW_API.DocumentManager.Document;
 
 namespace dordeza.MakeIndependentPlus
 {

@@ -4,8 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using static SW_API.Options;
-using static SW_API.FeatureData;
+using SW_API.Options;
+using SW_API.FeatureData;
 using ibn_helper;
 
 namespace dordeza.SurfaceToBody
