@@ -79,7 +79,7 @@ namespace SW_API
 		/// </summary>
 		public CosWorks GetCosWorks()
 		{
-			var addin = _sldWorks.GetAddInObject("SldWorks.Simulation") as SolidWorks.Interop.cosworks.CwAddincallback;
+			var addin = _sldWorks.GetAddInObject("Simulation") as SolidWorks.Interop.cosworks.CwAddincallback;
 			return addin?.CosmosWorks == null ? null : new CosWorks(addin.CosmosWorks);
 		}
 

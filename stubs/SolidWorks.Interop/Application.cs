@@ -132,12 +132,16 @@ namespace SolidWorks.Interop.sldworks
         public void QuitDoc(string name) => CloseDoc(name);
 
         /// <summary>
-        /// A new document; its type follows the template's extension (.drwdot drawing, .asmdot assembly, else part).
+        /// A new, untitled document. A template is a document file of the stand-in: the new document is a copy of
+        /// it. Without such a file the type is the one whose default template preference names the template, else a part.
         /// </summary>
         public object NewDocument(string templateName, int paperSize, double width, double height)
         {
-            var ext = Path.GetExtension(templateName ?? "").ToLowerInvariant();
-            ModelDoc2 doc = ext == ".drwdot" ? new DrawingDoc() : ext == ".asmdot" ? new AssemblyDoc() : (ModelDoc2)new PartDoc();
+            bool Names(swUserPreferenceStringValue_e pref) => !string.IsNullOrEmpty(templateName) && GetUserPreferenceStringValue((int)pref) == templateName;
+            ModelDoc2 doc = File.Exists(templateName) ? ModelDoc2.Load(templateName)
+                : Names(swUserPreferenceStringValue_e.swDefaultTemplateDrawing) ? new DrawingDoc()
+                : Names(swUserPreferenceStringValue_e.swDefaultTemplateAssembly) ? new AssemblyDoc() : (ModelDoc2)new PartDoc();
+            doc.PathName = "";
             doc.Title = (doc is DrawingDoc ? "Draw" : doc is AssemblyDoc ? "Assem" : "Part") + (++_newDocuments);
             AddDocument(doc);
             FileNewNotify2?.Invoke(doc, doc.GetType(), templateName);
