@@ -40,7 +40,7 @@ namespace PDM_API.AddIn
             }
             foreach (var hook in CommandHooks)
             {
-                poCmdMgr.AddHook(hook, null);
+                poCmdMgr.AddHook((EdmCmdType)hook, null);
             }
         }
 
@@ -54,11 +54,11 @@ namespace PDM_API.AddIn
             {
                 var cmd = new PdmAddInCmd(poCmd, ppoData);
                 PdmVault = cmd.PdmVault;
-                OnCmd(poCmd.meCmdType, cmd);
+                OnCmd((CmdType)poCmd.meCmdType, cmd);
             }
             catch (Exception ex)
             {
-                OnCmdError(poCmd.meCmdType, $"Error OnCmd (ID:{poCmd.mlCmdID} {poCmd.mbsComment}): {ex.Message}{Environment.NewLine}{ex.StackTrace}");
+                OnCmdError((CmdType)poCmd.meCmdType, $"Error OnCmd (ID:{poCmd.mlCmdID} {poCmd.mbsComment}): {ex.Message}{Environment.NewLine}{ex.StackTrace}");
             }
         }
 

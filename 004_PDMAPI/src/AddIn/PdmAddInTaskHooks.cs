@@ -34,7 +34,7 @@ namespace PDM_API.AddIn
 
         public void SetStatus(TaskStatus status, string message, int errorCode = 0, string errorMessage = "")
         {
-            _edmTaskInstance.SetStatus(status, errorCode, errorMessage, null, message);
+            _edmTaskInstance.SetStatus((EdmTaskStatus)status, errorCode, errorMessage, null, message);
         }
 
         public void SetProgressRange(int max, string desc, int pos = 0)
