@@ -348,7 +348,7 @@ PRAGMA INTEGRITY_CHECK;";
                     r2.NormalizedPath == r.NormalizedPath && r2.Id < r.Id));
         }
 
-        public List<DocumentReference> GetUniqueReferences(int parentDocumentId, bool recursive = false)
+        public List<DocumentReference> GetUniqueReferences(int parentDocumentId, bool recursive = false, HashSet<int> followed = null)
         {
             // The source is typed as IEnumerable, so every reference row is read and the
             // DocumentId filter runs in memory.
@@ -364,13 +364,15 @@ PRAGMA INTEGRITY_CHECK;";
             if (!recursive)
                 return refs;
             var res = refs.ToList();
+            // Each document is followed once, so references that form a cycle end the recursion.
+            followed = followed ?? new HashSet<int> { parentDocumentId };
             foreach (var r in refs)
             {
                 // The lookup uses NormalizedPath, so it depends on references and documents being
                 // normalized by the same PathEx.NormalizePath.
                 var doc = GetDocumentByAbsoluteFilePath2(r.NormalizedPath);
-                if (doc == null) continue; //document no longer in db or not avaliable
-                var r2 = GetUniqueReferences(doc.Id, true);
+                if (doc == null || !followed.Add(doc.Id)) continue; //document no longer in db or not avaliable
+                var r2 = GetUniqueReferences(doc.Id, true, followed);
                 res.AddRange(r2);
             }
 
