@@ -7,7 +7,7 @@ using Xunit;
 
 public class ExcelDataTests
 {
-    static void AddSheet(XSSFWorkbook workbook, string name, params object[][] rows)
+    internal static void AddSheet(XSSFWorkbook workbook, string name, params object[][] rows)
     {
         var sheet = workbook.CreateSheet(name);
         for (int r = 0; r < rows.Length; r++)

@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>
 /// PdmFile and PdmBatchUpdate on replacement vaults in a temporary folder named by PDM_VAULTS.
 /// </summary>
-public class PdmVaultTests : IDisposable
+public partial class PdmVaultTests : IDisposable
 {
     static readonly string Vaults = Path.Combine(Path.GetTempPath(), "pdm-vaults-" + Guid.NewGuid().ToString("N"));
 

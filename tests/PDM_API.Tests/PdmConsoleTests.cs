@@ -1,0 +1,102 @@
+using NPOI.XSSF.UserModel;
+using PDM_API.Excel;
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Xunit;
+
+/// <summary>
+/// The admin console's Users and Rename operations on replacement vaults, with workbooks written here.
+/// </summary>
+public partial class PdmVaultTests
+{
+    static string Save(XSSFWorkbook workbook)
+    {
+        var path = Path.Combine(Vaults, Guid.NewGuid().ToString("N") + ".xlsx");
+        using (var stream = File.Create(path))
+            workbook.Write(stream);
+        return path;
+    }
+
+    [Fact]
+    public void UsersMakesUsersHomeFoldersRightsAndGroupMembers()
+    {
+        var vault = NewVault("<vault><group name=\"Designers\"/></vault>");
+        var readme = Path.Combine(Vaults, "readme.txt");
+        File.WriteAllText(readme, "welcome");
+        var rights = typeof(ExcelData.FolderPermissions).GetProperties().Where(p => p.PropertyType == typeof(bool)).Select(p => p.Name).ToArray();
+        var workbook = new XSSFWorkbook();
+        ExcelDataTests.AddSheet(workbook, "USER_DEF",
+            new object[] { "USERNAME", "PASSWORD", "HOME_FOLDER", "ACTIVE", "RECREATE" },
+            new object[] { "bob", "secret", "Users/bob", true },
+            new object[] { "ann", "other", null, true },
+            new object[] { "old", "gone", "Users/old", false });
+        ExcelDataTests.AddSheet(workbook, "FOLDER_PERMISSIONS",
+            new object[] { "FOLDER", "USERNAME", "GROUPNAME" }.Concat(rights).ToArray(),
+            new object[] { "Users/bob", "bob", null }.Concat(rights.Select(r => r == "ReadFileContents" || r == "CheckOutFile" ? "x" : null)).ToArray(),
+            new object[] { "Users/bob", null, "Designers" }.Concat(rights.Select(r => r == "ReadFileContents" ? "x" : null)).ToArray());
+        ExcelDataTests.AddSheet(workbook, "USER_GROUPS", new object[] { "USERNAME", "GROUPNAME" },
+            new object[] { "bob", "Designers" }, new object[] { "ann", "Designers" });
+
+        Assert.Equal(0, PDM_API.Console.Program.Main(new[] { "Users", "--vaultname", vault.Name, "--inputexcelpath", Save(workbook), "--inputuserreadmepath", readme }));
+
+        Assert.Null(vault.GetUser("old"));
+        Assert.False(Directory.Exists(Path.Combine(vault.RootFolderLocalPath, "Users", "old")));
+        var file = vault.GetFileByPath(Path.Combine(vault.RootFolderLocalPath, "Users", "bob", "readme.txt"));
+        Assert.False(file.IsLocked);
+        Assert.Equal("Auto checking by swtools.", file.GetLatestComment());
+        var xml = XDocument.Load(Path.Combine(vault.RootFolderLocalPath, "vault.xml")).Root;
+        var ids = new[] { "bob", "ann", "Designers" }.Select(n => xml.Elements().Single(e => (string)e.Attribute("name") == n).Attribute("id").Value).ToArray();
+        var home = xml.Elements("folder").Single(e => (string)e.Attribute("path") == "Users/bob");
+        Assert.Equal(new[] { ids[0] + ":3", ids[2] + ":1" }, home.Elements("right").Select(r => r.Attribute("id").Value + ":" + r.Attribute("flags").Value));
+        Assert.Equal(new[] { ids[0], ids[1] }, xml.Elements("group").Single().Elements("member").Select(m => m.Attribute("id").Value));
+    }
+
+    [Fact]
+    public void RenameStopsAtTheUnreachableSqlServerBeforeTheVaultRenames()
+    {
+        var vault = NewVault();
+        Directory.CreateDirectory(Path.Combine(vault.RootFolderLocalPath, "Projects", "A"));
+        var bracket = AddFile(vault, Path.Combine("Projects", "A", "bracket.sldprt"));
+        var workbook = new XSSFWorkbook();
+        ExcelDataTests.AddSheet(workbook, "RENAME_DIR",
+            new object[] { "PDM_PATH", "NEW_NAME", "RENAME_TYPE" },
+            new object[] { "Projects/A", "B", "RENAME" },
+            new object[] { "Projects/B", "b", "CASE" });
+        ExcelDataTests.AddSheet(workbook, "RENAME_FILE",
+            new object[] { "PDM_NAME", "NEW_NAME", "RENAME_TYPE" },
+            new object[] { "bracket.sldprt", "holder.sldprt", "RENAME" });
+        var args = new[] { "Rename", "--vaultname", vault.Name, "--excelconfigpath", Save(workbook), "--sqlserverconnectionstring", "Server=localhost,1;Connect Timeout=2" };
+
+        Assert.Throws<System.Data.SqlClient.SqlException>(() => PDM_API.Console.Program.Main(args));
+        Assert.True(Directory.Exists(Path.Combine(vault.RootFolderLocalPath, "Projects", "A")));
+
+        // The vault steps that follow the SQL step, with the same options.
+        var rename = new PDM_API.RenameManagement(new CommandLine.Parser().ParseArguments<PDM_API.Options.PdmOptions>(args).Value);
+        rename.RenameDirectories(vault);
+        rename.RenameFiles(vault);
+        Assert.Equal(bracket.ID, vault.GetFileByPath(Path.Combine(vault.RootFolderLocalPath, "Projects", "B", "holder.sldprt")).ID);
+        Assert.False(Directory.Exists(Path.Combine(vault.RootFolderLocalPath, "Projects", "A")));
+    }
+
+    [Fact]
+    public void MissingOptionsAndOperationsWithoutClassEndTheRun()
+    {
+        var error = new StringWriter();
+        var stderr = Console.Error;
+        Console.SetError(error);
+        try
+        {
+            Assert.Equal(1, PDM_API.Console.Program.Main(new[] { "Users" }));
+            Assert.Contains("Required option 'inputexcelpath' is missing.", error.ToString());
+            error.GetStringBuilder().Clear();
+            Assert.Equal(1, PDM_API.Console.Program.Main(new[] { "MigrateFiles", "--sourcedir", "x" }));
+            Assert.Equal("Operation MigrateFiles has no implementation." + Environment.NewLine, error.ToString());
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+    }
+}
