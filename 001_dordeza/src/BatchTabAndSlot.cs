@@ -100,7 +100,7 @@ namespace dordeza
             {
                 slotFace = modelDoc.GetEntityByPersistReference(slotFaceIdByeArray).AsFace();
 
-                SW_API.FeatureData.TabAndSlotFeature tabAndSlotFeature = new SW_API.FeatureData.TabAndSlotFeature(modelDoc as ModelDocument);
+                SW_API.FeatureData.TabAndSlotFeature tabAndSlotFeature = new SW_API.FeatureData.TabAndSlotFeature(modelDoc as PartDocument);
                 SW_API.FeatureData.TabAndSlotFeatureGroupData group = tabAndSlotFeature.SelectionAddNewGroup();
                 group.SelectionSlotFace = slotFace;
                 group.SelectionTabEdge = batchTabAndSlotFeatureData.TabEdge;
@@ -129,7 +129,7 @@ namespace dordeza
             // Seven ray values: origin, direction, and 0.0 for the last parameter.
             double[] rayParams = new double[7] { xyz.X, xyz.Y, xyz.Z, xyzNormal.X, xyzNormal.Y, xyzNormal.Z, 0.0 };
 
-            _swInstance.ActiveDocument.MultiSelectByRay(rayParams, SelectType.Face, false);
+            _swInstance.ActiveDocument.MultiSelectByRay(rayParams, SelectType.SelFACES, false);
             List<Entity> sel = _swInstance.ActiveDocument.GetSelectedEntities(-1);
             _swInstance.ActiveDocument.ClearSelection();
 

@@ -53,7 +53,7 @@ namespace dordeza
 
             // Only the first SwAddinAttribute is used; if the type has none, attrib stays null and
             // the SetValue calls below throw, which the catch rethrows.
-            foreach (Attribute att in t.GetCustomAttributes(false))
+            foreach (System.Attribute att in t.GetCustomAttributes(false))
             {
                 if (att is SwAddinAttribute)
                 {
@@ -241,6 +241,14 @@ namespace dordeza
                 }
             }
             return true;
+        }
+
+        public bool ConnectToSW(object thisSW, int cookie)
+        {
+            AddinIntegration = new DordeZa();
+            // The host calls this object's Callback methods by name, so it is registered before the commands exist.
+            if (!((SldWorks)thisSW).SetAddinCallbackInfo2(0, this, cookie)) return false;
+            return AddinIntegration.ConnectToSW(thisSW, cookie);
         }
 
         public bool DisconnectFromSW()

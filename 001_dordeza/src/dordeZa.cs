@@ -24,9 +24,6 @@ using SWToolsUI;
 using dordeza.Resources.Icons;
 using System.Configuration;
 using SW_API.CosmosWorks;
-using SW_API.Geometry;
-using SW_API.ModelDoc;
-using SW_API.Utils;
 
 namespace dordeza
 {

@@ -214,7 +214,8 @@ namespace SW_API
 	{
 		None = 0,
 		FileProperties = 1,
-		CutListProperties = 2
+		CutListProperties = 2,
+		Update = 4
 	}
 
 	public enum CutListType
@@ -469,7 +470,8 @@ namespace SW_API
 		ImportToDrawing,
 		ImportToPartSketch,
 		ImportToExistingDrawing,
-		ImportToExistingPart
+		ImportToExistingPart,
+		BestImportMethod
 	}
 
 	public enum ImportModelItemSource
@@ -1113,7 +1115,10 @@ namespace SW_API
 		SystemColorsViewportBackground = 99,
 		DxfMultiSheetOption = 253,
 		EdrawingSaveAsSelectionOption = 237,
-		DrawingSheetZonesOrigin = 529
+		DrawingSheetZonesOrigin = 529,
+		// The add-in's exports set these two; their ids are not given in this tree, so they are numbered apart.
+		DxfVersion = 1000,
+		EDrawingsFileVersion = 1001
 	}
 
 	public enum UserPreferenceOption
@@ -1130,7 +1135,9 @@ namespace SW_API
 		FileLocationsMaterialDatabases = 28,
 		FileLocationsCustomAppearances = 67,
 		FileLocationsCustomPropertyFile = 25,
-		FileLocationsDocuments = 1
+		FileLocationsDocuments = 1,
+		// Read by the add-in's drawing search; its id is not given in this tree, so it is numbered apart.
+		FileSearchPath = 1000
 	}
 
 	/// <summary>
@@ -1197,7 +1204,9 @@ namespace SW_API
 		DisplayLights = 313,
 		DisplayShadowsInShadedMode = 131,
 		LockDocumentsRecentList = 455,
-		SW3DPDFCompressLossyTessellation = 661
+		SW3DPDFCompressLossyTessellation = 661,
+		// Set while the add-in works (AddinExecutionHelper); its id is not given in this tree, so it is numbered apart.
+		swLowResourceDrawingLoading = 1000
 	}
 
 	public enum ZoneSizeDistribution

@@ -113,6 +113,10 @@ namespace SW_API
 
 		public bool Visible { get => _sldWorks.Visible; set => _sldWorks.Visible = value; }
 
+		/// <summary>The add-in's commands, kept under the cookie it was connected with.</summary>
+		public Addin.CommandManager CommandManager => _commandManager ?? (_commandManager = new Addin.CommandManager(this, Cookie));
+		private Addin.CommandManager _commandManager;
+
 		#region Application events
 		// Each register returns the handler as the token that its unregister takes back.
 

@@ -1,5 +1,6 @@
 // Stands in for the CAD application (SolidWorks.Interop.sldworks): an in-memory host with its open documents
-// and the active one, user preferences, the progress bar, the math utility and the application events.
+// and the active one, user preferences, the progress bar, the math utility, the application events, and the add-ins'
+// command groups and tabs, whose buttons call the add-in's callback methods by name.
 // It is no CAD system: documents hold plain data (see Documents.cs) and nothing is computed from geometry.
 using System;
 using System.Collections.Generic;
@@ -174,7 +175,6 @@ namespace SolidWorks.Interop.sldworks
         public object GetExportFileData(int type) => new ExportPdfData();
         public object GetImportFileData(string fileName) => new ImportDxfDwgData();
         public int GetLatestSupportedFileVersion() => 20000;
-        public bool SetAddinCallbackInfo2(int instance, object addin, int cookie) => true;
 
         /// <summary>The host's data folder (a folder under the temp folder here).</summary>
         public string GetDataFolder(bool create)
@@ -187,6 +187,141 @@ namespace SolidWorks.Interop.sldworks
 
         /// <summary>Tells the idle listeners the host has nothing to do.</summary>
         public void RaiseIdle() => OnIdleNotify?.Invoke();
+
+        readonly Dictionary<int, object> _addinCallbacks = new Dictionary<int, object>();
+        readonly Dictionary<int, CommandManager> _commandManagers = new Dictionary<int, CommandManager>();
+        int _commandIDs;
+
+        /// <summary>Keeps the object on which the host calls the add-in's command callbacks by name.</summary>
+        public bool SetAddinCallbackInfo2(int instance, object addin, int cookie)
+        {
+            _addinCallbacks[cookie] = addin;
+            return true;
+        }
+
+        /// <summary>The command groups and tabs of the add-in with this cookie.</summary>
+        public CommandManager GetCommandManager(int cookie)
+        {
+            if (!_commandManagers.TryGetValue(cookie, out var manager))
+                _commandManagers[cookie] = manager = new CommandManager { App = this, Cookie = cookie };
+            return manager;
+        }
+
+        internal int NextCommandID() => ++_commandIDs;
+
+        /// <summary>
+        /// Calls "Method(argument)" on the add-in's callback object: the method takes the argument as its one string.
+        /// </summary>
+        internal object CallAddin(int cookie, string function)
+        {
+            int open = function.IndexOf('(');
+            var target = _addinCallbacks[cookie];
+            var method = target.GetType().GetMethod(function.Substring(0, open), new[] { typeof(string) });
+            return method.Invoke(target, new object[] { function.Substring(open + 1, function.Length - open - 2) });
+        }
+    }
+
+    /// <summary>The command groups and the command tabs (one per document type and title) of one add-in.</summary>
+    public partial class CommandManager
+    {
+        internal SldWorks App;
+        internal int Cookie;
+        public List<CommandGroup> Groups { get; } = new List<CommandGroup>();
+        public List<CommandTab> Tabs { get; } = new List<CommandTab>();
+
+        /// <summary>A new group; a group with the same user ID is replaced.</summary>
+        public CommandGroup CreateCommandGroup(int userID, string title, string toolTip, string hint)
+        {
+            RemoveCommandGroup(userID);
+            var group = new CommandGroup { Manager = this, UserID = userID, Name = title, ToolTip = toolTip, HintString = hint };
+            Groups.Add(group);
+            return group;
+        }
+
+        public bool RemoveCommandGroup(int userID) => Groups.RemoveAll(g => g.UserID == userID) > 0;
+
+        public CommandTab AddCommandTab(int docType, string title)
+        {
+            var tab = new CommandTab { DocumentType = docType, Name = title };
+            Tabs.Add(tab);
+            return tab;
+        }
+
+        public CommandTab GetCommandTab(int docType, string title) => Tabs.FirstOrDefault(t => t.DocumentType == docType && t.Name == title);
+        public bool RemoveCommandTab(CommandTab tab) => Tabs.Remove(tab);
+    }
+
+    /// <summary>A group of commands with the image strip their image indexes point into.</summary>
+    public partial class CommandGroup
+    {
+        internal CommandManager Manager;
+        public int UserID { get; set; }
+        public string Name { get; set; }
+        public string ToolTip { get; set; }
+        public string HintString { get; set; }
+        public string IconList { get; set; }
+        public bool ShowInContextMenu { get; set; }
+        public bool Activated { get; private set; }
+        public List<Command> Commands { get; } = new List<Command>();
+
+        /// <summary>Adds a command whose click and enable state the host asks of the add-in by the method names given; returns its index.</summary>
+        public int AddCommandItem(string name, string hint, string toolTip, int imageIndex, string callbackFunction, string enableMethod)
+        {
+            Commands.Add(new Command { Group = this, ID = Manager.App.NextCommandID(), Name = name, Hint = hint, ToolTip = toolTip, ImageIndex = imageIndex, CallbackFunction = callbackFunction, EnableMethod = enableMethod });
+            return Commands.Count - 1;
+        }
+
+        public int get_CommandID(int index) => Commands[index].ID;
+        public bool Activate() => Activated = true;
+    }
+
+    /// <summary>A button of a command group.</summary>
+    public class Command
+    {
+        internal CommandGroup Group;
+        public int ID { get; internal set; }
+        public string Name { get; internal set; }
+        public string Hint { get; internal set; }
+        public string ToolTip { get; internal set; }
+        public int ImageIndex { get; internal set; }
+        public string CallbackFunction { get; internal set; }
+        public string EnableMethod { get; internal set; }
+
+        /// <summary>The user clicks the button: the host calls the add-in's callback.</summary>
+        public void Click() => Group.Manager.App.CallAddin(Group.Manager.Cookie, CallbackFunction);
+
+        /// <summary>What the add-in's enable method answers for the button now (0: disabled).</summary>
+        public int EnableState() => (int)Group.Manager.App.CallAddin(Group.Manager.Cookie, EnableMethod);
+    }
+
+    /// <summary>A tab of the command bar shown for one document type; each box holds command IDs.</summary>
+    public partial class CommandTab
+    {
+        public int DocumentType { get; set; }
+        public string Name { get; set; }
+        public List<CommandTabBox> Boxes { get; } = new List<CommandTabBox>();
+
+        public CommandTabBox AddCommandTabBox()
+        {
+            var box = new CommandTabBox();
+            Boxes.Add(box);
+            return box;
+        }
+
+        public object CommandTabBoxes() => Boxes.ToArray();
+        public int GetCommandTabBoxCount() => Boxes.Count;
+        public void RemoveCommandTabBox(CommandTabBox box) => Boxes.Remove(box);
+    }
+
+    public partial class CommandTabBox
+    {
+        public List<int> CommandIDs { get; } = new List<int>();
+
+        public bool AddCommands(int[] commandIDs, int[] textDisplayStyles)
+        {
+            CommandIDs.AddRange(commandIDs);
+            return true;
+        }
     }
 
     /// <summary>The main window; there is none here, so its handle is 0.</summary>
@@ -217,17 +352,8 @@ namespace SolidWorks.Interop.sldworks
     public partial class CommandTab
     {
         public bool Active { get; set; }
-        public CommandTabBox AddCommandTabBox() => default;
         public CommandTabBox AddSeparator(CommandTabBox _commandTabBox, int commandID) => default;
-        public object CommandTabBoxes() => default;
-        public int GetCommandTabBoxCount() => default;
-        public string Name { get; set; }
-        public void RemoveCommandTabBox(CommandTabBox _commandTabBox) { }
         public bool Visible { get; set; }
-    }
-    public partial class CommandTabBox
-    {
-        public bool AddCommands(int[] commandIDs, int[] textDisplayStyles) => default;
     }
     public partial class ExportPdfData
     {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using dordeza.Extensions;
 using SW_API;
 using DMAPI = SW_API.DocumentManager;
 using SWD = SW_API.DrawingDocument;
@@ -118,7 +117,7 @@ namespace dordeza.AdvancedExport
             {
                 FilePath = filePath,
                 Configuration = config,
-                DocumentType = isPart ? DocumentTypes.Part : DocumentTypes.Assembly,
+                DocumentType = isPart ? DocumentTypes.PART : DocumentTypes.ASSEMBLY,
             };
 
             // Gether drawings
@@ -189,7 +188,7 @@ namespace dordeza.AdvancedExport
                 {
                     foreach (var item in ExportData)
                     {
-                        if (item.DocumentType == DocumentTypes.Part)
+                        if (item.DocumentType == DocumentTypes.PART)
                         {
                             if (PartExportOptions.HasAnyExport())
                                 ExportPart(item.FilePath, item.Configuration);
@@ -204,7 +203,7 @@ namespace dordeza.AdvancedExport
                             }
                         }
 
-                        if (item.DocumentType == DocumentTypes.Assembly)
+                        if (item.DocumentType == DocumentTypes.ASSEMBLY)
                         {
                             if (AssemblyExportOptions.HasAnyExport())
                                 ExportAssembly(item.FilePath, item.Configuration);
@@ -260,13 +259,13 @@ namespace dordeza.AdvancedExport
                         var filePath = Path.Combine(partRootExportDir, PartExportOptions.Step203Dir, Path.GetFileNameWithoutExtension(swDoc.FileName) + ".step");
                         // STEP AP203 and AP214 share the .step extension, so the schema comes from
                         // a global preference that is set for this save and then put back.
-                        var initialStepFormat = SwApp.GetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat);
+                        var initialStepFormat = SwApp.GetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP);
 
-                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat, 203);
+                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP, 203);
                         swDoc.SaveAs3(filePath, 3, 0, null, 0);
                         // If SaveAs3 throws, this restore is skipped and the preference stays at
                         // 203 for the rest of the session.
-                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat, initialStepFormat);
+                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP, initialStepFormat);
                     }
                     catch { MainForm.Log("Error when saving to Step AP203 (.step)", AdvancedExportForm.LogType.Info, true); }
                 }
@@ -276,11 +275,11 @@ namespace dordeza.AdvancedExport
                     try
                     {
                         var filePath = Path.Combine(partRootExportDir, PartExportOptions.Step214Dir, Path.GetFileNameWithoutExtension(swDoc.FileName) + ".step");
-                        var initialStepFormat = SwApp.GetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat);
+                        var initialStepFormat = SwApp.GetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP);
 
-                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat, 214);
+                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP, 214);
                         swDoc.SaveAs3(filePath, 3, 0, null, 0);
-                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat, initialStepFormat);
+                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP, initialStepFormat);
                     }
                     catch { MainForm.Log("Error when saving to Step AP214 (.step)", AdvancedExportForm.LogType.Info, true); }
                 }
@@ -388,11 +387,11 @@ namespace dordeza.AdvancedExport
                     try
                     {
                         var filePath = Path.Combine(assemblyRootExportDir, AssemblyExportOptions.Step203Dir, Path.GetFileNameWithoutExtension(swDoc.FileName) + ".step");
-                        var initialStepFormat = SwApp.GetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat);
+                        var initialStepFormat = SwApp.GetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP);
 
-                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat, 203);
+                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP, 203);
                         swDoc.SaveAs3(filePath, 3, 0, null, 0);
-                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat, initialStepFormat);
+                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP, initialStepFormat);
                     }
                     catch { MainForm.Log("Error when saving to Step AP203 (.step)", AdvancedExportForm.LogType.Info, true); }
                 }
@@ -404,12 +403,12 @@ namespace dordeza.AdvancedExport
                         // Both STEP schemas end in .step; if AP203 and AP214 share a folder, the
                         // later one overwrites the earlier.
                         var filePath = Path.Combine(assemblyRootExportDir, AssemblyExportOptions.Step214Dir, Path.GetFileNameWithoutExtension(swDoc.FileName) + ".step");
-                        var initialStepFormat = SwApp.GetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat);
+                        var initialStepFormat = SwApp.GetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP);
 
-                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat, 214);
+                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP, 214);
                         swDoc.SaveAs3(filePath, 3, 0, null, 0);
                         // Skipped on failure, leaving the preference at 214.
-                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepFileFormat, initialStepFormat);
+                        SwApp.SetUserPreferenceIntegerValue(UserPreferenceIntegerValue.StepAP, initialStepFormat);
                     }
                     catch { MainForm.Log("Error when saving to Step AP214 (.step)", AdvancedExportForm.LogType.Info, true); }
                 }

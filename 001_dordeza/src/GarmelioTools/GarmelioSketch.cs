@@ -65,7 +65,7 @@ namespace dordeza.GarmelioTools
         {
             switch (swSegment.Type)
             {
-                case SW_API.SketchSegments.swSketchLINE:
+                case SW_API.SketchSegments.LINE:
                     var swLine = swSegment.AsLine();
                     var linePtStart = AddPoint(swLine.StartGlobalPoint);
                     var linePtEnd = AddPoint(swLine.EndGlobalPoint);
@@ -77,7 +77,7 @@ namespace dordeza.GarmelioTools
                     this.SketchSegments.Add(garmelioLine);
                     return garmelioLine.Name;
 
-                case SW_API.SketchSegments.swSketchARC:
+                case SW_API.SketchSegments.ARC:
                     var swArc = swSegment.AsArc();
                     var arcStart = AddPoint(swArc.StartGlobalPoint);
                     var arcEnd = AddPoint(swArc.EndGlobalPoint);

@@ -46,7 +46,7 @@ namespace dordeza.SheetMetalToDxf
             Helpers.CleanUpDirectory(TempExportDir);
             Directory.CreateDirectory(TempExportDir);
 
-            AddinExecutionHelper exec = new AddinExecutionHelper(UserAddin.SWInstance, swModel, background: true, locked: true);
+            AddinExecutionHelper exec = new AddinExecutionHelper(UserAddin.SWInstance, swModel, true, true, true);
             try
             {
                 // Run this operation for each of the selected configs
@@ -157,7 +157,7 @@ namespace dordeza.SheetMetalToDxf
                 swBodyFolder.UpdateCutList();
 
                 // Use the GetNextFeature if the body folder is not a cut list type
-                if (swBodyFolder.GetCutlistType() != SW_API.CutListType.SheetMetal) { swFeat = swFeat.GetNext(); continue; }
+                if (swBodyFolder.GetCutlistType() != SW_API.CutListType.SheetMetalCutlist) { swFeat = swFeat.GetNext(); continue; }
 
                 // Getting the cutlist properties evaluated values at before getting the bodies
                 // to prevent the property picker node to be rolledback
@@ -367,7 +367,7 @@ namespace dordeza.SheetMetalToDxf
                             // from the same part do not collide in the temp folder.
                             string tempSmPath = Path.Combine(TempExportDir, Path.GetFileNameWithoutExtension(exportPath) + ".sldprt");
 
-                            if ( !swPart.SaveBodyToFile(smBody, tempSmPath, SW_API.SaveAsOptions.Silent, SW_API.CutListTransferOptions.CutListProperties, false, ""))
+                            if ( !swPart.SaveBodyToFile(smBody, tempSmPath, SW_API.SaveAsOptions.SaveAsOptions_Silent, SW_API.CutListTransferOptions.CutListProperties, false, ""))
                             {
                                 throw new Exception("Failed to save body: " + smBody.Name);
                             }

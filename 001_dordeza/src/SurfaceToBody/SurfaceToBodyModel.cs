@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using SW_API.Options;
 using SW_API.FeatureData;
-using ibn_helper;
 
 namespace dordeza.SurfaceToBody
 {

@@ -74,8 +74,8 @@ namespace dordeza.WeldmentToStep {
                 outputDirTb.Text = filePath;
             }
         }
-        internal void AddProgressText(string text, bool prependTimestamp = true) {
-            if (prependTimestamp) {
+        internal void AddProgressText(string text, bool nextLines = true) {
+            if (nextLines) {
                 text = $"{DateTime.Now.ToString("HH:mm:ss")} - {text}";
             }
             if (!text.EndsWith(Environment.NewLine)) {

@@ -1,4 +1,3 @@
-using dordeza.Configurations;
 using Microsoft.Extensions.Logging;
 using SW_API;
 using System;
@@ -179,7 +178,7 @@ namespace dordeza.WeldmentToStep
                 List<Body> currentFolderBodies = swBodyFolder.GetBodies();
                 // Only weldment cut-list folders add entries. Plain solid-body folders pass the
                 // type check above but are never exported.
-                if (swBodyFolder.GetCutlistType() == CutListType.Weldment)
+                if (swBodyFolder.GetCutlistType() == CutListType.WeldmentCutList)
                 {
                     // All bodies in the same folder share this one dictionary instance.
                     var wldFeatureProperties = new Dictionary<string, string>();
@@ -346,7 +345,7 @@ namespace dordeza.WeldmentToStep
                         // the same name in one run would collide here. The counting branch above
                         // keeps that from happening.
                         string tempPartName = Path.Combine(TempExportDir, Path.GetFileNameWithoutExtension(stepFilename) + ".sldprt");
-                        if (!swPart.SaveBodyToFile(bdy, tempPartName, SaveAsOptions.Silent, CutListTransferOptions.Update, false, ""))
+                        if (!swPart.SaveBodyToFile(bdy, tempPartName, SaveAsOptions.SaveAsOptions_Silent, CutListTransferOptions.Update, false, ""))
                         {
                             throw new Exception("Failed to save body: " + bdy.Name);
                         }

@@ -50,8 +50,8 @@ namespace SW_API.Addin
         protected void initAddin(object swInstance, int cookie)
         {
             _addinID = cookie;
-            this.SWInstance = new SldWorks((SolidWorks.Interop.sldworks.SldWorks)swInstance, -1);
-            this.CmdMgr = new CommandManager(SWInstance, cookie);
+            this.SWInstance = new SldWorks((SolidWorks.Interop.sldworks.SldWorks)swInstance, cookie);
+            this.CmdMgr = SWInstance.CommandManager;
         }
         #endregion
 
@@ -76,7 +76,7 @@ namespace SW_API.Addin
         /// <summary>
         /// Only clears references. Event subscriptions are removed by DetachEventHandlers.
         /// </summary>
-        public void Dispose()
+        public virtual void Dispose()
         {
             SWInstance = null;
             CmdMgr = null;

@@ -16,6 +16,12 @@ namespace SW_API.Addin
         }
         public abstract Integration CreateAddinIntegration();
 
+        public bool ConnectToSW(object thisSW, int cookie)
+        {
+            AddinIntegration = CreateAddinIntegration();
+            return AddinIntegration.ConnectToSW(thisSW, cookie);
+        }
+
         #region COM Registration
         /// <summary>
         /// Register an instance of type t as a COM server and SolidWorks comaddin and expose it to SolidWorks.
