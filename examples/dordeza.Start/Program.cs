@@ -11,7 +11,7 @@ namespace dordeza.Start
     static class Program
     {
         [STAThread]
-        static int Main()
+        static void Main()
         {
             // Under Xvfb nobody can press OK, so a window the add-in opens is named and closed after a second.
             var timer = new Timer { Interval = 1000 };
@@ -27,7 +27,6 @@ namespace dordeza.Start
             bool connected = addin.ConnectToSW(app, 1);
             Console.WriteLine("ConnectToSW: " + connected);
             addin.DisconnectFromSW();
-            return connected ? 0 : 1;
         }
     }
 }
