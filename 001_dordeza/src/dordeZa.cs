@@ -768,7 +768,7 @@ namespace dordeza
                         }
 
                         String[] varNamesData = varNames.GetStringValues(true);
-                        Object[] varValuesData = varValues.GetValues(true);
+                        Object[] varValuesData = varValues.GetValues();
                         // Index 0 is the header row and is skipped. If a parameter name appears
                         // twice, its first value is kept.
                         for (int i = 1; i < varNamesData.Length; i++)

@@ -1,6 +1,6 @@
 // Stands in for the CAD host's documents (SolidWorks.Interop.sldworks): parts, assemblies and drawings held
 // in memory with their configurations, custom properties (file level and per configuration), feature tree,
-// bodies, components, selection and preferences. Open reads, and Save/SaveAs write, the stand-in's own plain
+// bodies, components, a design table, selection and preferences. Open reads, and Save/SaveAs write, the stand-in's own plain
 // XML file of a document whatever its extension; SaveAs to any other format writes a small text file that
 // says what was exported.
 using System;
@@ -9,7 +9,9 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using NPOI.XSSF.UserModel;
 using SolidWorks.Interop.swconst;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace SolidWorks.Interop.sldworks
 {
@@ -82,6 +84,8 @@ namespace SolidWorks.Interop.sldworks
         public string GetPathName() => PathName;
         public string GetTitle() => Title ?? Path.GetFileName(PathName);
         public ModelView ActiveView => Views.FirstOrDefault();
+        public DesignTable DesignTable { get; set; }
+        public DesignTable GetDesignTable() => DesignTable;
         public dynamic GetNext() => App?.NextDocument(this);
 
         internal void RaiseDestroy()
@@ -240,6 +244,7 @@ namespace SolidWorks.Interop.sldworks
                 x.Add(new XElement("Configuration", new XAttribute("Name", c.Name), new XAttribute("Parent", c.Parent?.Name ?? ""), new XAttribute("Description", c.Description ?? ""), c.CustomPropertyManager.ToXml()));
             foreach (var f in Features)
                 x.Add(f.ToXml());
+            x.Add(DesignTable?.ToXml());
             return x;
         }
 
@@ -255,6 +260,8 @@ namespace SolidWorks.Interop.sldworks
             ShowConfiguration2((string)x.Attribute("Active"));
             foreach (var f in x.Elements("Feature"))
                 AddFeature(Feature.FromXml(f));
+            if (x.Element("DesignTable") != null)
+                DesignTable = DesignTable.FromXml(x.Element("DesignTable"));
         }
 
         /// <summary>Reads the stand-in's XML file of a document.</summary>
@@ -755,6 +762,56 @@ namespace SolidWorks.Interop.sldworks
         public bool ForceRebuildAll() => _doc.EditRebuild3();
         public bool Rebuild(int options) => _doc.EditRebuild3();
     }
+
+    /// <summary>
+    /// A design table. Its sheet, a worksheet of the Excel replacement, has row 1 free, the parameter names in row 2
+    /// from column B and one configuration a row from row 3 (its name in column A). EditTable2 hands the sheet out
+    /// for editing; UpdateTable applies it to the document: the entries (0, 0 is cell A2) that GetEntryValue reads
+    /// and Save writes.
+    /// </summary>
+    public partial class DesignTable
+    {
+        object[,] _entries = new object[0, 0];
+
+        /// <summary>A table of rows of cells from A2 on: "" and the parameter names, then each configuration's name and values.</summary>
+        public DesignTable(params object[][] rows)
+        {
+            var book = new XSSFWorkbook();
+            book.CreateSheet("Sheet1");
+            Sheet = (Excel.Worksheet)new Excel.Workbook(book).Sheets[1];
+            for (int r = 0; r < rows.Length; r++)
+                for (int c = 0; c < rows[r].Length; c++)
+                    Sheet.Cells[r + 2, c + 1].Value = rows[r][c];
+            UpdateTable(0, true);
+        }
+
+        public Excel.Worksheet Sheet { get; }
+
+        public dynamic EditTable2(bool newWindow) => Sheet;
+
+        /// <summary>Applies the sheet's cells from A2 to its last used row and column.</summary>
+        public dynamic UpdateTable(int forceUpdate, bool p1)
+        {
+            var used = Sheet.UsedRange;
+            _entries = Sheet.Range[Sheet.Cells[2, 1], Sheet.Cells[used.Row + used.Rows.Count - 1, used.Column + used.Columns.Count - 1]].Value as object[,] ?? new object[0, 0];
+            return true;
+        }
+
+        public object GetEntryValue(int row, int col) => row < _entries.GetLength(0) && col < _entries.GetLength(1) ? _entries[row + 1, col + 1] : null;
+        public string GetEntryText(int row, int col) => Convert.ToString(GetEntryValue(row, col));
+
+        internal XElement ToXml()
+        {
+            var x = new XElement("DesignTable");
+            for (int r = 0; r < _entries.GetLength(0); r++)
+                x.Add(new XElement("Row", Enumerable.Range(0, _entries.GetLength(1)).Select(c => GetEntryValue(r, c))
+                    .Select(v => new XElement("Cell", v is double d ? new XAttribute("Number", ModelDoc2.Text(d)) : (object)Convert.ToString(v)))));
+            return x;
+        }
+
+        internal static DesignTable FromXml(XElement x) => new DesignTable(x.Elements("Row")
+            .Select(r => r.Elements("Cell").Select(c => c.Attribute("Number") != null ? ModelDoc2.Number(c, "Number") : (object)c.Value).ToArray()).ToArray());
+    }
 }
 
 // Members the tree calls whose results no job reads: they do nothing and return the default.
@@ -810,15 +867,11 @@ namespace SolidWorks.Interop.sldworks
         public bool AutoAddNewConfigs { get; set; }
         public bool AutoAddNewParams { get; set; }
         public void Detach() { }
-        public dynamic EditTable2(bool newWindow) => default;
-        public string GetEntryText(int row, int col) => default;
-        public object GetEntryValue(int row, int col) => default;
         public string GetTitle() => default;
         public int GetTotalColumnCount() => default;
         public int GetTotalRowCount() => default;
         public bool IsActive() => default;
         public bool SaveAsExcelFile(string outputPath) => default;
-        public dynamic UpdateTable(int forceUpdate, bool p1) => default;
     }
     public partial class EquationMgr
     {
@@ -872,7 +925,6 @@ namespace SolidWorks.Interop.sldworks
         public object FeatureByPositionReverse(int p0) => default;
         public dynamic get_LightSourcePropertyValues(int iD) => default;
         public int GetBendState() => default;
-        public DesignTable GetDesignTable() => default;
         public string GetEntityName(Entity p0) => default;
         public EquationMgr GetEquationMgr() => default;
         public dynamic GetLayerManager() => default;
