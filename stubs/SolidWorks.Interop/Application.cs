@@ -4,6 +4,7 @@
 // It is no CAD system: documents hold plain data (see Documents.cs) and nothing is computed from geometry.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using SolidWorks.Interop.swconst;
@@ -330,6 +331,18 @@ namespace SolidWorks.Interop.sldworks
         public long GetHWndx64() => 0;
     }
 
+    /// <summary>A document's units: lengths in millimetres, angles in degrees, written as plain invariant numbers.</summary>
+    public partial class UserUnit
+    {
+        internal static readonly UserUnit Length = new UserUnit(1000), Angle = new UserUnit(180 / Math.PI);
+        readonly double _perMetreOrRadian;
+
+        UserUnit(double perMetreOrRadian) { _perMetreOrRadian = perMetreOrRadian; }
+
+        public string ConvertToUserUnit(double value, bool p1, bool p2) => (value * _perMetreOrRadian).ToString("R", CultureInfo.InvariantCulture);
+        internal double Parse(string text) => double.Parse(text, CultureInfo.InvariantCulture) / _perMetreOrRadian;
+    }
+
     /// <summary>Keeps the range, position and title last shown.</summary>
     public partial class UserProgressBar
     {
@@ -392,6 +405,5 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class UserUnit
     {
-        public string ConvertToUserUnit(double value, bool p1, bool p2) => default;
     }
 }

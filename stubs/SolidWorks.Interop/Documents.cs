@@ -176,6 +176,8 @@ namespace SolidWorks.Interop.sldworks
         #region Preferences
         internal T Preference<T>(int id, T byDefault) => _preferences.TryGetValue((typeof(T), id), out var v) ? (T)v : byDefault;
         internal bool SetPreference<T>(int id, T value) { _preferences[(typeof(T), id)] = value; return true; }
+        /// <summary>0: the length unit, 1: the angle unit.</summary>
+        public object GetUserUnit(int type) => type == 1 ? UserUnit.Angle : UserUnit.Length;
         #endregion
 
         #region Save and open
@@ -880,7 +882,6 @@ namespace SolidWorks.Interop.sldworks
         public string GetLightSourceName(int iD) => default;
         public int GetTessellationQuality() => default;
         public dynamic GetUserPreferenceTextFormat(int p0) => default;
-        public object GetUserUnit(int p0) => default;
         public void HideComponent2() { }
         public dynamic IGet3rdPartyStorage(string stringIn, bool isStoring) => default;
         public void InsertExtendSurface(bool extendLinear, int p1, double distance) { }
@@ -935,9 +936,6 @@ namespace SolidWorks.Interop.sldworks
         public object GetActivePropertyManagerPage() => default;
         public object GetAdvancedSaveAsOptions(int saveWithReferencesOptions) => default;
         public AppearanceSetting GetAppearanceSetting() => default;
-        public Camera GetCameraById(int i) => default;
-        public int GetCameraCount() => default;
-        public Camera GetCameraDefinition() => default;
         public object GetCorresponding(object p0) => default;
         public object GetCorrespondingEntity(object p0) => default;
         public Decal GetDecal(int decalId, string p1) => default;
@@ -961,14 +959,12 @@ namespace SolidWorks.Interop.sldworks
         public bool HasMaterialPropertyValues() => default;
         public bool HideFeatureManager(bool hide) => default;
         public BomTableAnnotation InsertBomTable3(string templateName, int posX, int posY, int p3, string configurationName, bool hidden, int p6, bool detailedCutList) => default;
-        public Camera InsertCamera() => default;
         public bool InsertDeleteFace(int p0) => default;
         public TableAnnotation InsertGeneralTableAnnotation(bool useAnchorPoint, double x, double y, int p3, string tableTemplate, int rows, int columns) => default;
         public int IsSamePersistentID(object entityId1, object entityId2) => default;
         public int NeedsRebuild2 { get; set; }
         public void Refresh3DViews() { }
         public int RenameDocument(string newName) => default;
-        public bool RunCommand(int commandID, string newTitle) => default;
         public bool SaveDeFeaturedFile(string file0) => default;
         public object SavePackAndGo(PackAndGo _packAndGo) => default;
         public void SelectAll() { }

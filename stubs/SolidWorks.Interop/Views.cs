@@ -1,4 +1,10 @@
-// Stands in for the CAD host's model views and their events (SolidWorks.Interop.sldworks).
+// Stands in for the CAD host's model views and their events, and its cameras with their property page
+// (SolidWorks.Interop.sldworks).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
 namespace SolidWorks.Interop.sldworks
 {
     public delegate int DModelViewEvents_ViewChangeNotifyEventHandler(object View);
@@ -28,6 +34,102 @@ namespace SolidWorks.Interop.sldworks
         /// <summary>Tells the view's listeners it goes away (0: the view is destroyed).</summary>
         internal void RaiseDestroy() => DestroyNotify2?.Invoke(0);
     }
+
+    /// <summary>
+    /// A camera feature. Its position is kept in Cartesian coordinates; spherical ones are the distance from
+    /// the origin, the longitude about Y from +Z and the latitude from the XZ plane (radians).
+    /// </summary>
+    public partial class Camera
+    {
+        double _x, _y, _z;
+
+        public void GetPositionCartesian(out double x, out double y, out double z) { x = _x; y = _y; z = _z; }
+        public void SetPositionCartesian(double x, double y, double z) { _x = x; _y = y; _z = z; }
+
+        public void GetPositionSpherical(out double distance, out double longitude, out double latitude)
+        {
+            distance = Math.Sqrt(_x * _x + _y * _y + _z * _z);
+            longitude = Math.Atan2(_x, _z);
+            latitude = distance == 0 ? 0 : Math.Asin(_y / distance);
+        }
+
+        public void SetPositionSpherical(double distance, double longitude, double latitude)
+        {
+            SetPositionCartesian(distance * Math.Cos(latitude) * Math.Sin(longitude), distance * Math.Sin(latitude), distance * Math.Cos(latitude) * Math.Cos(longitude));
+        }
+
+        /// <summary>
+        /// Opens the camera's property page: a window titled "dvePage ScrollView" whose first child holds the
+        /// controls, named by their IDs: 1 show numeric controls, 2 perspective, 3 field of view depth and
+        /// 4 height (millimetres), 5 field of view angle (degrees), 6 aspect ratio (height to width: 1, 0.75, 0.5625).
+        /// </summary>
+        internal Form OpenPage()
+        {
+            var controls = new Panel { Dock = DockStyle.Fill };
+            var ratios = new ComboBox { Name = "6", DropDownStyle = ComboBoxStyle.DropDownList };
+            ratios.Items.AddRange(new object[] { 1.0.ToString(), 0.75.ToString(), 0.5625.ToString() });
+            controls.Controls.AddRange(new Control[] { new CheckBox { Name = "1" }, new CheckBox { Name = "2", Checked = Perspective },
+                new TextBox { Name = "3", Text = UserUnit.Length.ConvertToUserUnit(FieldOfViewDepth, false, false) },
+                new TextBox { Name = "4", Text = UserUnit.Length.ConvertToUserUnit(FieldOfViewHeight, false, false) },
+                new TextBox { Name = "5", Text = UserUnit.Angle.ConvertToUserUnit(FieldOfViewAngle, false, false) }, ratios });
+            var page = new Form { Text = "dvePage ScrollView", ShowInTaskbar = false };
+            page.Controls.Add(controls);
+            page.Show();
+            return page;
+        }
+
+        /// <summary>OK on the page: its values become the camera's.</summary>
+        internal void Apply(Form page)
+        {
+            var controls = page.Controls[0].Controls;
+            Perspective = ((CheckBox)controls["2"]).Checked;
+            FieldOfViewDepth = UserUnit.Length.Parse(controls["3"].Text);
+            FieldOfViewHeight = UserUnit.Length.Parse(controls["4"].Text);
+            FieldOfViewAngle = UserUnit.Angle.Parse(controls["5"].Text);
+            if (controls["6"].Text != "")
+                AspectRatio = double.Parse(controls["6"].Text);
+        }
+    }
+
+    /// <summary>The document's cameras are the camera features of its tree; the view's default camera is not one.</summary>
+    public partial class ModelDocExtension
+    {
+        Camera _defaultCamera;
+        (Form Page, Camera Camera) _open;
+
+        IEnumerable<Camera> Cameras => _doc.AllFeatures().OfType<Camera>();
+
+        public int GetCameraCount() => Cameras.Count();
+        public Camera GetCameraById(int i) => Cameras.ElementAtOrDefault(i);
+        public Camera GetCameraDefinition() => _defaultCamera ?? (_defaultCamera = NewCamera(null));
+
+        /// <summary>Adds a camera named Camera1, Camera2..., aimed at the origin, positioned in Cartesian coordinates.</summary>
+        public Camera InsertCamera()
+        {
+            int n = 1;
+            while (_doc.FeatureByName("Camera" + n) != null) n++;
+            return _doc.AddFeature(NewCamera("Camera" + n));
+        }
+
+        static Camera NewCamera(string name) => new Camera { Name = name, TypeName = "CameraFeature", Type = 1, PositionType = 1, TargetPointPosition = new MathPoint() };
+
+        /// <summary>Runs a host command: 1296 edits the selected camera in its property page, -2 (OK) and -1 (Cancel) close the page.</summary>
+        public bool RunCommand(int commandID, string newTitle)
+        {
+            if (commandID == 1296 && _open.Page == null && _doc.SelectionManager.Items.FirstOrDefault().Object is Camera camera)
+                _open = (camera.OpenPage(), camera);
+            else if ((commandID == -2 || commandID == -1) && _open.Page != null)
+            {
+                if (commandID == -2)
+                    _open.Camera.Apply(_open.Page);
+                _open.Page.Close();
+                _open = default;
+            }
+            else
+                return false;
+            return true;
+        }
+    }
 }
 
 // Members the tree calls whose results no job reads: they do nothing and return the default.
@@ -44,8 +146,6 @@ namespace SolidWorks.Interop.sldworks
         public double GetFocalDistance() => default;
         public double GetPointOfInterestDistance() => default;
         public dynamic GetPosition() => default;
-        public void GetPositionCartesian(out double p0, out double p1, out double p2) { p0 = default; p1 = default; p2 = default; }
-        public void GetPositionSpherical(out double p0, out double p1, out double p2) { p0 = default; p1 = default; p2 = default; }
         public dynamic GetUpVector() => default;
         public dynamic GetViewVector() => default;
         public int ID { get; set; }
@@ -57,8 +157,6 @@ namespace SolidWorks.Interop.sldworks
         public bool RotationRollBySelection { get; set; }
         public dynamic RotationRollEntity { get; set; }
         public bool RotationRollFlipDirection { get; set; }
-        public void SetPositionCartesian(double x, double y, double z) { }
-        public void SetPositionSpherical(double x, double y, double z) { }
         public bool TargetPointBySelection { get; set; }
         public MathPoint TargetPointPosition { get; set; }
         public int Type { get; set; }

@@ -71,8 +71,8 @@ namespace dordeza.XmlCamera
                     // D:\out\Bracket.xml.
                     inputXmlTb.Text = Path.Combine(selectedFolderPath ,Path.GetFileNameWithoutExtension(inputFilePath) + ".xml");
                 }
-                // On Cancel the box keeps its current text and the export still runs with that
-                // path.
+                // On Cancel nothing is written, so a file chosen earlier for import is kept.
+                else return;
                 AddProgressText($"Writing camera data to XML...");
                 XmlCameraModel.FromDocToXml(inputXmlTb.Text);
                 AddProgressText($"Camera data written to: {inputXmlTb.Text}");
