@@ -392,6 +392,5 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class UserUnit
     {
-        public string ConvertToUserUnit(double value, bool p1, bool p2) => default;
     }
 }

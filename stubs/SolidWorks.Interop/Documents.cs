@@ -156,7 +156,16 @@ namespace SolidWorks.Interop.sldworks
         public void ClearSelection2(bool all) => SelectionManager.Clear();
 
         public bool EditRebuild3() { FeatureManagerTreeRebuildNotify?.Invoke(); return true; }
-        public bool ForceRebuild3(bool topOnly) => EditRebuild3();
+        /// <summary>A whole rebuild (not top-level only) of an assembly rebuilds its components' documents too.</summary>
+        public bool ForceRebuild3(bool topOnly)
+        {
+            if (!topOnly && this is AssemblyDoc asm)
+                foreach (var doc in ((object[])asm.GetComponents(false)).Cast<Component2>().Select(c => c.ModelDoc).Where(d => d != null).Distinct())
+                    doc.EditRebuild3();
+            return EditRebuild3();
+        }
+        /// <summary>Toggles sketch mode: closes the open sketch (else opens one).</summary>
+        public void InsertSketch() => SketchManager.InsertSketch(true);
 
         /// <summary>Deletes the selected features, bodies and components.</summary>
         internal bool DeleteSelection()
@@ -176,6 +185,12 @@ namespace SolidWorks.Interop.sldworks
         #region Preferences
         internal T Preference<T>(int id, T byDefault) => _preferences.TryGetValue((typeof(T), id), out var v) ? (T)v : byDefault;
         internal bool SetPreference<T>(int id, T value) { _preferences[(typeof(T), id)] = value; return true; }
+
+        /// <summary>Metres per unit, in the order of the linear-units preference (47): mm, cm, m, in, ft, ft-in, Å, nm, µm, mil, µin.</summary>
+        static readonly double[] MetresPerUnit = { 0.001, 0.01, 1, 0.0254, 0.3048, 0.3048, 1e-10, 1e-9, 1e-6, 2.54e-5, 2.54e-8 };
+
+        /// <summary>The document's length unit (type 0) or angle unit (degrees).</summary>
+        public object GetUserUnit(int type) => new UserUnit { PerUnit = type == 0 ? MetresPerUnit[Extension.GetUserPreferenceInteger(47, 0)] : Math.PI / 180 };
         #endregion
 
         #region Save and open
@@ -683,6 +698,13 @@ namespace SolidWorks.Interop.sldworks
         public int Mark { get; set; }
     }
 
+    /// <summary>A unit of a document: converts metres (or radians) to it; the text holds the number only.</summary>
+    public partial class UserUnit
+    {
+        internal double PerUnit = 1;
+        public string ConvertToUserUnit(double value, bool p1, bool p2) => Math.Round(value / PerUnit, 8).ToString(CultureInfo.InvariantCulture);
+    }
+
     /// <summary>The per-document functions: selection by name, custom properties, preferences and SaveAs.</summary>
     public partial class ModelDocExtension
     {
@@ -880,12 +902,10 @@ namespace SolidWorks.Interop.sldworks
         public string GetLightSourceName(int iD) => default;
         public int GetTessellationQuality() => default;
         public dynamic GetUserPreferenceTextFormat(int p0) => default;
-        public object GetUserUnit(int p0) => default;
         public void HideComponent2() { }
         public dynamic IGet3rdPartyStorage(string stringIn, bool isStoring) => default;
         public void InsertExtendSurface(bool extendLinear, int p1, double distance) { }
         public object InsertNote(string text) => default;
-        public void InsertSketch() { }
         public void IRelease3rdPartyStorage(string stringIn) { }
         public bool IsTessellationValid() => default;
         public void Lock() { }
