@@ -335,11 +335,16 @@ namespace SolidWorks.Interop.sldworks
     public partial class UserUnit
     {
         internal static readonly UserUnit Length = new UserUnit(1000), Angle = new UserUnit(180 / Math.PI);
+        /// <summary>Metres per unit, in the order of the linear-units preference (47): mm, cm, m, in, ft, ft-in, Å, nm, µm, mil, µin.</summary>
+        internal static readonly double[] MetresPerUnit = { 0.001, 0.01, 1, 0.0254, 0.3048, 0.3048, 1e-10, 1e-9, 1e-6, 2.54e-5, 2.54e-8 };
         readonly double _perMetreOrRadian;
 
-        UserUnit(double perMetreOrRadian) { _perMetreOrRadian = perMetreOrRadian; }
+        internal UserUnit(double perMetreOrRadian) { _perMetreOrRadian = perMetreOrRadian; }
 
-        public string ConvertToUserUnit(double value, bool p1, bool p2) => (value * _perMetreOrRadian).ToString("R", CultureInfo.InvariantCulture);
+        /// <summary>Rounded to 8 decimals, as a document shows a value.</summary>
+        public string ConvertToUserUnit(double value, bool p1, bool p2) => Math.Round(value * _perMetreOrRadian, 8).ToString(CultureInfo.InvariantCulture);
+        /// <summary>The exact text of a value, as the camera page's boxes keep it.</summary>
+        internal string Format(double value) => (value * _perMetreOrRadian).ToString("R", CultureInfo.InvariantCulture);
         internal double Parse(string text) => double.Parse(text, CultureInfo.InvariantCulture) / _perMetreOrRadian;
     }
 

@@ -160,7 +160,16 @@ namespace SolidWorks.Interop.sldworks
         public void ClearSelection2(bool all) => SelectionManager.Clear();
 
         public bool EditRebuild3() { FeatureManagerTreeRebuildNotify?.Invoke(); return true; }
-        public bool ForceRebuild3(bool topOnly) => EditRebuild3();
+        /// <summary>A whole rebuild (not top-level only) of an assembly rebuilds its components' documents too.</summary>
+        public bool ForceRebuild3(bool topOnly)
+        {
+            if (!topOnly && this is AssemblyDoc asm)
+                foreach (var doc in ((object[])asm.GetComponents(false)).Cast<Component2>().Select(c => c.ModelDoc).Where(d => d != null).Distinct())
+                    doc.EditRebuild3();
+            return EditRebuild3();
+        }
+        /// <summary>Toggles sketch mode: closes the open sketch (else opens one).</summary>
+        public void InsertSketch() => SketchManager.InsertSketch(true);
 
         /// <summary>Deletes the selected features, bodies and components.</summary>
         internal bool DeleteSelection()
@@ -180,8 +189,8 @@ namespace SolidWorks.Interop.sldworks
         #region Preferences
         internal T Preference<T>(int id, T byDefault) => _preferences.TryGetValue((typeof(T), id), out var v) ? (T)v : byDefault;
         internal bool SetPreference<T>(int id, T value) { _preferences[(typeof(T), id)] = value; return true; }
-        /// <summary>0: the length unit, 1: the angle unit.</summary>
-        public object GetUserUnit(int type) => type == 1 ? UserUnit.Angle : UserUnit.Length;
+        /// <summary>0: the document's length unit (linear-units preference 47), 1: the angle unit.</summary>
+        public object GetUserUnit(int type) => type == 1 ? UserUnit.Angle : new UserUnit(1 / UserUnit.MetresPerUnit[Extension.GetUserPreferenceInteger(47, 0)]);
         #endregion
 
         #region Save and open
@@ -692,6 +701,7 @@ namespace SolidWorks.Interop.sldworks
         public int Mark { get; set; }
     }
 
+    /// <summary>A unit of a document: converts metres (or radians) to it; the text holds the number only.</summary>
     /// <summary>The per-document functions: selection by name, custom properties, preferences and SaveAs.</summary>
     public partial class ModelDocExtension
     {
@@ -938,7 +948,6 @@ namespace SolidWorks.Interop.sldworks
         public dynamic IGet3rdPartyStorage(string stringIn, bool isStoring) => default;
         public void InsertExtendSurface(bool extendLinear, int p1, double distance) { }
         public object InsertNote(string text) => default;
-        public void InsertSketch() { }
         public void IRelease3rdPartyStorage(string stringIn) { }
         public bool IsTessellationValid() => default;
         public void Lock() { }

@@ -69,9 +69,9 @@ namespace SolidWorks.Interop.sldworks
             var ratios = new ComboBox { Name = "6", DropDownStyle = ComboBoxStyle.DropDownList };
             ratios.Items.AddRange(new object[] { 1.0.ToString(), 0.75.ToString(), 0.5625.ToString() });
             controls.Controls.AddRange(new Control[] { new CheckBox { Name = "1" }, new CheckBox { Name = "2", Checked = Perspective },
-                new TextBox { Name = "3", Text = UserUnit.Length.ConvertToUserUnit(FieldOfViewDepth, false, false) },
-                new TextBox { Name = "4", Text = UserUnit.Length.ConvertToUserUnit(FieldOfViewHeight, false, false) },
-                new TextBox { Name = "5", Text = UserUnit.Angle.ConvertToUserUnit(FieldOfViewAngle, false, false) }, ratios });
+                new TextBox { Name = "3", Text = UserUnit.Length.Format(FieldOfViewDepth) },
+                new TextBox { Name = "4", Text = UserUnit.Length.Format(FieldOfViewHeight) },
+                new TextBox { Name = "5", Text = UserUnit.Angle.Format(FieldOfViewAngle) }, ratios });
             var page = new Form { Text = "dvePage ScrollView", ShowInTaskbar = false };
             page.Controls.Add(controls);
             page.Show();
