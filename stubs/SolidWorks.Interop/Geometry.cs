@@ -1,5 +1,5 @@
 // Stands in for the CAD host's geometry (SolidWorks.Interop.sldworks): entities that can be selected, bodies
-// (name, visible, solid or sheet, box, faces, edges, vertices with coordinates), components, and the math
+// (name, visible, solid or sheet, box, material per configuration, faces, edges, vertices with coordinates), components, and the math
 // utility's points, vectors and transforms (computed for real). There is no geometry kernel.
 using System;
 using System.Collections.Generic;
@@ -79,6 +79,24 @@ namespace SolidWorks.Interop.sldworks
         public object GetEdges() => Faces.SelectMany(f => f.Edges).Distinct().Cast<object>().ToArray();
         public object GetVertices() => Faces.SelectMany(f => f.Edges).SelectMany(e => new[] { e.Start, e.End }).Where(v => v != null).Distinct().Cast<object>().ToArray();
         public bool HideBody(bool hide) { Visible = !hide; return true; }
+
+        readonly Dictionary<string, (string Name, string Database)> _materials = new Dictionary<string, (string, string)>();
+
+        /// <summary>The body's material in a configuration (else the one set for every configuration, else none).</summary>
+        public dynamic GetMaterialPropertyName(string configName, out string databaseName)
+        {
+            _materials.TryGetValue(configName ?? "", out var m);
+            if (m.Name == null && !string.IsNullOrEmpty(configName))
+                _materials.TryGetValue("", out m);
+            databaseName = m.Database ?? "";
+            return m.Name ?? "";
+        }
+
+        /// <summary>The database is named by its file without the .sldmat extension; an empty configuration name sets every configuration.</summary>
+        public void SetMaterialProperty(string configName, string fileName, string materialName)
+        {
+            _materials[configName ?? ""] = (materialName, System.IO.Path.GetExtension(fileName ?? "") == ".sldmat" ? System.IO.Path.ChangeExtension(fileName, null) : fileName);
+        }
 
         /// <summary>The box's volume and its faces' area: centre x, y, z, volume, area, mass (density given).</summary>
         public object GetMassProperties(double density)
@@ -209,7 +227,6 @@ namespace SolidWorks.Interop.sldworks
         public int GetFeatureCount() => default;
         public object GetFeatures() => default;
         public dynamic GetFirstFace() => default;
-        public dynamic GetMaterialPropertyName(string configName, out string databaseName) { databaseName = default; return default; }
         public string GetSelectionId() => default;
         public object GetTessellation(object p0) => default;
         public dynamic GetTexture(string configName) => default;
@@ -220,7 +237,6 @@ namespace SolidWorks.Interop.sldworks
         public double[] MaterialPropertyValues2 { get; set; }
         public void Save(object stream) { }
         public bool Select2(bool append, SelectData _selectData) => default;
-        public void SetMaterialProperty(string configName, string fileName, string materialName) { }
         public bool SetTexture(string configName, Texture _texture) => default;
     }
     public partial class BSurfParamData
