@@ -142,6 +142,8 @@ namespace SolidWorks.Interop.sldworks
             ModelDoc2 doc = File.Exists(templateName) ? ModelDoc2.Load(templateName)
                 : Names(swUserPreferenceStringValue_e.swDefaultTemplateDrawing) ? new DrawingDoc()
                 : Names(swUserPreferenceStringValue_e.swDefaultTemplateAssembly) ? new AssemblyDoc() : (ModelDoc2)new PartDoc();
+            if (!File.Exists(templateName) && !(doc is DrawingDoc))
+                doc.AddDefaultPlanes();
             doc.PathName = "";
             doc.Title = (doc is DrawingDoc ? "Draw" : doc is AssemblyDoc ? "Assem" : "Part") + (++_newDocuments);
             AddDocument(doc);
@@ -385,7 +387,6 @@ namespace SolidWorks.Interop.sldworks
     public partial class SldWorks
     {
         public void Command(int p0, string[] p1) { }
-        public object NewDocument(string templateName, int paperSize, int p2, int p3) => default;
     }
     public partial class UserProgressBar
     {

@@ -883,7 +883,6 @@ namespace SolidWorks.Interop.sldworks
         public object GetUserUnit(int p0) => default;
         public void HideComponent2() { }
         public dynamic IGet3rdPartyStorage(string stringIn, bool isStoring) => default;
-        public void InsertExtendSurface(bool extendLinear, int p1, double distance) { }
         public object InsertNote(string text) => default;
         public void InsertSketch() { }
         public void IRelease3rdPartyStorage(string stringIn) { }

@@ -1,5 +1,6 @@
 // Stands in for the CAD host's feature tree (SolidWorks.Interop.sldworks): features with a name, a type name,
-// suppression, a definition object and sub-features. A call that makes a feature adds it to the tree.
+// suppression, a definition object and sub-features. A call that makes a feature adds it to the tree. Reference
+// planes hold a point and two directions; knit, extend, thicken, extrude and split work on bodies as boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -101,6 +102,13 @@ namespace SolidWorks.Interop.sldworks
             if (bodies == null)
                 return null;
             var part = _doc as PartDoc;
+            // The pieces of the bodies the last PreSplitBody2 cut take their place first.
+            foreach (var cut in _split?.Where(s => part != null && !s.Value.Contains(s.Key)) ?? Enumerable.Empty<KeyValuePair<Body2, List<Body2>>>())
+            {
+                part.Bodies.Remove(cut.Key);
+                part.Bodies.AddRange(cut.Value);
+            }
+            _split = null;
             for (int i = 0; i < bodies.Length; i++)
             {
                 var path = savePaths != null && i < savePaths.Length ? savePaths[i] : null;
@@ -115,6 +123,164 @@ namespace SolidWorks.Interop.sldworks
                     part?.Bodies.Remove(bodies[i]);
             }
             return Add("Split", "Split");
+        }
+
+        /// <summary>Adds the feature given, named as Add names a new one.</summary>
+        internal T Add<T>(T feature, string typeName, string baseName) where T : Feature
+        {
+            int n = 1;
+            while (_doc.FeatureByName(baseName + n) != null) n++;
+            feature.Name = baseName + n;
+            feature.TypeName = typeName;
+            return _doc.AddFeature(feature);
+        }
+
+        IEnumerable<T> Selected<T>() => _doc.SelectionManager.Items.Select(i => i.Object).OfType<T>();
+
+        /// <summary>
+        /// A plane through the selected edge (its two selected vertices, or the edge), turned by the angle about it
+        /// from the selected face; the flip option turns it the other way.
+        /// </summary>
+        public RefPlane InsertRefPlane(int firstConstraint, double angle, int p2, double p3, int p4, double p5)
+        {
+            var face = Selected<Face2>().FirstOrDefault();
+            var ends = Selected<Vertex>().Select(v => v.Point).ToList();
+            if (ends.Count < 2)
+                ends = Selected<Edge>().Take(1).SelectMany(e => new[] { e.Start.Point, e.End.Point }).ToList();
+            if (face?.Normal == null || ends.Count < 2)
+                return null;
+            if ((firstConstraint & (int)swRefPlaneReferenceConstraints_e.swRefPlaneReferenceConstraint_OptionFlip) != 0)
+                angle = -angle;
+            double[] n = face.Normal, d = Enumerable.Range(0, 3).Select(k => ends[1][k] - ends[0][k]).ToArray();
+            double length = Math.Sqrt(d.Sum(x => x * x));
+            d = d.Select(x => x / length).ToArray();
+            var dn = RefPlane.Cross(d, n);
+            var normal = Enumerable.Range(0, 3).Select(k => n[k] * Math.Cos(angle) + dn[k] * Math.Sin(angle)).ToArray();
+            return Add(new RefPlane(), "RefPlane", "Plane").Place(ends[0], d, RefPlane.Cross(normal, d));
+        }
+
+        /// <summary>Knits the selected faces into a surface body named after the feature, with one face of their side and extent.</summary>
+        public dynamic InsertSewRefSurface(bool useGapFilters, bool tryToFormSolid, bool mergeEntities, double knitTolerance, double maxValueForGapRange)
+        {
+            var faces = Selected<Face2>().ToList();
+            if (faces.Count == 0 || !(_doc is PartDoc part))
+                return null;
+            var feature = Add(new Feature(), "SewRefSurface", "Surface-Knit");
+            var sheet = part.AddBody(feature.Name, Body2.BoxAround(faces.SelectMany(f => f.Points())), false);
+            var face = new Face2 { Body = sheet, Document = part, Normal = faces[0].Normal, Area = faces.Sum(f => f.Area) };
+            sheet.Faces.Add(face);
+            feature.Faces.Add(face);
+            return feature;
+        }
+
+        /// <summary>Thickens the selected feature's surface along its face's normal into a solid body named after the new feature.</summary>
+        public Feature FeatureBossThicken(double thickness, int p1, int faceIndex, bool fillVolume, bool merge, bool useFeatScope, bool useAutoSelect)
+        {
+            var face = Selected<Feature>().FirstOrDefault()?.Faces.FirstOrDefault();
+            if (face?.Body?.Box == null || !(face.Normal is double[]) || !(_doc is PartDoc part))
+                return null;
+            double[] box = (double[])face.Body.Box.Clone(), n = face.Normal;
+            for (int k = 0; k < 3; k++)
+                box[n[k] > 0 ? k + 3 : k] += n[k] * thickness;
+            var feature = Add(new Feature { Definition = new ThickenFeatureData() }, "Thicken", "Thicken");
+            part.AddBody(feature.Name, box);
+            return feature;
+        }
+
+        /// <summary>Extrudes the selected sketch by the depth along its plane's normal into a solid body named after the feature.</summary>
+        public Feature FeatureExtrusion3(bool p0, bool p1, bool reverseDirection, int p3, int p4, double depthOfExtrusion, double depthOfExtrusion6, bool p7, bool p8, bool p9, bool p10, double p11, double p12, bool p13, bool p14, bool p15, bool p16, bool p17, bool p18, bool p19, int p20, double p21, bool p22)
+        {
+            var sketch = Selected<Sketch>().FirstOrDefault();
+            if (sketch == null || sketch.Points.Count == 0 || !(_doc is PartDoc part))
+                return null;
+            var n = sketch.Plane?.Normal ?? new double[] { 0, 0, 1 };
+            double d = reverseDirection ? -depthOfExtrusion : depthOfExtrusion;
+            var feature = Add(new Feature(), "Extrusion", "Boss-Extrude");
+            part.AddBody(feature.Name, Body2.BoxAround(sketch.Points.SelectMany(p => new[] { new[] { p.X, p.Y, p.Z }, new[] { p.X + n[0] * d, p.Y + n[1] * d, p.Z + n[2] * d } })));
+            return feature;
+        }
+
+        Dictionary<Body2, List<Body2>> _split;
+
+        /// <summary>
+        /// Cuts each solid body by the selected planes and gives the bodies that result, cut or not. Bodies are boxes:
+        /// a plane cuts a box at its point, across the axis its normal leans on most among those it passes inside.
+        /// </summary>
+        public object PreSplitBody2()
+        {
+            var planes = Selected<Feature>().Where(f => f.TypeName == "RefPlane").ToList();
+            if (planes.Count == 0 || !(_doc is PartDoc part))
+                return null;
+            _split = new Dictionary<Body2, List<Body2>>();
+            foreach (var body in part.Bodies.Where(b => b.IsSolid && b.Box != null))
+            {
+                var boxes = planes.Aggregate(new List<double[]> { body.Box }, (list, plane) => list.SelectMany(b => Cut(b, plane as RefPlane)).ToList());
+                _split[body] = boxes.Count == 1 ? new List<Body2> { body } : boxes.Select(b => new Body2 { Name = body.Name, Box = b, Document = _doc }).ToList();
+            }
+            return _split.Values.SelectMany(b => b).Cast<object>().ToArray();
+        }
+
+        static IEnumerable<double[]> Cut(double[] box, RefPlane plane)
+        {
+            double[] n = plane?.Normal, o = plane?.Origin;
+            var axis = n == null ? null : Enumerable.Range(0, 3).Where(k => Math.Abs(n[k]) > 1e-9 && box[k] + 1e-9 < o[k] && o[k] < box[k + 3] - 1e-9)
+                .OrderByDescending(k => Math.Abs(n[k])).Cast<int?>().FirstOrDefault();
+            if (axis == null)
+                return new[] { box };
+            double[] low = (double[])box.Clone(), high = (double[])box.Clone();
+            low[axis.Value + 3] = high[axis.Value] = o[axis.Value];
+            return new[] { low, high };
+        }
+    }
+
+    /// <summary>A reference plane: a point, two directions in it, and the normal U x V.</summary>
+    public partial class RefPlane
+    {
+        internal double[] Origin, U, V;
+        internal double[] Normal => U == null ? null : Cross(U, V);
+
+        internal RefPlane Place(double[] origin, double[] u, double[] v)
+        {
+            Origin = origin;
+            U = u;
+            V = v;
+            // Corners in this order give the normal U x V to the callers that read it through them.
+            CornerPoints = new[] { At(0, 0), At(0, 0.1), At(0.1, 0.1), At(0.1, 0) }.Select(p => (object)new MathPoint { ArrayData = p }).ToArray();
+            return this;
+        }
+
+        /// <summary>The model point at (x, y) on the plane.</summary>
+        internal double[] At(double x, double y) => Enumerable.Range(0, 3).Select(k => Origin[k] + x * U[k] + y * V[k]).ToArray();
+
+        internal static double[] Cross(double[] a, double[] b) => new[] { a[1] * b[2] - a[2] * b[1], a[2] * b[0] - a[0] * b[2], a[0] * b[1] - a[1] * b[0] };
+    }
+
+    public partial class ModelDoc2
+    {
+        /// <summary>The planes a new part or assembly starts with, in the order the project reads them (top, front, right), and its origin.</summary>
+        internal void AddDefaultPlanes()
+        {
+            double[] x = { 1, 0, 0 }, y = { 0, 1, 0 }, z = { 0, 0, 1 };
+            AddFeature(new RefPlane { Name = "Top Plane", TypeName = "RefPlane" }.Place(new double[3], x, y));
+            AddFeature(new RefPlane { Name = "Front Plane", TypeName = "RefPlane" }.Place(new double[3], z, x));
+            AddFeature(new RefPlane { Name = "Right Plane", TypeName = "RefPlane" }.Place(new double[3], y, z));
+            AddFeature("Origin", "OriginProfileFeature");
+        }
+
+        /// <summary>Extends the selected face's surface body by the distance across each side it spans.</summary>
+        public void InsertExtendSurface(bool extendLinear, int p1, double distance)
+        {
+            var face = SelectionManager.Items.Select(i => i.Object).OfType<Face2>().FirstOrDefault();
+            var box = face?.Body?.Box;
+            if (box == null)
+                return;
+            for (int k = 0; k < 3; k++)
+                if (box[k + 3] > box[k])
+                {
+                    box[k] -= distance;
+                    box[k + 3] += distance;
+                }
+            FeatureManager.Add(new Feature(), "SurfaceExtend", "Surface-Extend").Faces.Add(face);
         }
     }
 }
@@ -179,24 +345,18 @@ namespace SolidWorks.Interop.sldworks
         public bool EnableFeatureTree { get; set; }
         public bool EnableFeatureTreeWindow { get; set; }
         public Feature FeatureAdvancedTableDrivenPattern() => default;
-        public Feature FeatureBossThicken(double thickness, int p1, int faceIndex, bool fillVolume, bool merge, bool useFeatScope, bool useAutoSelect) => default;
         public Feature FeatureCut3(bool p0, bool p1, bool reverseDirection, int p3, int p4, double depthOfExtrusion, double depthOfExtrusion6, bool p7, bool p8, bool p9, bool p10, double p11, double p12, bool p13, bool p14, bool p15, bool p16, bool p17, bool p18, bool p19, bool p20, bool p21, bool p22, int p23, double p24, bool p25) => default;
         public Feature FeatureCutThin2(bool p0, bool p1, bool reverseDirection, int p3, int p4, double depthOfCut, double depthOfCut6, bool p7, bool p8, bool p9, bool p10, double p11, double p12, bool p13, bool p14, bool p15, bool p16, double widthOfCut, double p18, double p19, int p20, int p21, bool p22, double p23, bool p24, bool p25, int p26, double p27, bool p28) => default;
-        public Feature FeatureExtrusion3(bool p0, bool p1, bool reverseDirection, int p3, int p4, double depthOfExtrusion, double depthOfExtrusion6, bool p7, bool p8, bool p9, bool p10, double p11, double p12, bool p13, bool p14, bool p15, bool p16, bool p17, bool p18, bool p19, int p20, double p21, bool p22) => default;
         public Feature FeatureLinearPattern4(int p0, double spacing1, int p2, double spacing2, bool p4, bool p5, object p6, object p7, bool p8, bool p9, bool p10, bool p11, bool p12, bool p13, bool p14, bool p15, bool p16, bool p17, double p18, double p19) => default;
         public dynamic InsertCombineFeature(int p0, Body2 p1, Body2[] bodies) => default;
-        public dynamic InsertDwgOrDxfFile2(string filePath, ImportDxfDwgData _data) => default;
         public dynamic InsertMoveCopyBody2(double transX, double transY, double transZ, int p3, double rotPointX, double rotPointY, double rotPointZ, double rotAngleX, double rotAngleY, double rotAngleZ, bool bCopy, int p11) => default;
-        public RefPlane InsertRefPlane(int p0, double angle, int p2, double p3, int p4, double p5) => default;
         public dynamic InsertScale(short p0, bool p1, double xScale, double yScale, double zScale) => default;
-        public dynamic InsertSewRefSurface(bool useGapFilters, bool tryToFormSolid, bool mergeEntities, double knitTolerance, double maxValueForGapRange) => default;
         public dynamic InsertSubFolder() => default;
         public bool InsertVaryInstanceOverride(string dim, int p1, int p2, int direction, int instanceRowIndex, int instanceColumnIndex, double overrideValue) => default;
         public bool IsNameUsed(int type0, string name) => default;
         public bool MoveToFolder(string toFeature, string fromFeature, bool isFolder) => default;
         public dynamic PostIntersect(bool[] intersectionsToExclude, bool merge, bool consume) => default;
         public object PreIntersect2(bool capPlanar, int regionType) => default;
-        public object PreSplitBody2() => default;
         public void UpdateFeatureTree() { }
     }
     public partial class FlatPatternFolder

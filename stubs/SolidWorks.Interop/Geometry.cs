@@ -39,6 +39,10 @@ namespace SolidWorks.Interop.sldworks
         public dynamic GetBody() => Body;
         public object GetEdges() => Edges.Cast<object>().ToArray();
         public double GetArea() => Area;
+
+        /// <summary>The ends of its edges; a face without edges spans its body's box.</summary>
+        internal IEnumerable<double[]> Points() => Edges.Count > 0 ? Edges.SelectMany(e => new[] { e.Start.Point, e.End.Point })
+            : Body?.Box == null ? new double[0][] : new[] { Body.Box.Take(3).ToArray(), Body.Box.Skip(3).ToArray() };
     }
 
     public partial class Edge
@@ -48,6 +52,10 @@ namespace SolidWorks.Interop.sldworks
         public Vertex End { get; set; }
         public object GetStartVertex() => Start;
         public object GetEndVertex() => End;
+
+        /// <summary>The faces of the part's bodies that hold the edge, null where there is none.</summary>
+        public dynamic GetTwoAdjacentFaces2() => ((Document as PartDoc)?.Bodies ?? new List<Body2>()).SelectMany(b => b.Faces).Where(f => f.Edges.Contains(this))
+            .Cast<object>().Concat(new object[2]).Take(2).ToArray();
     }
 
     public partial class Vertex
@@ -79,6 +87,13 @@ namespace SolidWorks.Interop.sldworks
         public object GetEdges() => Faces.SelectMany(f => f.Edges).Distinct().Cast<object>().ToArray();
         public object GetVertices() => Faces.SelectMany(f => f.Edges).SelectMany(e => new[] { e.Start, e.End }).Where(v => v != null).Distinct().Cast<object>().ToArray();
         public bool HideBody(bool hide) { Visible = !hide; return true; }
+
+        /// <summary>The box around the points (null for none).</summary>
+        internal static double[] BoxAround(IEnumerable<double[]> points)
+        {
+            var p = points.ToList();
+            return p.Count == 0 ? null : Enumerable.Range(0, 6).Select(k => k < 3 ? p.Min(q => q[k]) : p.Max(q => q[k - 3])).ToArray();
+        }
 
         /// <summary>The box's volume and its faces' area: centre x, y, z, volume, area, mass (density given).</summary>
         public object GetMassProperties(double density)
@@ -265,7 +280,6 @@ namespace SolidWorks.Interop.sldworks
         public dynamic GetBody() => default;
         public Curve GetCurve() => default;
         public object GetCurveParams2() => default;
-        public dynamic GetTwoAdjacentFaces2() => default;
     }
     public partial class Entity
     {

@@ -1,7 +1,9 @@
 // Stands in for the CAD host's sketches (SolidWorks.Interop.sldworks): a sketch is a feature holding points
-// and segments with coordinates; line lengths are computed from their end points.
+// and segments with coordinates; line lengths are computed from their end points. A DXF import reads its lines.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using SolidWorks.Interop.swconst;
 
@@ -10,6 +12,8 @@ namespace SolidWorks.Interop.sldworks
     public partial class Sketch
     {
         public bool Is3DSketch { get; set; }
+        /// <summary>The plane the sketch lies on, if it was placed on one.</summary>
+        internal RefPlane Plane;
         public List<SketchPoint> Points { get; } = new List<SketchPoint>();
         public List<SketchSegment> Segments { get; } = new List<SketchSegment>();
         /// <summary>Model to sketch coordinates (identity: sketch planes are not modelled).</summary>
@@ -18,6 +22,12 @@ namespace SolidWorks.Interop.sldworks
         public bool Is3D() => Is3DSketch;
         public dynamic GetSketchPoints2() => Points.Cast<object>().ToArray();
         public dynamic GetSketchSegments() => Segments.Cast<object>().ToArray();
+
+        public dynamic GetReferenceEntity(ref int refEntityType)
+        {
+            refEntityType = (int)(Plane == null ? swSelectType_e.swSelNOTHING : swSelectType_e.swSelDATUMPLANES);
+            return Plane;
+        }
 
         internal SketchPoint AddPoint(double x, double y, double z)
         {
@@ -59,6 +69,36 @@ namespace SolidWorks.Interop.sldworks
             line.Id = ActiveSketch.Points.Count + ActiveSketch.Segments.Count + 1;
             ActiveSketch.Segments.Add(line);
             return line;
+        }
+    }
+
+    public partial class FeatureManager
+    {
+        /// <summary>
+        /// Imports the LINE entities of a DXF file as a sketch on the selected plane; the file's coordinates are taken
+        /// in millimetres, the import data's default unit.
+        /// </summary>
+        public dynamic InsertDwgOrDxfFile2(string filePath, ImportDxfDwgData _data)
+        {
+            var plane = Selected<RefPlane>().FirstOrDefault(p => p.U != null);
+            if (plane == null || !File.Exists(filePath))
+                return null;
+            var sketch = Add(new Sketch { Plane = plane }, "ProfileFeature", "Sketch");
+            // Group codes and values alternate; a LINE runs from (10, 20) to (11, 21).
+            var lines = File.ReadAllLines(filePath).Select(l => l.Trim()).ToArray();
+            for (int i = 0; i + 1 < lines.Length; i += 2)
+            {
+                if (lines[i] != "0" || lines[i + 1] != "LINE")
+                    continue;
+                var v = new Dictionary<string, double>();
+                for (int j = i + 2; j + 1 < lines.Length && lines[j] != "0"; j += 2)
+                    v[lines[j]] = double.TryParse(lines[j + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d / 1000 : 0;
+                double[] a = plane.At(v["10"], v["20"]), b = plane.At(v["11"], v["21"]);
+                var line = new SketchLine { Sketch = sketch, Document = _doc, Start = sketch.AddPoint(a[0], a[1], a[2]), End = sketch.AddPoint(b[0], b[1], b[2]) };
+                line.Id = sketch.Points.Count + sketch.Segments.Count + 1;
+                sketch.Segments.Add(line);
+            }
+            return sketch;
         }
     }
 
@@ -114,7 +154,6 @@ namespace SolidWorks.Interop.sldworks
     public partial class Sketch : Feature
     {
         public int CheckFeatureUse(int p0, ref int openContoursCount, ref int closedContoursCount) => default;
-        public dynamic GetReferenceEntity(ref int refEntityType) => default;
         public dynamic GetSketchContours() => default;
         public object GetSketchRegions() => default;
     }

@@ -46,9 +46,10 @@ namespace dordeza.SurfaceToBody
                 catch (Exception e)
                 {
                     // Answering No selects only the failing face, shows the message and returns,
-                    // so the helper is not disposed on that path.
+                    // so the helper is disposed on that path too.
                     if (MessageBox.Show("An error occured! Continue to next face?", "IB -CADDY Tools - Error", MessageBoxButtons.YesNo, MessageBoxIcon.Error).Equals(DialogResult.No))
                     {
+                        AddinHelper.Dispose();
                         face.AsEntity().Select(false, ActiveSwDoc.SelectionManager.CreateSelectData());
                         MessageBox.Show($"Error message: {e.Message}");
                         return;
