@@ -946,7 +946,6 @@ namespace SolidWorks.Interop.sldworks
         public dynamic GetUserPreferenceTextFormat(int p0) => default;
         public void HideComponent2() { }
         public dynamic IGet3rdPartyStorage(string stringIn, bool isStoring) => default;
-        public void InsertExtendSurface(bool extendLinear, int p1, double distance) { }
         public object InsertNote(string text) => default;
         public void IRelease3rdPartyStorage(string stringIn) { }
         public bool IsTessellationValid() => default;
