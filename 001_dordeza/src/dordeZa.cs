@@ -983,7 +983,8 @@ namespace dordeza
                     var paths = new List<string>();
                     foreach (var body in bodies)
                     {
-                        if (!body.Visible) continue;
+                        // A hidden body gets no save path, so the paths stay in step with the split bodies.
+                        if (!body.Visible) { paths.Add(""); continue; }
 
                         var name = body.Name;
                         name = Helpers.RemoveIlegalFileNameChars(name);
@@ -997,7 +998,7 @@ namespace dordeza
                         // Each body is saved in its own folder under the part's directory. The
                         // folder is named after the body with illegal file name characters
                         // removed.
-                        paths.Add(dirName + "\\" + fileName);
+                        paths.Add(Path.Combine(dirName, fileName));
                     }
 
                     var splitPlanne = doc.FeatureByName("SPLIT-PLANE");

@@ -754,6 +754,46 @@ namespace SolidWorks.Interop.sldworks
 
         public bool ForceRebuildAll() => _doc.EditRebuild3();
         public bool Rebuild(int options) => _doc.EditRebuild3();
+
+        readonly List<object> _referenced = new List<object>();
+
+        /// <summary>A persistent reference is the object's number among the objects the document was asked about.</summary>
+        public object GetPersistReference3(object obj)
+        {
+            if (!_referenced.Contains(obj))
+                _referenced.Add(obj);
+            return BitConverter.GetBytes(_referenced.IndexOf(obj));
+        }
+
+        public object GetObjectByPersistReference3(object id, out int errorCode)
+        {
+            int i = id is byte[] b && b.Length == 4 ? BitConverter.ToInt32(b, 0) : -1;
+            errorCode = i >= 0 && i < _referenced.Count ? 0 : 1;
+            return errorCode == 0 ? _referenced[i] : null;
+        }
+
+        /// <summary>
+        /// Renames the document of the selected component of an assembly: its file, if there is one, and every
+        /// component placing it take the new name. 0 when done.
+        /// </summary>
+        public int RenameDocument(string newName)
+        {
+            var comp = _doc.SelectionManager.Items.Select(i => i.Object).OfType<Component2>().FirstOrDefault();
+            if (comp == null || string.IsNullOrEmpty(comp.Path))
+                return 1;
+            string oldPath = comp.Path, newPath = Path.Combine(Path.GetDirectoryName(oldPath), newName + Path.GetExtension(oldPath));
+            if (File.Exists(oldPath))
+                File.Move(oldPath, newPath);
+            if (comp.ModelDoc != null)
+                comp.ModelDoc.PathName = newPath;
+            foreach (var c in ((object[])((AssemblyDoc)_doc).GetComponents(false)).Cast<Component2>().Where(c => c.Path == oldPath))
+            {
+                c.Name2 = newName + c.Name2.Substring(c.Name2.LastIndexOf('-'));
+                c.BaseName = newName;
+                c.Path = newPath;
+            }
+            return 0;
+        }
     }
 }
 
@@ -893,7 +933,6 @@ namespace SolidWorks.Interop.sldworks
         public dynamic MaterialPropertyValues { get; set; }
         public string MaterialUserName { get; set; }
         public ModelViewManager ModelViewManager { get; set; }
-        public bool MultiSelectByRay(double[] rayData, int p1, bool append) => default;
         public void NameView(string viewName) { }
         public dynamic Parameter(string key) => default;
         public void Paste() { }
@@ -946,9 +985,7 @@ namespace SolidWorks.Interop.sldworks
         public int GetLicenseType() => default;
         public RenderMaterial GetMaterial(int p0, string name) => default;
         public dynamic GetMotionStudyManager() => default;
-        public object GetObjectByPersistReference3(object entityId, out int errorCode) { errorCode = default; return default; }
         public PackAndGo GetPackAndGo() => default;
-        public object GetPersistReference3(object swObject11) => default;
         public object GetRenderCustomReferences() => default;
         public dynamic GetRenderMaterials2(int namedView, string[] arr) => default;
         public int GetRenderMaterialsCount2(int namedView, string[] arr) => default;
@@ -967,7 +1004,6 @@ namespace SolidWorks.Interop.sldworks
         public int IsSamePersistentID(object entityId1, object entityId2) => default;
         public int NeedsRebuild2 { get; set; }
         public void Refresh3DViews() { }
-        public int RenameDocument(string newName) => default;
         public bool RunCommand(int commandID, string newTitle) => default;
         public bool SaveDeFeaturedFile(string file0) => default;
         public object SavePackAndGo(PackAndGo _packAndGo) => default;

@@ -1,7 +1,52 @@
 // Stands in for the CAD host's drawing contents (SolidWorks.Interop.sldworks): sheets, views, annotations,
-// notes, tables and dimensions. Only the sheet names are modelled (Documents.cs).
+// notes, tables and dimensions. Modelled: the sheet names (Documents.cs) and the cells of tables, which
+// weldment cut-list table features hold.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using NPOI.XSSF.UserModel;
+
+namespace SolidWorks.Interop.sldworks
+{
+    /// <summary>A table: its rows of cell texts.</summary>
+    public partial class TableAnnotation
+    {
+        public List<string[]> Rows { get; } = new List<string[]>();
+
+        /// <summary>Writes the cells: to an .xlsx file as a workbook, to other files as lines split by the separator (a tab when empty).</summary>
+        public bool SaveAsText2(string path, string separator, bool includeHidden)
+        {
+            try
+            {
+                if (Path.GetExtension(path).ToLowerInvariant() != ".xlsx")
+                {
+                    File.WriteAllLines(path, Rows.Select(r => string.Join(string.IsNullOrEmpty(separator) ? "\t" : separator, r)));
+                    return true;
+                }
+                var book = new XSSFWorkbook();
+                var sheet = book.CreateSheet();
+                for (int r = 0; r < Rows.Count; r++)
+                    for (int c = 0; c < Rows[r].Length; c++)
+                        (sheet.GetRow(r) ?? sheet.CreateRow(r)).CreateCell(c).SetCellValue(Rows[r][c]);
+                using (var file = File.Create(path))
+                    book.Write(file);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+        }
+    }
+
+    /// <summary>A weldment cut-list table feature (a feature's Definition): the tables it placed.</summary>
+    public partial class WeldmentCutListFeature
+    {
+        public List<TableAnnotation> Tables { get; } = new List<TableAnnotation>();
+        public object GetTableAnnotations() => Tables.Cast<object>().ToArray();
+    }
+}
 
 // Members the tree calls whose results no job reads: they do nothing and return the default.
 namespace SolidWorks.Interop.sldworks
@@ -104,7 +149,6 @@ namespace SolidWorks.Interop.sldworks
         public int AnchorType { get; set; }
         public dynamic GetAnnotation() => default;
         public double[] Position { get; set; }
-        public bool SaveAsText2(string path, string separator, bool includeHidden) => default;
     }
     public partial class TextFormat
     {

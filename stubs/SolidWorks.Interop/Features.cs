@@ -116,6 +116,28 @@ namespace SolidWorks.Interop.sldworks
             }
             return Add("Split", "Split");
         }
+
+        /// <summary>The bodies a split by the selected planes gives: with no kernel to cut them, each solid body whole.</summary>
+        public object PreSplitBody2() => (_doc as PartDoc)?.GetBodies2((int)swBodyType_e.swSolidBody, false);
+
+        /// <summary>A feature definition to fill in: 88 a tab and slot.</summary>
+        public object CreateDefinition(int type) => type == 88 ? new TabAndSlotFeatureData() : null;
+
+        /// <summary>Adds the feature a tab-and-slot definition describes, with the definition.</summary>
+        public Feature CreateFeature(object definition)
+        {
+            if (!(definition is TabAndSlotFeatureData))
+                return null;
+            var feature = Add("TabAndSlot", "Tab and Slot");
+            feature.Definition = definition;
+            return feature;
+        }
+    }
+
+    public partial class TabAndSlotFeatureData
+    {
+        public List<TabAndSlotGroupData> Groups { get; } = new List<TabAndSlotGroupData>();
+        public object SelectionAddNewGroup() { Groups.Add(new TabAndSlotGroupData()); return Groups.Last(); }
     }
 }
 
@@ -173,8 +195,6 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class FeatureManager
     {
-        public object CreateDefinition(int p0) => default;
-        public Feature CreateFeature(object _sweepFeatureData) => default;
         public dynamic CreateSaveBodyFeature(Body2[] p0, string[] p1, string assemblyName, bool p3, bool p4) => default;
         public bool EnableFeatureTree { get; set; }
         public bool EnableFeatureTreeWindow { get; set; }
@@ -196,7 +216,6 @@ namespace SolidWorks.Interop.sldworks
         public bool MoveToFolder(string toFeature, string fromFeature, bool isFolder) => default;
         public dynamic PostIntersect(bool[] intersectionsToExclude, bool merge, bool consume) => default;
         public object PreIntersect2(bool capPlanar, int regionType) => default;
-        public object PreSplitBody2() => default;
         public void UpdateFeatureTree() { }
     }
     public partial class FlatPatternFolder
@@ -257,16 +276,8 @@ namespace SolidWorks.Interop.sldworks
         public short ThinWallType { get; set; }
         public short TwistControlType { get; set; }
     }
-    public partial class TabAndSlotFeatureData
-    {
-        public object SelectionAddNewGroup() => default;
-    }
     public partial class ThickenFeatureData
     {
-    }
-    public partial class WeldmentCutListFeature
-    {
-        public object GetTableAnnotations() => default;
     }
     public partial class TabAndSlotGroupData
     {

@@ -1,6 +1,7 @@
 // Stands in for the CAD host's geometry (SolidWorks.Interop.sldworks): entities that can be selected, bodies
 // (name, visible, solid or sheet, box, faces, edges, vertices with coordinates), components, and the math
-// utility's points, vectors and transforms (computed for real). There is no geometry kernel.
+// utility's points, vectors and transforms (computed for real). There is no geometry kernel: faces are planar
+// polygons (a box body can be given its six), and a ray selects the faces its line crosses.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +25,35 @@ namespace SolidWorks.Interop.sldworks
         public virtual object GetComponent() => null;
     }
 
+    public partial class ModelDoc2
+    {
+        /// <summary>
+        /// Selects the faces of the part's bodies that the ray's line passes through (x, y, z, then the direction),
+        /// nearest to its point first.
+        /// </summary>
+        public bool MultiSelectByRay(double[] rayData, int type, bool append)
+        {
+            if (!append)
+                SelectionManager.Clear();
+            if (type != (int)swSelectType_e.swSelFACES || !(this is PartDoc part))
+                return false;
+            var hits = new List<(Face2 Face, double Distance)>();
+            foreach (var face in part.Bodies.SelectMany(b => b.Faces))
+            {
+                double[] c = face.Centre(), n = face.Normal;
+                double along = Enumerable.Range(0, 3).Sum(j => rayData[3 + j] * n[j]);
+                if (Math.Abs(along) < 1e-12)
+                    continue;
+                double t = Enumerable.Range(0, 3).Sum(j => (c[j] - rayData[j]) * n[j]) / along;
+                if (face.Holds(Enumerable.Range(0, 3).Select(j => rayData[j] + t * rayData[3 + j]).ToArray()))
+                    hits.Add((face, Math.Abs(t)));
+            }
+            foreach (var hit in hits.OrderBy(h => h.Distance))
+                SelectionManager.Add(hit.Face, true, 0);
+            return hits.Count > 0;
+        }
+    }
+
     public partial class IParameter
     {
         public new int GetType() => 0;
@@ -39,6 +69,41 @@ namespace SolidWorks.Interop.sldworks
         public dynamic GetBody() => Body;
         public object GetEdges() => Edges.Cast<object>().ToArray();
         public double GetArea() => Area;
+        public bool IsSame(Face2 face) => ReferenceEquals(this, face);
+
+        /// <summary>The face's corners in loop order: where each edge meets the next (faces are planar polygons).</summary>
+        internal List<double[]> Corners() => Edges.Select((e, k) => { var n = Edges[(k + 1) % Edges.Count]; return (e.End == n.Start || e.End == n.End ? e.End : e.Start).Point; }).ToList();
+        internal double[] Centre() => Enumerable.Range(0, 3).Select(j => Corners().Average(c => c[j])).ToArray();
+
+        /// <summary>The parameters run from 0 to 1 over the four corners (see Surface.Evaluate).</summary>
+        public dynamic GetUVBounds() => new double[] { 0, 1, 0, 1 };
+        public Surface GetSurface() => new Surface { Face = this };
+
+        /// <summary>The point given, dropped onto the face's plane.</summary>
+        public object GetClosestPointOn(double x, double y, double z)
+        {
+            double[] c = Centre(), n = Normal, p = { x, y, z };
+            double d = Enumerable.Range(0, 3).Sum(j => (p[j] - c[j]) * n[j]);
+            return Enumerable.Range(0, 3).Select(j => p[j] - d * n[j]).ToArray();
+        }
+
+        /// <summary>Whether a point lies within the box of the face's corners.</summary>
+        internal bool Holds(double[] p) => Enumerable.Range(0, 3).All(j => p[j] >= Corners().Min(c => c[j]) - 1e-9 && p[j] <= Corners().Max(c => c[j]) + 1e-9);
+    }
+
+    /// <summary>The plane of a four-sided face.</summary>
+    public partial class Surface
+    {
+        internal Face2 Face;
+
+        /// <summary>The point at u, v between the face's corners (0, 0 the first, 1, 0 the second...) then the face normal.</summary>
+        public object Evaluate(double u, double v, int uDerivatives, int vDerivatives)
+        {
+            var c = Face.Corners();
+            var r = Enumerable.Range(0, 3).Select(j => (1 - u) * (1 - v) * c[0][j] + u * (1 - v) * c[1][j] + u * v * c[2][j] + (1 - u) * v * c[3][j]).ToList();
+            r.AddRange((double[])Face.Normal);
+            return r.ToArray();
+        }
     }
 
     public partial class Edge
@@ -48,6 +113,18 @@ namespace SolidWorks.Interop.sldworks
         public Vertex End { get; set; }
         public object GetStartVertex() => Start;
         public object GetEndVertex() => End;
+
+        /// <summary>The faces of the document's bodies that hold the edge.</summary>
+        public dynamic GetTwoAdjacentFaces2() => (Document as PartDoc)?.Bodies.SelectMany(b => b.Faces).Where(f => f.Edges.Contains(this)).Concat(new Face2[2]).Take(2).ToArray();
+
+        /// <summary>A straight edge, its curve parameter running over its length: start, end, then the parameters at [6] and [7].</summary>
+        public Curve GetCurve() => new Curve();
+        public object GetCurveParams2() => Start.Point.Concat(End.Point).Concat(new[] { 0, Math.Sqrt(Enumerable.Range(0, 3).Sum(j => Math.Pow(End.Point[j] - Start.Point[j], 2))), 0, 0, 0 }).ToArray();
+    }
+
+    public partial class Curve
+    {
+        public double GetLength3(double start, double end) => end - start;
     }
 
     public partial class Vertex
@@ -79,6 +156,22 @@ namespace SolidWorks.Interop.sldworks
         public object GetEdges() => Faces.SelectMany(f => f.Edges).Distinct().Cast<object>().ToArray();
         public object GetVertices() => Faces.SelectMany(f => f.Edges).SelectMany(e => new[] { e.Start, e.End }).Where(v => v != null).Distinct().Cast<object>().ToArray();
         public bool HideBody(bool hide) { Visible = !hide; return true; }
+
+        /// <summary>Gives the body the six faces of its box: outward normals, each edge and corner shared by the faces that meet there.</summary>
+        public void AddBoxFaces()
+        {
+            // Corner i: bit 0 high x, bit 1 high y, bit 2 high z; each face lists its corners in loop order.
+            var corners = Enumerable.Range(0, 8).Select(i => new Vertex { Document = Document, Point = new[] { Box[(i & 1) * 3], Box[1 + (i >> 1 & 1) * 3], Box[2 + (i >> 2 & 1) * 3] } }).ToArray();
+            var edges = new Dictionary<(int, int), Edge>();
+            Edge E(int a, int b) => edges.TryGetValue((Math.Min(a, b), Math.Max(a, b)), out var e) ? e : edges[(Math.Min(a, b), Math.Max(a, b))] = new Edge { Document = Document, Start = corners[Math.Min(a, b)], End = corners[Math.Max(a, b)] };
+            foreach (var (normal, loop) in new[] { (new double[] { -1, 0, 0 }, new[] { 0, 2, 6, 4 }), (new double[] { 1, 0, 0 }, new[] { 1, 5, 7, 3 }), (new double[] { 0, -1, 0 }, new[] { 0, 4, 5, 1 }),
+                (new double[] { 0, 1, 0 }, new[] { 2, 3, 7, 6 }), (new double[] { 0, 0, -1 }, new[] { 0, 1, 3, 2 }), (new double[] { 0, 0, 1 }, new[] { 4, 6, 7, 5 }) })
+            {
+                var face = new Face2 { Document = Document, Body = this, Normal = normal };
+                face.Edges.AddRange(loop.Select((c, k) => E(c, loop[(k + 1) % 4])));
+                Faces.Add(face);
+            }
+        }
 
         /// <summary>The box's volume and its faces' area: centre x, y, z, volume, area, mass (density given).</summary>
         public object GetMassProperties(double density)
@@ -257,15 +350,11 @@ namespace SolidWorks.Interop.sldworks
     public partial class Curve
     {
         public double[] CircleParams { get; set; }
-        public double GetLength3(double p0, double p1) => default;
         public bool IsCircle() => default;
     }
     public partial class Edge : Entity
     {
         public dynamic GetBody() => default;
-        public Curve GetCurve() => default;
-        public object GetCurveParams2() => default;
-        public dynamic GetTwoAdjacentFaces2() => default;
     }
     public partial class Entity
     {
@@ -279,7 +368,6 @@ namespace SolidWorks.Interop.sldworks
         public int AddPropertyExtension(string value) => default;
         public dynamic GetAllDecalProperties() => default;
         public dynamic GetBox() => default;
-        public object GetClosestPointOn(double x, double y, double z) => default;
         public int GetDecalsCount() => default;
         public int GetFaceId() => default;
         public object GetFeature() => default;
@@ -287,7 +375,6 @@ namespace SolidWorks.Interop.sldworks
         public int GetLoopCount() => default;
         public dynamic GetLoops() => default;
         public object GetPropertyExtension(int idMinusOne) => default;
-        public Surface GetSurface() => default;
         public object GetTessNorms() => default;
         public object GetTessTextures() => default;
         public int GetTessTriangleCount() => default;
@@ -296,11 +383,9 @@ namespace SolidWorks.Interop.sldworks
         public object GetTessTriStripNorms() => default;
         public object GetTessTriStrips(bool convert) => default;
         public dynamic GetTexture(string configurationName) => default;
-        public dynamic GetUVBounds() => default;
         public bool HasMaterialPropertyValues() => default;
         public void Highlight(bool enable) { }
         public void IGetDecalProperties(Decal p0, ref FaceDecalProperties decalProperties) { }
-        public bool IsSame(Face2 _face) => default;
         public string MaterialIdName { get; set; }
         public double[] MaterialPropertyValues { get; set; }
         public string MaterialUserName { get; set; }
