@@ -125,6 +125,19 @@ namespace SolidWorks.Interop.sldworks
             return Add("Split", "Split");
         }
 
+        /// <summary>A feature definition to fill in: 88 a tab and slot.</summary>
+        public object CreateDefinition(int type) => type == 88 ? new TabAndSlotFeatureData() : null;
+
+        /// <summary>Adds the feature a tab-and-slot definition describes, with the definition.</summary>
+        public Feature CreateFeature(object definition)
+        {
+            if (!(definition is TabAndSlotFeatureData))
+                return null;
+            var feature = Add("TabAndSlot", "Tab and Slot");
+            feature.Definition = definition;
+            return feature;
+        }
+
         /// <summary>Adds the feature given, named as Add names a new one.</summary>
         internal T Add<T>(T feature, string typeName, string baseName) where T : Feature
         {
@@ -283,6 +296,12 @@ namespace SolidWorks.Interop.sldworks
             FeatureManager.Add(new Feature(), "SurfaceExtend", "Surface-Extend").Faces.Add(face);
         }
     }
+
+    public partial class TabAndSlotFeatureData
+    {
+        public List<TabAndSlotGroupData> Groups { get; } = new List<TabAndSlotGroupData>();
+        public object SelectionAddNewGroup() { Groups.Add(new TabAndSlotGroupData()); return Groups.Last(); }
+    }
 }
 
 // Members the tree calls whose results no job reads: they do nothing and return the default.
@@ -339,8 +358,6 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class FeatureManager
     {
-        public object CreateDefinition(int p0) => default;
-        public Feature CreateFeature(object _sweepFeatureData) => default;
         public dynamic CreateSaveBodyFeature(Body2[] p0, string[] p1, string assemblyName, bool p3, bool p4) => default;
         public bool EnableFeatureTree { get; set; }
         public bool EnableFeatureTreeWindow { get; set; }
@@ -417,16 +434,8 @@ namespace SolidWorks.Interop.sldworks
         public short ThinWallType { get; set; }
         public short TwistControlType { get; set; }
     }
-    public partial class TabAndSlotFeatureData
-    {
-        public object SelectionAddNewGroup() => default;
-    }
     public partial class ThickenFeatureData
     {
-    }
-    public partial class WeldmentCutListFeature
-    {
-        public object GetTableAnnotations() => default;
     }
     public partial class TabAndSlotGroupData
     {
