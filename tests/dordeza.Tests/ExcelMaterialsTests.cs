@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using dordeza.ExcelMaterials;
@@ -60,13 +59,7 @@ namespace dordeza.Tests
                     }
                 }
                 else if (f.GetType().Name == "DialogForm")
-                {
-                    // Mono's dialog refuses any name while the folder it shows (the last one used) is gone: show ours first.
-                    var view = f.Controls.Cast<Control>().Single(c => c.GetType().Name == "MWFFileView");
-                    view.GetType().GetMethod("ChangeDirectory", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object), typeof(string), typeof(string) }, null).Invoke(view, new object[] { null, dir, null });
-                    f.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = xls;
-                    f.BeginInvoke((Action)f.AcceptButton.PerformClick);
-                }
+                    FormAnswerer.AnswerFileDialog(f, xls);
                 else
                     f.Close();
             });

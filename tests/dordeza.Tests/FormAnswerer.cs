@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -33,6 +34,19 @@ namespace dordeza.Tests
                 job();
             }
             return seen;
+        }
+
+        /// <summary>
+        /// Fills Mono's file dialog (a DialogForm) with the path and accepts it. The dialog is shown the path's folder
+        /// first: it refuses any name while the folder it remembers from an earlier run is gone.
+        /// </summary>
+        public static void AnswerFileDialog(Form dialog, string path)
+        {
+            var view = dialog.Controls.Cast<Control>().Single(c => c.GetType().Name == "MWFFileView");
+            view.GetType().GetMethod("ChangeDirectory", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object), typeof(string), typeof(string) }, null)
+                .Invoke(view, new object[] { null, Path.GetDirectoryName(path), null });
+            dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            dialog.BeginInvoke((Action)dialog.AcceptButton.PerformClick);
         }
 
         /// <summary>The text of a message box (kept in a private field of Mono's MessageBoxForm).</summary>

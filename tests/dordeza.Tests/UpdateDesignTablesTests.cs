@@ -41,10 +41,7 @@ namespace dordeza.Tests
             var windows = FormAnswerer.Run(addin.UpdateDesignTables, f =>
             {
                 if (f.Text == "Open")
-                {
-                    f.Controls.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox)).Text = xlsx;
-                    f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
-                }
+                    FormAnswerer.AnswerFileDialog(f, xlsx);
                 else
                     f.Close();
             });

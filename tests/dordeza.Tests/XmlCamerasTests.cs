@@ -20,7 +20,10 @@ namespace dordeza.Tests
                 if (f == form)
                     return;
                 if (fileName != null && f.Text == "Open")
-                    f.Controls.OfType<ComboBox>().Single(c => c.Text == "").Text = fileName;
+                {
+                    FormAnswerer.AnswerFileDialog(f, fileName);
+                    return;
+                }
                 var answer = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == button);
                 if (answer != null)
                     answer.PerformClick();
