@@ -4,7 +4,8 @@ using System.Windows.Controls;
 namespace SWToolsUI
 {
     /// <summary>
-    /// The references window of a document (DordeZa.AnalyzeReferences); referencesLb is filled by that job.
+    /// The references window of a document (DordeZa.AnalyzeReferences): lists the files the document references,
+    /// as the Document Manager reads them from the file.
     /// </summary>
     public class MainWindow : Window
     {
@@ -16,6 +17,7 @@ namespace SWToolsUI
             Width = 600;
             Height = 400;
             Content = referencesLb;
+            referencesLb.ItemsSource = SW_API.ModelDocument.GetReferences(documentPath, true);
         }
     }
 }
