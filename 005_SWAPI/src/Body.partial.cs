@@ -372,7 +372,7 @@ namespace SW_API
 
         public bool Select(bool append, SelectData selectData)
         {
-            return _body.Select2(append, selectData._selectData);
+            return _body.Select2(append, selectData?._selectData);
         }
 
         public string GetModelName()

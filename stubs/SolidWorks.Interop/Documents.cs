@@ -311,6 +311,18 @@ namespace SolidWorks.Interop.sldworks
             return body;
         }
 
+        /// <summary>
+        /// Adds a cut-list folder of the bodies at the end of the tree: a feature whose definition is a body folder
+        /// of the given folder and cut-list types, with the cut-list properties as the feature's custom properties.
+        /// </summary>
+        public Feature AddCutListFolder(string name, int folderType, int cutListType, params Body2[] bodies)
+        {
+            var folder = new BodyFolder { Type = folderType, CutListType = cutListType };
+            folder.Bodies.AddRange(bodies);
+            folder.Feature = AddFeature(new Feature { Name = name, TypeName = "CutListFolder", Definition = folder, CustomPropertyManager = new CustomPropertyManager() });
+            return folder.Feature;
+        }
+
         public object GetBodies2(int type, bool visibleOnly)
         {
             return Bodies.Where(b => type == (int)swBodyType_e.swAllBodies || b.GetType() == type).Where(b => !visibleOnly || b.Visible).Cast<object>().ToArray();

@@ -302,20 +302,29 @@ namespace SolidWorks.Interop.sldworks
         public List<TabAndSlotGroupData> Groups { get; } = new List<TabAndSlotGroupData>();
         public object SelectionAddNewGroup() { Groups.Add(new TabAndSlotGroupData()); return Groups.Last(); }
     }
+
+    /// <summary>
+    /// A body folder, the definition of a cut-list folder feature: its bodies, its folder type (Type) and the kind
+    /// of cut list it holds (1 solid bodies, 2 sheet metal, 3 weldment). The feature keeps the cut-list properties.
+    /// </summary>
+    public partial class BodyFolder
+    {
+        internal Feature Feature;
+        public List<Body2> Bodies { get; } = new List<Body2>();
+        public int Type { get; set; }
+        public int CutListType { get; set; }
+
+        public dynamic GetBodies() => Bodies.Cast<object>().ToArray();
+        public int GetBodyCount() => Bodies.Count;
+        public int GetCutListType() => CutListType;
+        public Feature GetFeature() => Feature;
+        public bool UpdateCutList() => true;
+    }
 }
 
 // Members the tree calls whose results no job reads: they do nothing and return the default.
 namespace SolidWorks.Interop.sldworks
 {
-    public partial class BodyFolder
-    {
-        public dynamic GetBodies() => default;
-        public int GetBodyCount() => default;
-        public int GetCutListType() => default;
-        public Feature GetFeature() => default;
-        public int Type { get; set; }
-        public bool UpdateCutList() => default;
-    }
     public partial class BomFeature
     {
         public string Configuration { get; set; }

@@ -156,7 +156,11 @@ namespace SolidWorks.Interop.sldworks
         /// <summary>x, y, z of the low corner, then of the high corner.</summary>
         public double[] Box { get; set; }
         public List<Face2> Faces { get; } = new List<Face2>();
+        /// <summary>The features that made the body (e.g. its "SheetMetal" and "FlatPattern" features).</summary>
+        public List<Feature> Features { get; } = new List<Feature>();
 
+        public object GetFeatures() => Features.Cast<object>().ToArray();
+        public bool Select2(bool append, SelectData data) => Select4(append, data);
         public dynamic GetBodyBox() => Box == null ? null : (double[])Box.Clone();
         public object GetFaces() => Faces.Cast<object>().ToArray();
         public object GetEdges() => Faces.SelectMany(f => f.Edges).Distinct().Cast<object>().ToArray();
@@ -331,7 +335,6 @@ namespace SolidWorks.Interop.sldworks
         public bool GetCoincidenceTransform2(Body2 _body, out MathTransform transform) { transform = default; return default; }
         public int GetFaceCount() => default;
         public int GetFeatureCount() => default;
-        public object GetFeatures() => default;
         public dynamic GetFirstFace() => default;
         public string GetSelectionId() => default;
         public object GetTessellation(object p0) => default;
@@ -342,7 +345,6 @@ namespace SolidWorks.Interop.sldworks
         public bool IsTemporaryBody() => default;
         public double[] MaterialPropertyValues2 { get; set; }
         public void Save(object stream) { }
-        public bool Select2(bool append, SelectData _selectData) => default;
         public bool SetTexture(string configName, Texture _texture) => default;
     }
     public partial class BSurfParamData

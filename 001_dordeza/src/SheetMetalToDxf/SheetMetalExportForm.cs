@@ -121,6 +121,7 @@ namespace dordeza.SheetMetalToDxf {
       }
 
       //start export
+      CommandInProgress = true;
       var dlg = new MethodInvoker(SmeModel.RunSheetMetalExport); 
       // The export runs on a thread-pool thread. This callback fires there after
       // RunSheetMetalExport returns, and it clears both flags so the next run or cancel starts
