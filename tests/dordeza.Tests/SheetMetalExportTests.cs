@@ -69,6 +69,7 @@ namespace dordeza.Tests
                 Assert.Equal($"Exported flat pattern Flat-Pattern1 of Plate.SLDPRT ({config}) as DXF, options 5", Exported(config + "-Bracket-Steel-2"));
                 Assert.Equal($"Exported flat pattern Flat-Pattern2 of Plate.SLDPRT ({config}) as DXF, options 5", Exported(config + "-Cover-Steel-1.5"));
             }
+            Directory.Delete(dir, true);
         }
     }
 }

@@ -53,6 +53,7 @@ namespace dordeza.Tests
             Assert.Contains("IB-CADDY Tools: Weldment export complete!", seen);
             Assert.Equal(new[] { "Frame-Flat 50x5.step", "Frame-Tube 40x40(2).step" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
             Assert.Equal("Exported Frame-Tube 40x40.sldprt (Default) as STEP", File.ReadAllText(Path.Combine(dir, "Frame-Tube 40x40(2).step")).Trim());
+            Directory.Delete(dir, true);
         }
     }
 }
