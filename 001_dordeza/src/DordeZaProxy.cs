@@ -247,8 +247,11 @@ namespace dordeza
         {
             AddinIntegration = new DordeZa();
             // The host calls this object's Callback methods by name, so it is registered before the commands exist.
-            if (!((SldWorks)thisSW).SetAddinCallbackInfo2(0, this, cookie)) return false;
-            return AddinIntegration.ConnectToSW(thisSW, cookie);
+            if (((SldWorks)thisSW).SetAddinCallbackInfo2(0, this, cookie) && AddinIntegration.ConnectToSW(thisSW, cookie)) return true;
+            // A refused start keeps no add-in wired to the host.
+            AddinIntegration.Dispose();
+            AddinIntegration = null;
+            return false;
         }
 
         public bool DisconnectFromSW()

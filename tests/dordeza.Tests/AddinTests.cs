@@ -19,6 +19,7 @@ namespace dordeza.Tests
             var proxy = new DordeZaProxy();
             bool connected = true;
             var windows = FormAnswerer.Run(() => connected = proxy.ConnectToSW(_host, 5));
+            Assert.Null(proxy.AddinIntegration);
             proxy.DisconnectFromSW();
 
             Assert.False(connected);

@@ -19,7 +19,11 @@ namespace SW_API.Addin
         public bool ConnectToSW(object thisSW, int cookie)
         {
             AddinIntegration = CreateAddinIntegration();
-            return AddinIntegration.ConnectToSW(thisSW, cookie);
+            if (AddinIntegration.ConnectToSW(thisSW, cookie)) return true;
+            // A refused start keeps no add-in wired to the host.
+            AddinIntegration.Dispose();
+            AddinIntegration = null;
+            return false;
         }
 
         #region COM Registration
