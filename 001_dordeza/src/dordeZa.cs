@@ -767,7 +767,7 @@ namespace dordeza
                             return;
                         }
 
-                        String[] varNamesData = varNames.GetStringValues(true);
+                        String[] varNamesData = varNames.GetStringValues();
                         Object[] varValuesData = varValues.GetValues();
                         // Index 0 is the header row and is skipped. If a parameter name appears
                         // twice, its first value is kept.
@@ -775,7 +775,7 @@ namespace dordeza
                         {
                             var varName = varNamesData[i];
                             var varValue = varValuesData[i];
-                            if (!paramValueMap.ContainsKey(varName))
+                            if (varName != null && !paramValueMap.ContainsKey(varName))
                                 paramValueMap.Add(varName, varValue);
                         }
                         

@@ -59,12 +59,14 @@ namespace SolidWorks.Interop.sldworks
         }
 
         /// <summary>An open document by path, title, or title without extension.</summary>
-        internal ModelDoc2 Find(string name)
+        internal ModelDoc2 Find(string name) => Find(name, Documents);
+
+        ModelDoc2 Find(string name, IEnumerable<ModelDoc2> documents)
         {
             if (string.IsNullOrEmpty(name))
                 return null;
             bool Same(string a) => string.Equals(a, name, StringComparison.OrdinalIgnoreCase);
-            return Documents.FirstOrDefault(d => Same(d.GetPathName())) ?? Documents.FirstOrDefault(d => Same(d.GetTitle()) || Same(Path.GetFileNameWithoutExtension(d.GetTitle())));
+            return documents.FirstOrDefault(d => Same(d.GetPathName())) ?? documents.FirstOrDefault(d => Same(d.GetTitle()) || Same(Path.GetFileNameWithoutExtension(d.GetTitle())));
         }
 
         public object GetFirstDocument() => Documents.FirstOrDefault();
@@ -106,13 +108,23 @@ namespace SolidWorks.Interop.sldworks
             return doc;
         }
 
+        /// <summary>
+        /// Activates an open document, or opens again one that stays loaded as a component of an open assembly.
+        /// </summary>
         public object ActivateDoc3(string name, bool silent, int options, ref int errors)
         {
             var doc = Find(name);
+            if (doc == null && (doc = Find(name, Documents.OfType<AssemblyDoc>().SelectMany(a => ((object[])a.GetComponents(false)).Cast<Component2>())
+                .Select(c => c.ModelDoc).Where(d => d != null).ToList())) != null)
+            {
+                // It opens in a new window: the closed one's view is gone.
+                doc.Views.Clear();
+                doc.Views.Add(new ModelView());
+            }
             if (doc == null)
                 errors = (int)swFileLoadError_e.swFileNotFoundError;
             else
-                Activate(doc);
+                AddDocument(doc);
             return doc;
         }
 

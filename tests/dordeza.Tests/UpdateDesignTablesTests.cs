@@ -18,7 +18,7 @@ namespace dordeza.Tests
             var xlsx = Path.Combine(dir, "values.xlsx");
             var book = new XSSFWorkbook();
             var sheet = book.CreateSheet("Sheet1");
-            string[][] rows = { new[] { "Parameter", "Vrednost" }, new[] { "D1@Sketch1", "15" }, new[] { "D2@Sketch1", null }, new[] { "D1@Boss", "7" }, new[] { "$PRP@Note", "new" } };
+            string[][] rows = { new[] { "Parameter", "Vrednost" }, new[] { "D1@Sketch1", "15" }, new[] { "D2@Sketch1", null }, new[] { null, "3" }, new[] { "D1@Boss", "7" }, new[] { "$PRP@Note", "new" } };
             for (int r = 0; r < rows.Length; r++)
             {
                 var row = sheet.CreateRow(r);
@@ -35,7 +35,7 @@ namespace dordeza.Tests
             var asm = host.AddDocument(new Host.AssemblyDoc(Path.Combine(dir, "A.SLDASM")) { DesignTable = new Host.DesignTable(new object[] { "", "$PRP@Note" }, new object[] { "Default", "old" }) });
             asm.AddComponent(p1, "Default");
             asm.AddComponent(p2, "Default");
-            asm.AddComponent(p1, "Default");
+            asm.AddComponent(p1, "Other");
             var addin = new DordeZa { SWInstance = new SW_API.SldWorks(host, -1) };
 
             var windows = FormAnswerer.Run(addin.UpdateDesignTables, f =>
