@@ -580,6 +580,7 @@ PRAGMA INTEGRITY_CHECK;";
             _db.DocumentReferences.RemoveRange(_db.DocumentReferences);
             _db.Configurations.RemoveRange(_db.Configurations);
             _db.ParameterValues.RemoveRange(_db.ParameterValues);
+            _db.Set<CustomProperty>().RemoveRange(_db.Set<CustomProperty>());
             _db.SaveChanges();
             return;
         }
@@ -596,6 +597,9 @@ PRAGMA INTEGRITY_CHECK;";
 
         public void RemoveConfiguration(string configurationName, bool saveAfter)
         {
+            _db.Configurations.RemoveRange(_db.Configurations.Where(c => c.ConfigurationName == configurationName));
+            if (saveAfter)
+                _db.SaveChanges();
         }
 
         public Configuration AddConfiguration(string configurationName, bool saveAfter)
@@ -709,6 +713,8 @@ PRAGMA INTEGRITY_CHECK;";
             {
                 Path = docPath,
                 NormalizedPath = PathEx.NormalizePath(docPath),
+                Dir = Path.GetDirectoryName(PathEx.NormalizePath(docPath)),
+                FileName = Path.GetFileName(PathEx.NormalizePath(docPath)),
                 Type = type,
                 CheckSum = checksum
             };

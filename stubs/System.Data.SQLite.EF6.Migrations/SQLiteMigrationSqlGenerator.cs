@@ -33,7 +33,9 @@ namespace System.Data.SQLite.EF6.Migrations
                 {
                     case CreateTableOperation table:
                         var columns = table.Columns.Select(Column).ToList();
-                        columns.Add("PRIMARY KEY (" + string.Join(", ", table.PrimaryKey.Columns.Select(Quote)) + ")");
+                        // An identity key carries its PRIMARY KEY AUTOINCREMENT on its column (Column below).
+                        if (!table.Columns.Any(c => c.IsIdentity))
+                            columns.Add("PRIMARY KEY (" + string.Join(", ", table.PrimaryKey.Columns.Select(Quote)) + ")");
                         statements.Add(new MigrationStatement { Sql = "CREATE TABLE " + Quote(Name(table.Name)) + " (" + string.Join(", ", columns) + ")" });
                         break;
                     case AddColumnOperation add:
@@ -63,6 +65,7 @@ namespace System.Data.SQLite.EF6.Migrations
         /// <summary>
         /// Whole numbers, flags and enums are INTEGER, so an INTEGER key is the table's row id
         /// and gets the next number on insert.
+        /// AUTOINCREMENT keeps a key freed by a delete from being handed out again.
         /// </summary>
         static string Column(ColumnModel column)
         {
@@ -70,7 +73,7 @@ namespace System.Data.SQLite.EF6.Migrations
                 : column.Type == PrimitiveTypeKind.Binary ? "blob"
                 : column.Type == PrimitiveTypeKind.Double || column.Type == PrimitiveTypeKind.Single || column.Type == PrimitiveTypeKind.Decimal ? "real"
                 : "integer";
-            var sql = Quote(column.Name) + " " + type + (column.IsNullable == false ? " NOT NULL" : "");
+            var sql = Quote(column.Name) + " " + type + (column.IsNullable == false ? " NOT NULL" : "") + (column.IsIdentity ? " PRIMARY KEY AUTOINCREMENT" : "");
             var defaultValue = column.Annotations.TryGetValue(DefaultValueAnnotation, out var annotation) ? annotation.NewValue : column.DefaultValue;
             return defaultValue == null ? sql : sql + " DEFAULT " + Literal(defaultValue);
         }

@@ -64,6 +64,9 @@ namespace SWLibraryDatabase.Tests
                 var copy = client.AddDocument(Document("old/bolt-copy.sldprt", "a"));
                 var other = client.AddDocument(Document("old/bolt.sldprt", "b"));
                 client.AddDocument(Document("prt/plate.sldprt", "c"));
+                // Added by path alone: their file names come from the path, so they are no duplicates.
+                client.AddDocument(Path.Combine(Lib, "washer.sldprt"), ".sldprt", "d", false);
+                client.AddDocument(Path.Combine(Lib, "nut.sldprt"), ".sldprt", "e", false);
                 client.SaveChanges();
 
                 Assert.Equal(new[] { bolt.Id, copy.Id }, client.GetSameHashFileDuplicates().Select(t => t.Item3).OrderBy(id => id));
@@ -95,6 +98,26 @@ namespace SWLibraryDatabase.Tests
             }
             using (var client = SWLibraryDbClient.GetOrCreate(dbPath))
                 Assert.Equal(before, Dump(client));
+        }
+
+        [SQLiteFact]
+        public void ClearingRemovesEveryRowAndANewDocumentGetsANewKey()
+        {
+            var dbPath = NewDbPath();
+            var doc = Document("frame.sldasm", "1");
+            doc.CustomProperties.Add(new CustomProperty { Name = "Owner", Value = "me" });
+            using (var client = SWLibraryDbClient.GetOrCreate(dbPath))
+            {
+                client.AddDocument(doc);
+                client.SaveChanges();
+            }
+            // A new client has none of the rows loaded, as after a restart.
+            using (var client = SWLibraryDbClient.GetOrCreate(dbPath))
+            {
+                client.ClearDatabase();
+                Assert.Equal(0, client.GetCount<CustomProperty>());
+                Assert.Equal(doc.Id + 1, client.AddDocument(Path.Combine(Lib, "nut.sldprt"), ".sldprt", "2", true).Id);
+            }
         }
 
         static string Dump(SWLibraryDbClient client)
