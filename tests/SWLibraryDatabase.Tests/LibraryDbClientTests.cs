@@ -75,7 +75,7 @@ namespace SWLibraryDatabase.Tests
         }
 
         [SQLiteFact]
-        public void RestoringABackupGivesBackTheRowsOfTheBackup()
+        public void RestoringABackupGivesBackTheRowsOfTheBackupAndAClearRemovesThem()
         {
             var dbPath = NewDbPath();
             var backup = Path.ChangeExtension(dbPath, ".sql");
@@ -96,27 +96,13 @@ namespace SWLibraryDatabase.Tests
                 Assert.NotEqual(before, Dump(client));
                 client.RestoreDatabase(backup);
             }
+            // A new client has none of the rows loaded, as after a restart; a clear removes them all and frees no key.
             using (var client = SWLibraryDbClient.GetOrCreate(dbPath))
+            {
                 Assert.Equal(before, Dump(client));
-        }
-
-        [SQLiteFact]
-        public void ClearingRemovesEveryRowAndANewDocumentGetsANewKey()
-        {
-            var dbPath = NewDbPath();
-            var doc = Document("frame.sldasm", "1");
-            doc.CustomProperties.Add(new CustomProperty { Name = "Owner", Value = "me" });
-            using (var client = SWLibraryDbClient.GetOrCreate(dbPath))
-            {
-                client.AddDocument(doc);
-                client.SaveChanges();
-            }
-            // A new client has none of the rows loaded, as after a restart.
-            using (var client = SWLibraryDbClient.GetOrCreate(dbPath))
-            {
                 client.ClearDatabase();
                 Assert.Equal(0, client.GetCount<CustomProperty>());
-                Assert.Equal(doc.Id + 1, client.AddDocument(Path.Combine(Lib, "nut.sldprt"), ".sldprt", "2", true).Id);
+                Assert.Equal(3, client.AddDocument(Path.Combine(Lib, "nut.sldprt"), ".sldprt", "2", true).Id);
             }
         }
 
