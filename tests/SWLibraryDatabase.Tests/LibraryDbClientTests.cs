@@ -64,6 +64,9 @@ namespace SWLibraryDatabase.Tests
                 var copy = client.AddDocument(Document("old/bolt-copy.sldprt", "a"));
                 var other = client.AddDocument(Document("old/bolt.sldprt", "b"));
                 client.AddDocument(Document("prt/plate.sldprt", "c"));
+                // Added by path alone: their file names come from the path, so they are no duplicates.
+                client.AddDocument(Path.Combine(Lib, "washer.sldprt"), ".sldprt", "d", false);
+                client.AddDocument(Path.Combine(Lib, "nut.sldprt"), ".sldprt", "e", false);
                 client.SaveChanges();
 
                 Assert.Equal(new[] { bolt.Id, copy.Id }, client.GetSameHashFileDuplicates().Select(t => t.Item3).OrderBy(id => id));
@@ -72,7 +75,7 @@ namespace SWLibraryDatabase.Tests
         }
 
         [SQLiteFact]
-        public void RestoringABackupGivesBackTheRowsOfTheBackup()
+        public void RestoringABackupGivesBackTheRowsOfTheBackupAndAClearRemovesThem()
         {
             var dbPath = NewDbPath();
             var backup = Path.ChangeExtension(dbPath, ".sql");
@@ -93,8 +96,14 @@ namespace SWLibraryDatabase.Tests
                 Assert.NotEqual(before, Dump(client));
                 client.RestoreDatabase(backup);
             }
+            // A new client has none of the rows loaded, as after a restart; a clear removes them all and frees no key.
             using (var client = SWLibraryDbClient.GetOrCreate(dbPath))
+            {
                 Assert.Equal(before, Dump(client));
+                client.ClearDatabase();
+                Assert.Equal(0, client.GetCount<CustomProperty>());
+                Assert.Equal(3, client.AddDocument(Path.Combine(Lib, "nut.sldprt"), ".sldprt", "2", true).Id);
+            }
         }
 
         static string Dump(SWLibraryDbClient client)
