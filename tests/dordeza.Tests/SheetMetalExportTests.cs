@@ -10,7 +10,7 @@ namespace dordeza.Tests
     public class SheetMetalExportTests
     {
         [Fact]
-        public void EachSheetMetalBodyOfEachCheckedConfigurationGivesOneFileNamedByTheTemplate()
+        public void EachSheetMetalBodyGivesOneFileNamedByTheTemplateAndASecondRunReplacesThemWithItsOwnOptions()
         {
             var dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             var part = new Host.PartDoc(Path.Combine(dir, "Plate.SLDPRT"));
@@ -30,45 +30,48 @@ namespace dordeza.Tests
 
             var outDir = Path.Combine(dir, "out");
             Directory.CreateDirectory(outDir);
-            SheetMetalExportForm window = null;
-            bool done = false;
+            int runs = 0, finished = 0;
             var seen = FormAnswerer.Run(addin.PrepareSheetMetalExport, f =>
             {
                 if (f is SheetMetalExportForm form)
                 {
-                    // The export ends with a message box; the window is closed on a later tick, once the box is gone.
-                    if (done)
-                        form.Close();
-                    if (window != null)
+                    // Each export ends with a message box; the window runs again, then is closed, on a later tick once the box is gone.
+                    if (runs > finished)
                         return;
-                    window = form;
+                    if (runs == 2)
+                    {
+                        form.Close();
+                        return;
+                    }
                     Control C(string name) => form.Controls[name];
                     ((CheckBox)C("relativeDirCb")).Checked = false;
                     C("outputDirTb").Text = outDir;
-                    C("outputNameTb").Text = "[fn]/[cfg]-[smbprp:Description]-[smbmn]-[smbt]";
+                    C("outputNameTb").Text = "[fn]/[smbprp:Description]-[smbmn]-[smbt]";
                     ((ComboBox)C("exportToCb")).SelectedItem = SheetMetalExportTo.DXF;
+                    // The first run also exports the bounding box, the second into the same folder bend lines only.
                     var options = (CheckedListBox)C("dxfOptsListBox");
                     for (int i = 0; i < options.Items.Count; i++)
-                        options.SetItemChecked(i, i == 1);
+                        options.SetItemChecked(i, i == 1 || i == 5 && runs == 0);
                     for (int i = 0; i < form.configsClb.Items.Count; i++)
                         form.configsClb.SetItemChecked(i, true);
+                    runs++;
                     ((Button)C("runExportBtn")).PerformClick();
                 }
+                else if (FormAnswerer.MessageText(f).EndsWith("already exists. Overwrite?"))
+                    f.DialogResult = DialogResult.Yes;
                 else
                 {
                     f.Close();
-                    done = true;
+                    finished = runs;
                 }
             });
 
-            Assert.Contains("SELDETOR Tools: Sheet Metal Export complete!", seen);
+            // A body of the same name in both configurations is exported once and counted.
+            Assert.Equal(2, seen.FindAll(s => s == "SELDETOR Tools: Sheet Metal Export complete!").Count);
             string Exported(string name) => File.ReadAllText(Path.Combine(outDir, "Plate", name + ".dxf")).Trim();
-            Assert.Equal(4, Directory.GetFiles(outDir, "*", SearchOption.AllDirectories).Length);
-            foreach (var config in new[] { "Default", "Long" })
-            {
-                Assert.Equal($"Exported flat pattern Flat-Pattern1 of Plate.SLDPRT ({config}) as DXF, options 5", Exported(config + "-Bracket-Steel-2"));
-                Assert.Equal($"Exported flat pattern Flat-Pattern2 of Plate.SLDPRT ({config}) as DXF, options 5", Exported(config + "-Cover-Steel-1.5"));
-            }
+            Assert.Equal(2, Directory.GetFiles(outDir, "*", SearchOption.AllDirectories).Length);
+            Assert.Equal("Exported flat pattern Flat-Pattern1 of Plate.SLDPRT (Default) as DXF, options 5", Exported("Bracket-Steel-2(2)"));
+            Assert.Equal("Exported flat pattern Flat-Pattern2 of Plate.SLDPRT (Default) as DXF, options 5", Exported("Cover-Steel-1.5(2)"));
             Directory.Delete(dir, true);
         }
     }

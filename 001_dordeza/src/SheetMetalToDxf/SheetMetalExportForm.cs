@@ -87,7 +87,7 @@ namespace dordeza.SheetMetalToDxf {
       SmeModel.ExportTo = (SheetMetalExportTo)Enum.Parse(typeof(SheetMetalExportTo), this.exportToCb.SelectedValue.ToString());
 
       //get dxf options
-      SmeModel.DxfExportFlags |= 1;
+      SmeModel.DxfExportFlags = 1;
       // Each list index maps to one bit, following the order of dxfOptsListBox.Items in the
       // designer. Reordering the items changes which bit an option sets. Example: starting from 0,
       // checking Bend lines and Bounding box gives 1|4|2048 = 2053.

@@ -336,8 +336,12 @@ namespace dordeza.SheetMetalToDxf
                     // Rename the already exported file with the new count
                     string oldName = exportPath + (exportedSheetCount > 1 ? "(" + exportedSheetCount.ToString() + ")" : "") + ExportDotExt;
                     exportedSheetCount++;
-                    ExportedSheetMetalFiles[exportPath] = exportedSheetCount; // Override the current count
                     string newName = exportPath + (exportedSheetCount > 1 ? "(" + exportedSheetCount.ToString() + ")" : "") + ExportDotExt;
+                    // A counted name left from an earlier run is replaced as the plain name is;
+                    // declining skips this body.
+                    if (!PromptToReplaceFile(newName))
+                        continue;
+                    ExportedSheetMetalFiles[exportPath] = exportedSheetCount; // Override the current count
                     File.Move(oldName, newName);
 
                     // This body's temp DXF has no destination on this branch and is removed so it

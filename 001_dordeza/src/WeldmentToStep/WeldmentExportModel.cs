@@ -327,8 +327,14 @@ namespace dordeza.WeldmentToStep
                     // match exactly or File.Move finds nothing.
                     string oldPath = stepFilename + (fCount > 1 ? "(" + fCount + ")" : "") + ExportDotExt;
                     fCount++;
-                    ExportedWeldmentFiles[stepFilename] = fCount;
                     string newPath = stepFilename + (fCount > 1 ? "(" + fCount + ")" : "") + ExportDotExt;
+                    // A counted name left from an earlier run is replaced as the plain name is;
+                    // declining skips this body.
+                    if (!PromptToReplaceFile(newPath))
+                    {
+                        continue;
+                    }
+                    ExportedWeldmentFiles[stepFilename] = fCount;
                     File.Move(oldPath, newPath);
 
                     WeldmentExportForm.AddProgressText(
