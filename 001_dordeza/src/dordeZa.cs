@@ -939,7 +939,8 @@ namespace dordeza
         public void RenameParts()
         {
             var doc = SWInstance.GetActiveDocument();
-            var comps = (doc as AssemblyDocument).GetUniqueComponents(false, true);
+            // One component a file: a part used in several configurations is renamed once.
+            var comps = (doc as AssemblyDocument).GetUniqueComponents(false, true).GroupBy(c => c.PathName.ToLowerInvariant()).Select(g => g.First());
             var fails = 0;
             var n = 1;
             foreach (var comp in comps)

@@ -74,11 +74,12 @@ namespace dordeza.Tests
             asm.AddComponent(leg, "Default");
             asm.AddComponent(top, "Default");
             asm.AddComponent(leg, "Default");
+            asm.AddComponent(leg, "Long");
             _host.AddDocument(asm);
 
             Addin().RenameParts();
 
-            Assert.Equal(new[] { "Poz-1-1", "Poz-2-1", "Poz-1-2" }, asm.Components.Select(c => c.Name2));
+            Assert.Equal(new[] { "Poz-1-1", "Poz-2-1", "Poz-1-2", "Poz-1-3" }, asm.Components.Select(c => c.Name2));
             Assert.Equal(new[] { "Frame.SLDASM", "Poz-1.SLDPRT", "Poz-2.SLDPRT" }, Directory.GetFiles(_dir).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
             Assert.Contains("Poz-2.SLDPRT", File.ReadAllText(Path.Combine(_dir, "Frame.SLDASM")));
         }
