@@ -23,6 +23,25 @@ namespace SolidWorks.Interop.sldworks
         public dynamic GetSketchPoints2() => Points.Cast<object>().ToArray();
         public dynamic GetSketchSegments() => Segments.Cast<object>().ToArray();
 
+        /// <summary>
+        /// 0 when the lines form closed outlines only, else 1. Lines meeting at an end belong to one contour, which is
+        /// closed when each of its ends is shared by two lines.
+        /// </summary>
+        public int CheckFeatureUse(int p0, ref int openContoursCount, ref int closedContoursCount)
+        {
+            openContoursCount = closedContoursCount = 0;
+            var left = Segments.OfType<SketchLine>().Select(l => new[] { l.Start, l.End }.Select(p => $"{Math.Round(p.X, 9)} {Math.Round(p.Y, 9)} {Math.Round(p.Z, 9)}").ToArray()).ToList();
+            while (left.Count > 0)
+            {
+                var contour = new List<string[]> { left[0] };
+                left.RemoveAt(0);
+                for (int i = 0; i < contour.Count; i++)
+                    foreach (var line in left.Where(l => l.Intersect(contour[i]).Any()).ToList()) { contour.Add(line); left.Remove(line); }
+                if (contour.SelectMany(l => l).GroupBy(e => e).All(g => g.Count() == 2)) closedContoursCount++; else openContoursCount++;
+            }
+            return openContoursCount == 0 && closedContoursCount > 0 ? 0 : 1;
+        }
+
         public dynamic GetReferenceEntity(ref int refEntityType)
         {
             refEntityType = (int)(Plane == null ? swSelectType_e.swSelNOTHING : swSelectType_e.swSelDATUMPLANES);
@@ -153,7 +172,6 @@ namespace SolidWorks.Interop.sldworks
     }
     public partial class Sketch : Feature
     {
-        public int CheckFeatureUse(int p0, ref int openContoursCount, ref int closedContoursCount) => default;
         public dynamic GetSketchContours() => default;
         public object GetSketchRegions() => default;
     }

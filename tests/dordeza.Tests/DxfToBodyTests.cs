@@ -20,6 +20,9 @@ namespace dordeza.Tests
                 File.WriteAllText(Path.Combine(dir, name + ".dxf"), string.Join("\n", new[] { "0", "SECTION", "2", "ENTITIES" }
                     .Concat(new[] { (0, 0, w, 0), (w, 0, w, h), (w, h, 0, h), (0, h, 0, 0) }.SelectMany(l => new object[] { 0, "LINE", 8, 0, 10, l.Item1, 20, l.Item2, 11, l.Item3, 21, l.Item4 }.Select(o => o.ToString())))
                     .Concat(new[] { "0", "ENDSEC", "0", "EOF" })));
+            // An open outline: two LINEs whose ends do not meet.
+            File.WriteAllText(Path.Combine(dir, "open.dxf"), string.Join("\n", "0", "SECTION", "2", "ENTITIES", "0", "LINE", "8", "0", "10", "0", "20", "0", "11", "50", "21", "0",
+                "0", "LINE", "8", "0", "10", "50", "20", "0", "11", "50", "21", "20", "0", "ENDSEC", "0", "EOF"));
             var host = new Host.SldWorks();
             host.AddDocument(new Host.PartDoc());
             var addin = new DordeZa { SWInstance = new SW_API.SldWorks(host, -1) };
@@ -49,7 +52,9 @@ namespace dordeza.Tests
 
             Assert.Contains("ERROR: Invalid DXF path!", log);
             Assert.Equal(2, log.Split('\n').Count(l => l.Contains("Saving to")));
-            Assert.Single(host.Documents);
+            Assert.Contains("WARNING: Unable to determine extrude region. File open.dxf needs review.", log);
+            // The open outline's part is left open for review.
+            Assert.Equal(2, host.Documents.Count);
             foreach (var (name, w, h) in new[] { ("plate", 0.1, 0.04), ("rib", 0.03, 0.03) })
             {
                 int errors = 0, warnings = 0;
