@@ -61,16 +61,17 @@ namespace SolidWorks.Interop.sldworks
         /// <summary>
         /// Opens the camera's property page: a window titled "dvePage ScrollView" whose first child holds the
         /// controls, named by their IDs: 1 show numeric controls, 2 perspective, 3 field of view depth and
-        /// 4 height (millimetres), 5 field of view angle (degrees), 6 aspect ratio (height to width: 1, 0.75, 0.5625).
+        /// 4 height (the document's unit), 5 field of view angle (degrees), 6 aspect ratio (height to width: 1, 0.75, 0.5625).
         /// </summary>
         internal Form OpenPage()
         {
             var controls = new Panel { Dock = DockStyle.Fill };
+            var length = (UserUnit)Document.GetUserUnit(0);
             var ratios = new ComboBox { Name = "6", DropDownStyle = ComboBoxStyle.DropDownList };
             ratios.Items.AddRange(new object[] { 1.0.ToString(), 0.75.ToString(), 0.5625.ToString() });
             controls.Controls.AddRange(new Control[] { new CheckBox { Name = "1" }, new CheckBox { Name = "2", Checked = Perspective },
-                new TextBox { Name = "3", Text = UserUnit.Length.Format(FieldOfViewDepth) },
-                new TextBox { Name = "4", Text = UserUnit.Length.Format(FieldOfViewHeight) },
+                new TextBox { Name = "3", Text = length.Format(FieldOfViewDepth) },
+                new TextBox { Name = "4", Text = length.Format(FieldOfViewHeight) },
                 new TextBox { Name = "5", Text = UserUnit.Angle.Format(FieldOfViewAngle) }, ratios });
             var page = new Form { Text = "dvePage ScrollView", ShowInTaskbar = false };
             page.Controls.Add(controls);
@@ -82,9 +83,10 @@ namespace SolidWorks.Interop.sldworks
         internal void Apply(Form page)
         {
             var controls = page.Controls[0].Controls;
+            var length = (UserUnit)Document.GetUserUnit(0);
             Perspective = ((CheckBox)controls["2"]).Checked;
-            FieldOfViewDepth = UserUnit.Length.Parse(controls["3"].Text);
-            FieldOfViewHeight = UserUnit.Length.Parse(controls["4"].Text);
+            FieldOfViewDepth = length.Parse(controls["3"].Text);
+            FieldOfViewHeight = length.Parse(controls["4"].Text);
             FieldOfViewAngle = UserUnit.Angle.Parse(controls["5"].Text);
             if (controls["6"].Text != "")
                 AspectRatio = double.Parse(controls["6"].Text);

@@ -77,6 +77,8 @@ namespace dordeza.Tests
 
             // The other document has a camera of its own; the file is chosen for import, then a write is cancelled.
             var target = host.AddDocument(new Host.PartDoc(Path.Combine(dir, "Housing.SLDPRT")));
+            // In centimetres, while the cameras were written from millimetres.
+            target.Extension.SetUserPreferenceInteger(47, 0, 1);
             target.Extension.InsertCamera().Name = "Side";
             addin.XmlCameras();
             form = Application.OpenForms.OfType<XmlCameraForm>().Single();
