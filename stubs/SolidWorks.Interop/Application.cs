@@ -345,10 +345,10 @@ namespace SolidWorks.Interop.sldworks
         public long GetHWndx64() => 0;
     }
 
-    /// <summary>A document's units: lengths in millimetres, angles in degrees, written as plain invariant numbers.</summary>
+    /// <summary>A document's units: lengths in its linear unit, angles in degrees, written as plain invariant numbers.</summary>
     public partial class UserUnit
     {
-        internal static readonly UserUnit Length = new UserUnit(1000), Angle = new UserUnit(180 / Math.PI);
+        internal static readonly UserUnit Angle = new UserUnit(180 / Math.PI);
         /// <summary>Metres per unit, in the order of the linear-units preference (47): mm, cm, m, in, ft, ft-in, Å, nm, µm, mil, µin.</summary>
         internal static readonly double[] MetresPerUnit = { 0.001, 0.01, 1, 0.0254, 0.3048, 0.3048, 1e-10, 1e-9, 1e-6, 2.54e-5, 2.54e-8 };
         readonly double _perMetreOrRadian;
