@@ -34,11 +34,15 @@ namespace EXCEL_API
             // COM activation does not exist under Mono: there the Excel replacement, a managed
             // class, is made directly.
             if (Type.GetType("Mono.Runtime") != null)
+            {
                 _xlsApp = new Microsoft.Office.Interop.Excel.Application();
+            }
             else
-            // Use CreateInstance instead of new Microsoft.Office.Interop.Excel.Application() so
-            // COM interface is not cached and will always create new Excel instance on first use
-            _xlsApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            {
+                // Use CreateInstance instead of new Microsoft.Office.Interop.Excel.Application() so
+                // COM interface is not cached and will always create new Excel instance on first use
+                _xlsApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            }
             // Applied after creation so a hidden instance stays hidden unless the caller asks
             // otherwise.
             Visible = visible;

@@ -36,13 +36,15 @@ namespace SW_API
         {
             if (ComObject == null)
                 return;
-            // RM_NONE matches neither branch, so the reference count is left to the caller.
             // A managed object (the host stand-in) has no COM reference count to release.
             if (Marshal.IsComObject(ComObject))
-            if (ComObjectReleaseMode == ReleaseMode.RM_FINAL_RELEASE)
-                Marshal.FinalReleaseComObject(ComObject);
-            else if (ComObjectReleaseMode == ReleaseMode.RM_RELEASE)
-                Marshal.ReleaseComObject(ComObject);
+            {
+                // RM_NONE matches neither branch, so the reference count is left to the caller.
+                if (ComObjectReleaseMode == ReleaseMode.RM_FINAL_RELEASE)
+                    Marshal.FinalReleaseComObject(ComObject);
+                else if (ComObjectReleaseMode == ReleaseMode.RM_RELEASE)
+                    Marshal.ReleaseComObject(ComObject);
+            }
             // Clearing the field makes a second Dispose call return early instead of releasing
             // again.
             ComObject = null;

@@ -1,6 +1,7 @@
 // Stands in for the CAD host's Document Manager (SolidWorks.Interop.swdocumentmgr), which reads documents
 // without the application. It needs a licence key and no valid key exists here, so the class factory
-// refuses every key: GetApplication gives null and code that needs it stops there.
+// refuses every key: GetApplication gives null and code that needs it stops there. Its other members do nothing
+// and return the default: the jobs read them, but no code reaches them past the refused key.
 namespace SolidWorks.Interop.swdocumentmgr
 {
     public partial class SwDMClassFactoryClass
@@ -9,7 +10,7 @@ namespace SolidWorks.Interop.swdocumentmgr
     }
 }
 
-// Members the tree calls whose results no job reads: they do nothing and return the default.
+// Members that no code reaches past the refused key.
 namespace SolidWorks.Interop.swdocumentmgr
 {
     public partial class ISwDMDocument

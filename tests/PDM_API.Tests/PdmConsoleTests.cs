@@ -1,4 +1,5 @@
 using NPOI.XSSF.UserModel;
+using PDM_API;
 using PDM_API.Excel;
 using System;
 using System.IO;
@@ -7,10 +8,58 @@ using System.Xml.Linq;
 using Xunit;
 
 /// <summary>
-/// The admin console's Users and Rename operations on replacement vaults, with workbooks written here.
+/// The admin console's Users and Rename operations on replacement vaults in a temporary folder named by PDM_VAULTS,
+/// with workbooks written here.
 /// </summary>
-public partial class PdmVaultTests
+public class PdmConsoleTests : IDisposable
 {
+    static readonly string Vaults = Path.Combine(Path.GetTempPath(), "pdm-vaults-" + Guid.NewGuid().ToString("N"));
+
+    static PdmConsoleTests()
+    {
+        Environment.SetEnvironmentVariable("PDM_VAULTS", Vaults);
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(Vaults))
+            Directory.Delete(Vaults, true);
+    }
+
+    static PdmVault NewVault(string vaultXml = null)
+    {
+        var name = Guid.NewGuid().ToString("N");
+        Directory.CreateDirectory(Path.Combine(Vaults, name));
+        if (vaultXml != null)
+            File.WriteAllText(Path.Combine(Vaults, name, "vault.xml"), vaultXml);
+        var vault = new PdmVault();
+        vault.LoginIfNeeded(name);
+        return vault;
+    }
+
+    static PdmFile AddFile(PdmVault vault, string name)
+    {
+        var path = Path.Combine(vault.RootFolderLocalPath, name);
+        File.WriteAllText(path, name);
+        return vault.AddFile(path);
+    }
+
+    static void AddSheet(XSSFWorkbook workbook, string name, params object[][] rows)
+    {
+        var sheet = workbook.CreateSheet(name);
+        for (int r = 0; r < rows.Length; r++)
+        {
+            var row = sheet.CreateRow(r);
+            for (int c = 0; c < rows[r].Length; c++)
+            {
+                if (rows[r][c] is bool b)
+                    row.CreateCell(c).SetCellValue(b);
+                else if (rows[r][c] is string s)
+                    row.CreateCell(c).SetCellValue(s);
+            }
+        }
+    }
+
     static string Save(XSSFWorkbook workbook)
     {
         var path = Path.Combine(Vaults, Guid.NewGuid().ToString("N") + ".xlsx");
@@ -27,16 +76,16 @@ public partial class PdmVaultTests
         File.WriteAllText(readme, "welcome");
         var rights = typeof(ExcelData.FolderPermissions).GetProperties().Where(p => p.PropertyType == typeof(bool)).Select(p => p.Name).ToArray();
         var workbook = new XSSFWorkbook();
-        ExcelDataTests.AddSheet(workbook, "USER_DEF",
+        AddSheet(workbook, "USER_DEF",
             new object[] { "USERNAME", "PASSWORD", "HOME_FOLDER", "ACTIVE", "RECREATE" },
             new object[] { "bob", "secret", "Users/bob", true },
             new object[] { "ann", "other", null, true },
             new object[] { "old", "gone", "Users/old", false });
-        ExcelDataTests.AddSheet(workbook, "FOLDER_PERMISSIONS",
+        AddSheet(workbook, "FOLDER_PERMISSIONS",
             new object[] { "FOLDER", "USERNAME", "GROUPNAME" }.Concat(rights).ToArray(),
             new object[] { "Users/bob", "bob", null }.Concat(rights.Select(r => r == "ReadFileContents" || r == "CheckOutFile" ? "x" : null)).ToArray(),
             new object[] { "Users/bob", null, "Designers" }.Concat(rights.Select(r => r == "ReadFileContents" ? "x" : null)).ToArray());
-        ExcelDataTests.AddSheet(workbook, "USER_GROUPS", new object[] { "USERNAME", "GROUPNAME" },
+        AddSheet(workbook, "USER_GROUPS", new object[] { "USERNAME", "GROUPNAME" },
             new object[] { "bob", "Designers" }, new object[] { "ann", "Designers" });
 
         Assert.Equal(0, PDM_API.Console.Program.Main(new[] { "Users", "--vaultname", vault.Name, "--inputexcelpath", Save(workbook), "--inputuserreadmepath", readme }));
@@ -60,11 +109,11 @@ public partial class PdmVaultTests
         Directory.CreateDirectory(Path.Combine(vault.RootFolderLocalPath, "Projects", "A"));
         var bracket = AddFile(vault, Path.Combine("Projects", "A", "bracket.sldprt"));
         var workbook = new XSSFWorkbook();
-        ExcelDataTests.AddSheet(workbook, "RENAME_DIR",
+        AddSheet(workbook, "RENAME_DIR",
             new object[] { "PDM_PATH", "NEW_NAME", "RENAME_TYPE" },
             new object[] { "Projects/A", "B", "RENAME" },
             new object[] { "Projects/B", "b", "CASE" });
-        ExcelDataTests.AddSheet(workbook, "RENAME_FILE",
+        AddSheet(workbook, "RENAME_FILE",
             new object[] { "PDM_NAME", "NEW_NAME", "RENAME_TYPE" },
             new object[] { "bracket.sldprt", "holder.sldprt", "RENAME" });
         var args = new[] { "Rename", "--vaultname", vault.Name, "--excelconfigpath", Save(workbook), "--sqlserverconnectionstring", "Server=localhost,1;Connect Timeout=2" };

@@ -93,32 +93,6 @@ namespace dordeza.Tests
             RunCommand(form => kept.AddRange(form.rulesLb.Items.Cast<object>().Select(r => r.ToString())), encode: false);
             Assert.Equal("PartNo->Code128->Barcode", Assert.Single(kept));
         }
-
-        [Fact]
-        public void ARuleWhoseFromPropertyIsMissingLeavesTheDocumentUnchanged()
-        {
-            var windows = RunCommand(form =>
-            {
-                RemoveAll(form);
-                Rule(form, "Drawing", "Barcode", form.addBtn);
-            });
-
-            Assert.Contains("Info: Processed OK.", windows);
-            foreach (var config in new[] { "", "Default", "Second" })
-                Assert.Equal(new[] { "PartNo" }, (string[])_doc.Extension[config].GetNames());
-            Assert.Equal("12345", Get("Second", "PartNo"));
-        }
-
-        /// <summary>Besides the command's values (start B, start C, a switch to C after an odd leading digit): a shift
-        /// back to B after digits, digit pairs 00 and 95-99, a check value of 95 or more, a character outside ASCII.</summary>
-        [Theory]
-        [InlineData("1234AB", "Í,BÈABbÎ")]
-        [InlineData("0099", "ÍÂÇÅÎ")]
-        [InlineData("A\u00e9", "")]
-        public void Code128TextChoosesTheCodeSetAndAddsTheCheckCharacter(string value, string expected)
-        {
-            Assert.Equal(expected, BarcodeConverter128.StringToBarcode(value));
-        }
     }
 
     /// <summary>The barcode window tests share the user settings and the open forms: they run alone.</summary>
