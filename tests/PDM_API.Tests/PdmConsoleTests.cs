@@ -4,6 +4,9 @@ using PDM_API.Excel;
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using System.Xml.Linq;
 using Xunit;
 
@@ -103,30 +106,39 @@ public class PdmConsoleTests : IDisposable
     }
 
     [Fact]
-    public void RenameStopsAtTheUnreachableSqlServerBeforeTheVaultRenames()
+    public void RenameFixesCaseThroughSqlThenRenamesThroughTheVault()
     {
         var vault = NewVault();
         Directory.CreateDirectory(Path.Combine(vault.RootFolderLocalPath, "Projects", "A"));
+        Directory.CreateDirectory(Path.Combine(vault.RootFolderLocalPath, "Projects", "c"));
         var bracket = AddFile(vault, Path.Combine("Projects", "A", "bracket.sldprt"));
+        var plate = AddFile(vault, Path.Combine("Projects", "c", "plate.sldprt"));
         var workbook = new XSSFWorkbook();
         AddSheet(workbook, "RENAME_DIR",
             new object[] { "PDM_PATH", "NEW_NAME", "RENAME_TYPE" },
-            new object[] { "Projects/A", "B", "RENAME" },
-            new object[] { "Projects/B", "b", "CASE" });
+            new object[] { "Projects\\A", "B", "RENAME" },
+            new object[] { "Projects\\C", "C", "CASE" });
         AddSheet(workbook, "RENAME_FILE",
             new object[] { "PDM_NAME", "NEW_NAME", "RENAME_TYPE" },
-            new object[] { "bracket.sldprt", "holder.sldprt", "RENAME" });
-        var args = new[] { "Rename", "--vaultname", vault.Name, "--excelconfigpath", Save(workbook), "--sqlserverconnectionstring", "Server=localhost,1;Connect Timeout=2" };
+            new object[] { "bracket.sldprt", "holder.sldprt", "RENAME" },
+            new object[] { "Plate.sldprt", "Plate.SLDPRT", "CASE" });
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        new Thread(() => PdmSqlServer.Program.Main(new[] { port.ToString() })) { IsBackground = true }.Start();
+        SpinWait.SpinUntil(() => { try { new TcpClient("localhost", port).Close(); return true; } catch (SocketException) { return false; } }, 5000);
+        var connection = $"Server=localhost,{port};Database={vault.Name};User ID=pdm;Password=pdm;Encrypt=false";
 
-        Assert.Throws<System.Data.SqlClient.SqlException>(() => PDM_API.Console.Program.Main(args));
-        Assert.True(Directory.Exists(Path.Combine(vault.RootFolderLocalPath, "Projects", "A")));
+        Assert.Equal(0, PDM_API.Console.Program.Main(new[] { "Rename", "--vaultname", vault.Name, "--excelconfigpath", Save(workbook), "--sqlserverconnectionstring", connection }));
 
-        // The vault steps that follow the SQL step, with the same options.
-        var rename = new PDM_API.RenameManagement(new CommandLine.Parser().ParseArguments<PDM_API.Options.PdmOptions>(args).Value);
-        rename.RenameDirectories(vault);
-        rename.RenameFiles(vault);
-        Assert.Equal(bracket.ID, vault.GetFileByPath(Path.Combine(vault.RootFolderLocalPath, "Projects", "B", "holder.sldprt")).ID);
-        Assert.False(Directory.Exists(Path.Combine(vault.RootFolderLocalPath, "Projects", "A")));
+        var projects = Path.Combine(vault.RootFolderLocalPath, "Projects");
+        Assert.Equal(new[] { "B", "C" }, Directory.GetDirectories(projects).Select(Path.GetFileName).OrderBy(n => n));
+        Assert.Equal(bracket.ID, vault.GetFileByPath(Path.Combine(projects, "B", "holder.sldprt")).ID);
+        Assert.Equal(new[] { "Plate.SLDPRT" }, Directory.GetFiles(Path.Combine(projects, "C")).Select(Path.GetFileName));
+        var xml = XDocument.Load(Path.Combine(vault.RootFolderLocalPath, "vault.xml")).Root;
+        Assert.Contains(xml.Elements("folder"), e => (string)e.Attribute("path") == "Projects/C");
+        Assert.Equal("Plate.SLDPRT", (string)xml.Elements("file").Single(e => (int)e.Attribute("id") == plate.ID).Attribute("name"));
     }
 
     [Fact]
