@@ -26,7 +26,7 @@ namespace dordeza
                 // Workaround to not get both Top and Bottom faces
                 foreach (Face adjacentFace in tabEdge.GetTwoAdjecentFaces())
                 {
-                    if (adjacentFace.Normal == slotFace.Normal)
+                    if (Math.Abs(adjacentFace.Normal * slotFace.Normal) > 1 - 0.0001)
                     {
                         this.TabFace = adjacentFace;
                         break;
@@ -90,8 +90,10 @@ namespace dordeza
                         Edge topTabBestFit = FindClosestParallelEdge(slotFace, tabMainFace);
                         Edge bottomTabBestFit = FindClosestParallelEdge(slotFace, tabBottomFace);
 
-                        batchTabAndSlotFeatureDatas.Add(new BatchTabAndSlotFeatureData(topTabBestFit, slotFace, tabThickness));
-                        batchTabAndSlotFeatureDatas.Add(new BatchTabAndSlotFeatureData(bottomTabBestFit, slotFace, tabThickness));
+                        if (topTabBestFit != null)
+                            batchTabAndSlotFeatureDatas.Add(new BatchTabAndSlotFeatureData(topTabBestFit, slotFace, tabThickness));
+                        if (bottomTabBestFit != null)
+                            batchTabAndSlotFeatureDatas.Add(new BatchTabAndSlotFeatureData(bottomTabBestFit, slotFace, tabThickness));
                     }
                 }
             }
@@ -166,7 +168,13 @@ namespace dordeza
 
             foreach (Edge edge in tabFace.GetEdges())
             {
-                double edgeToSlotDotProduct = Math.Abs(edge.GetDirection() * slotFace.Normal);
+                Vector3 direction = edge.GetDirection();
+                // A closed edge such as a hole's circle has no direction, so it is never parallel.
+                if (direction == null)
+                {
+                    continue;
+                }
+                double edgeToSlotDotProduct = Math.Abs(direction * slotFace.Normal);
 
                 // An absolute dot product below 0.0001 means the edge is at right angles to the
                 // slot normal, so it runs parallel to the slot face.

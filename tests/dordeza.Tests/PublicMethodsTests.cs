@@ -41,6 +41,8 @@ namespace dordeza.Tests
             var wall = part.AddBody("Wall", new[] { 0.02, 0.05, 0.005, 0.08, 0.053, 0.05 });
             plate.AddBoxFaces();
             wall.AddBoxFaces();
+            // The wall's bottom normal is off by rounding.
+            wall.Faces[4].Normal = new[] { 0, 1e-12, -1 };
             // Faces: -x, +x, -y, +y, -z, +z. First the plate's top, then the wall's side.
             plate.Faces[5].Select4(true, null);
             wall.Faces[2].Select4(true, null);

@@ -95,9 +95,8 @@ namespace SW_API.FeatureData
             // decides how to handle it.
             foreach (var f in edge.GetTwoAdjecentFaces())
             {
-                // Compares the two normals with ==, so a match depends on how the Normal type
-                // defines equality.
-                if (f.Normal == face.Normal)
+                // The normals match when parallel within rounding.
+                if (System.Math.Abs(f.Normal * face.Normal) > 1 - 0.0001)
                 {
                     group1Data.TabFace = f._face;
                     break;
