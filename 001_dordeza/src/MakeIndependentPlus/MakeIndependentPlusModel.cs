@@ -173,13 +173,13 @@ namespace dordeza.MakeIndependentPlus
                         // The component row is made independent first; in a level, rows for files
                         // that use it come after it, so their reference can be pointed at its new
                         // path.
-                        refToReplace.MakeIndependant(newFullPath);
-                        // The directory is created only after MakeIndependant has already been
-                        // called with the new path.
+                        // The directory is created before MakeIndependant is called with the new
+                        // path.
                         if (!Directory.Exists(newDir))
                         {
                             Directory.CreateDirectory(newDir);
                         }
+                        refToReplace.MakeIndependant(newFullPath);
                         //modify custom properties
                         if (CustomPropertiesOpt.Equals(ClearCustomProps.ActiveConfigProps) || CustomPropertiesOpt.Equals(ClearCustomProps.Both))
                         {
