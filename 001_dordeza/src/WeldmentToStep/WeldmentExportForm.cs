@@ -42,6 +42,7 @@ namespace dordeza.WeldmentToStep {
                 AddProgressText("Export already in progress...");
                 return;
             }
+            CommandInProgress = true;
             progressTb.Clear();
             AddProgressText("Starting Weldment to STEP export...");
             // The worker reads these values from the model, not from the controls, so they must be
@@ -49,7 +50,6 @@ namespace dordeza.WeldmentToStep {
             WeldExportModel.UserOutputDir = outputDirTb.Text;
             WeldExportModel.RelativeDir = relativeDirCb.Checked;
             WeldExportModel.OutputNameTemplate = outputNameTb.Text;
-            CommandInProgress = true;
             // Runs the export on a thread-pool thread so the dialog stays responsive. The callback
             // runs on that thread when the export ends and clears both flags, so the next run
             // starts uncanceled.
@@ -57,6 +57,12 @@ namespace dordeza.WeldmentToStep {
             weldmentExportWorker.BeginInvoke((ar) => {
                 CommandInProgress = false;
                 UserCanceled = false;
+                try {
+                    weldmentExportWorker.EndInvoke(ar);
+                }
+                catch (Exception ex) {
+                    MessageBox.Show("Weldment export failed: " + ex.Message, "Weldment to STEP export", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }, null);
         }
         private void selectAllCb_CheckedChanged(object sender, EventArgs e) {
