@@ -85,10 +85,11 @@ namespace EXCEL_API.Templates
             // Falls back to the top-left cell when no first data cell is given.
             var startCellPosString = Table.FirstDataCell ?? "A-1";
             var startCell = sheet.GetCell(startCellPosString.ToExcelCell());
-            // The range runs from the first data cell across as many columns as the last header's
-            // column number, so the last header must hold the rightmost column and columns count
-            // from column A.
-            var rangeEnd = startCell.GetOffset(RowsData.Count() - 1, Table.Headers.Last().GetPositionColumnNumber() - 1);
+            // The range runs from the first data cell to the last header's column, so the last
+            // header must hold the rightmost column and columns count from the first data cell's
+            // column.
+            var startCol = new TableHeaderTemplate { Position = startCellPosString }.GetPositionColumnNumber();
+            var rangeEnd = startCell.GetOffset(RowsData.Count() - 1, Table.Headers.Last().GetPositionColumnNumber() - startCol);
             var range = sheet.GetRange(startCell, rangeEnd);
 
             var values = new object[range.RowCount, range.ColumnCount];
@@ -98,9 +99,9 @@ namespace EXCEL_API.Templates
                 {
                     var header = Table.Headers[coli];
                     var value = header.ValueGetter(RowsData.ElementAt(rowi));
-                    // The slot is picked by the header's absolute column number less one, not by
-                    // its index, so headers may skip columns, leaving gaps null.
-                    values[rowi, header.GetPositionColumnNumber() - 1] = value;
+                    // The slot is picked by the header's absolute column number less the first data
+                    // cell's column, not by its index, so headers may skip columns, leaving gaps null.
+                    values[rowi, header.GetPositionColumnNumber() - startCol] = value;
                 }
             }
             range.SetValues(values);
