@@ -29,13 +29,13 @@ namespace EXCEL_API
             {
                 // Searches backwards by rows from the first cell, so the match is the last
                 // non-empty value in row order; unlike RowCount this skips formatted but empty
-                // cells. On a sheet with no values Find returns null and reading Row throws.
+                // cells. On a sheet with no values Find returns null and zero is returned.
                 Microsoft.Office.Interop.Excel.Range last = _xlsWorksheet.Cells.Find("*", System.Reflection.Missing.Value,
                            XlFindLookIn.xlValues, XlLookAt.xlWhole,
                            XlSearchOrder.xlByRows, XlSearchDirection.xlPrevious,
                            false, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
 
-                return last.Row;
+                return last == null ? 0 : last.Row;
             }
         }
 
@@ -45,13 +45,13 @@ namespace EXCEL_API
             get
             {
                 // Same backwards search, ordered by columns, giving the rightmost column holding
-                // any content. An empty sheet makes Find return null, so Column throws.
+                // any content. An empty sheet makes Find return null, so zero is returned.
                 Microsoft.Office.Interop.Excel.Range last = _xlsWorksheet.Cells.Find("*", System.Reflection.Missing.Value,
                   System.Reflection.Missing.Value, System.Reflection.Missing.Value,
                   XlSearchOrder.xlByColumns, XlSearchDirection.xlPrevious,
                   false, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
 
-                return last.Column;
+                return last == null ? 0 : last.Column;
             }
         }
 
@@ -131,18 +131,19 @@ namespace EXCEL_API
                 throw new Exception("Cannot delete rows where end index is lower than start index.");
             }
 
-            // Rows past the used count are treated as already empty, so nothing is deleted and no
+            // Rows past the last used row are treated as already empty, so nothing is deleted and no
             // error is raised.
-            if(startRowIx > RowCount)
+            var lastUsedRow = _xlsWorksheet.UsedRange.Row + RowCount - 1;
+            if(startRowIx > lastUsedRow)
             {
                 return;
             }
 
             var maxEndRow = endRowIx;
             // Clamps the end so a request for rows 5 to 100 on a 10-row sheet deletes "5:10".
-            if(endRowIx> RowCount)
+            if(endRowIx> lastUsedRow)
             {
-                maxEndRow = RowCount;
+                maxEndRow = lastUsedRow;
             }
 
             _xlsWorksheet.Rows[$"{startRowIx}:{maxEndRow}"].Delete();
