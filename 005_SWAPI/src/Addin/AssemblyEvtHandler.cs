@@ -68,12 +68,12 @@ namespace SW_API.Addin
             {
                 case swComponentSuppressionState_e.swComponentResolved:
                     {
-                        if (modDoc != null & !_addin._openDocs.ContainsKey(modDoc)) { _addin.AttachModelDocEventHandler(modDoc); }
+                        if (modDoc != null && !_addin._openDocs.ContainsKey(modDoc)) { _addin.AttachModelDocEventHandler(modDoc); }
                         break;
                     }
                 case swComponentSuppressionState_e.swComponentFullyResolved:
                     {
-                        if (modDoc != null & !_addin._openDocs.ContainsKey(modDoc)) { _addin.AttachModelDocEventHandler(modDoc); }
+                        if (modDoc != null && !_addin._openDocs.ContainsKey(modDoc)) { _addin.AttachModelDocEventHandler(modDoc); }
                         break;
                     }
             }
