@@ -14,7 +14,6 @@ namespace SW_API.Addin
         internal BitmapHandler(SolidWorksTools.File.BitmapHandler bitmapHandler)
         {
             _bitmapHandler = bitmapHandler;
-            _bitmapHandler.Dispose();
         }
 
         public void Dispose()
