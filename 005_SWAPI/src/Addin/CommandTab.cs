@@ -138,11 +138,11 @@ namespace SW_API.Addin
         {
             List<CommandTabBox> commandTabBoxes = new List<CommandTabBox>();
 
-            // If the returned value is null or not a CommandTabBox array, Array.ForEach throws
+            // If the returned value is null or not an object array, Array.ForEach throws
             // ArgumentNullException. Every call creates fresh wrappers for the caller to dispose.
             System.Array.ForEach(
-                this._commandTab.CommandTabBoxes() as SolidWorks.Interop.sldworks.CommandTabBox[],
-                ctb => { commandTabBoxes.Add(new CommandTabBox(ctb)); });
+                this._commandTab.CommandTabBoxes() as object[],
+                ctb => { commandTabBoxes.Add(new CommandTabBox((SolidWorks.Interop.sldworks.CommandTabBox)ctb)); });
             return commandTabBoxes;
         }
 
