@@ -149,6 +149,10 @@ namespace SW_API
             var list = new List<Edge>();
 
             var edges = _body.GetEdges() as object[];
+            if (edges == null)
+            {
+                return list;
+            }
 
             // Walks the array backwards, so the returned list is in the reverse of the interop
             // order. Entries that are not Edge objects are skipped.
