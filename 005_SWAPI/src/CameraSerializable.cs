@@ -123,8 +123,8 @@ namespace SW_API
             // Need this, otherwise other methods wont work.
             cameraPMP.SetShowNumericControls(true);
 
-            // Perspective is set first because the angle and depth fields below are only written
-            // for a perspective camera.
+            // Perspective is set first because the angle field below is only written for a
+            // perspective camera, and the depth field only for a parallel camera.
             cameraPMP.SetPerspective(Perspective);
 
             cameraPMP.SetAspectRatio(AspectRatio);
@@ -133,7 +133,9 @@ namespace SW_API
             if (Perspective)
             {
                 cameraPMP.SetFieldOfViewAngle(FieldOfViewAngle);
-
+            }
+            else
+            {
                 cameraPMP.SetFieldOfViewDepth(FieldOfViewDepth);
             }
 

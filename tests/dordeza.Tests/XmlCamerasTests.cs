@@ -55,7 +55,6 @@ namespace dordeza.Tests
             front.SetPositionCartesian(0.5, 0.25, -1);
             front.TargetPointPosition.ArrayData = new[] { 0.01, 0.02, 0.03 };
             front.FieldOfViewAngle = 0.6;
-            front.FieldOfViewDepth = 0.125;
             front.FieldOfViewHeight = 0.25;
             front.AspectRatio = 0.75;
             var top = source.Extension.InsertCamera();
@@ -64,6 +63,7 @@ namespace dordeza.Tests
             top.PositionType = 2;
             top.Yaw = 0.4;
             top.Pitch = -0.3;
+            top.FieldOfViewDepth = 0.125;
             top.FieldOfViewHeight = 0.5;
             top.AspectRatio = 0.5625;
             var addin = new DordeZa { SWInstance = new SW_API.SldWorks(host, -1) };
