@@ -258,10 +258,9 @@ namespace SW_API
           {
             continue;
           }
-          // Children are built with this component's own document as root, not with
-          // _rootAssemblyDoc. If this component is a part or has no loaded document, that root is
-          // null.
-          result.Add(new Component(c, this.AssemblyDocument));
+          // Children are built with _rootAssemblyDoc as root when there is one, otherwise with
+          // this component's SldWorks instance.
+          result.Add(_rootAssemblyDoc != null ? new Component(c, _rootAssemblyDoc) : new Component(c, _swInstance));
         }
       }
       return result;
@@ -310,9 +309,8 @@ namespace SW_API
     public bool MakeIndependant(string newPath)
     {
       bool strict = false;
-      // This dereferences _componentDocument, which is null when the component's model document is
-      // not loaded.
-      Select(strict, _componentDocument.SelectionManager.CreateSelectData());
+      // The selection data comes from the root assembly, which MakeIndependent below also uses.
+      Select(strict, _rootAssemblyDoc.SelectionManager.CreateSelectData());
       return _rootAssemblyDoc._assemblyDoc.MakeIndependent(newPath);
     }
 
@@ -386,7 +384,7 @@ namespace SW_API
         {
           if (mat.GetEntitiesCount() != 0)
           {
-            var ents = mat.GetEntities();
+            var ents = mat.GetEntities() as object[];
             foreach (var e in ents)
             {
               if (e is Component2)
@@ -459,7 +457,7 @@ namespace SW_API
       // When refreshIDs is true, materials come from the component's model document in its current
       // display state. No configuration switch happens in that case.
       if (refreshIDs) {
-        mats = modelDoc.Extension.GetRenderMaterials2((int)swDisplayStateOpts_e.swThisDisplayState, null);
+        mats = modelDoc.Extension.GetRenderMaterials2((int)swDisplayStateOpts_e.swThisDisplayState, null) as object[];
         if (mats == null) {
           return h;
         }
@@ -483,12 +481,6 @@ namespace SW_API
             modelDoc.Extension.GetRenderMaterials2((int)swDisplayStateOpts_e.swThisDisplayState, null); // Updates entities!
         }
         mats = _component.GetRenderMaterials2((int)swDisplayStateOpts_e.swThisDisplayState, null) as object[];
-        // This early return happens before the restore block below. With needsUpToDateMaterials
-        // set, the document is left on the referenced configuration and display state and graphics
-        // updates stay off.
-        if (mats == null) {
-          return h;
-        }
         if (needsUpToDateMaterials) {
             // Restores the configuration and display state captured before the switch. This runs
             // only when needsUpToDateMaterials is true, the same condition that changed them.
@@ -499,6 +491,10 @@ namespace SW_API
               // a value whenever ActiveView was non-null at capture time.
               this.ModelDocument.ActiveView.EnableGraphicsUpdate = graphicsOldValue.Value;
             }
+        }
+        // This return happens after the restore block above.
+        if (mats == null) {
+          return h;
         }
       }
 
