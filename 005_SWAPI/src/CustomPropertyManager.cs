@@ -244,8 +244,11 @@ namespace SW_API
             {
                 return ((int)value).ToString(CultureInfo.InvariantCulture);
             }
-            // Types that are not handled above, DateTime among them, are written as an empty
-            // string.
+            if (value.GetType() == typeof(DateTime))
+            {
+                return value.ToString();
+            }
+            // Types that are not handled above are written as an empty string.
             return "";
         }
     }
