@@ -200,9 +200,8 @@ namespace SW_API
         /// </remarks>
         public int GetMaskExcludedColorsCount()
         {
-            // Collapses any positive count to 1 and anything else to 0; it does not return the raw
-            // count.
-            return AsSwDecal().GetMaskExcludedColorsCount() > 0 ? 1 : 0;
+            // Returns the raw count reported by the decal.
+            return AsSwDecal().GetMaskExcludedColorsCount();
         }
 
         /// <summary>
@@ -225,10 +224,15 @@ namespace SW_API
             {
                 return colors;
             }
-            // The native call returns a single int, so the list holds at most one element whatever
-            // the count is.
-            int raw = AsSwDecal().IGetMaskExcludedColors(dim);
-            colors.Add(raw);
+            // The native call returns an array holding every exclude color.
+            var raw = AsSwDecal().GetMaskExcludedColors() as System.Collections.IEnumerable;
+            if (raw != null)
+            {
+                foreach (object value in raw)
+                {
+                    colors.Add(Convert.ToInt32(value));
+                }
+            }
             return colors;
         }
 

@@ -24,7 +24,7 @@ namespace SolidWorks.Interop.sldworks
     {
         public int DecalID { get; set; }
         public bool Hidden { get; set; }
-        public int IGetMaskExcludedColors(int dim) => default;
+        public object GetMaskExcludedColors() => default;
         public string MaskFilename { get; set; }
         public bool MaskInvert { get; set; }
         public int MaskType { get; set; }
