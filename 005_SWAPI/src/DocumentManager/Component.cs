@@ -101,12 +101,12 @@ namespace SW_API.DocumentManager
             return _component.IsSuppressed();
         }
         /// <summary>
-        /// readOnly is ignored: the document is always requested with true. Returns null when the
+        /// The document is requested with the given readOnly value. Returns null when the
         /// API gives no document, and the status code is discarded.
         /// </summary>
         public Document? GetDocument(bool readOnly)
         {
-            var res = _component.GetDocument2(true, null, out var status);
+            var res = _component.GetDocument2(readOnly, null, out var status);
             return res is null ? null : new Document(res);
         }
         public bool Replace(string fileName, string configurationName, bool reattachMates)
