@@ -469,11 +469,8 @@ namespace SW_API.DocumentManager
 
         public bool AddOrReplaceCustomProperty(string name, string value, CustomPropertyLevel customPropertyLevel = CustomPropertyLevel.All, List<string> configurationNames = null)
         {
-            // delete property if already exists.
-            if (CheckCustomPropertyExist(name, null, customPropertyLevel, configurationNames))
-            {
-                DeleteCustomProperty(name, customPropertyLevel, configurationNames);
-            }
+            // delete property wherever it already exists.
+            DeleteCustomProperty(name, customPropertyLevel, configurationNames);
 
             // The return value is true only if something was added at some level.
             return AddIfMissingCustomProperty(name, value, customPropertyLevel, configurationNames);
@@ -566,10 +563,14 @@ namespace SW_API.DocumentManager
                         var oldValue = _document.GetCustomProperty2(oldName, out SwDmCustomInfoType cType);
 
 
-                        if (_document.DeleteCustomProperty(oldName))
+                        if (cPropNames.Any(n => n.ToLower() == newName.ToLower()))
+                        {
+                            SWLogger.Error("Custom property " + newName + " already exists in " + _document.FullName + ", " + oldName + " not replaced!");
+                        }
+                        else if (_document.DeleteCustomProperty(oldName))
                         {
                             // This check uses the names read before the delete. If newName already
-                            // exists, the old property stays deleted, nothing is added, and
+                            // exists, the old property is kept, nothing is added, and
                             // success stays false.
                             if (!cPropNames.Any(n => n.ToLower() == newName.ToLower()))
                             {
@@ -626,6 +627,12 @@ namespace SW_API.DocumentManager
                                 // configurations.
                                 var oldValue = thisCfg.GetCustomProperty(oldName, out CustomInfoType cType);
 
+                                if (cPropNames.Any(n => n.ToLower() == newName.ToLower()))
+                                {
+                                    SWLogger.Error("Custom property " + newName + " already exists in configuration " + cfgName + " of " + _document.FullName + ", " + oldName + " not replaced!");
+                                    continue;
+                                }
+
                                 try
                                 {
                                     SWLogger.Debug("Deleting old custom property " + oldName + " from config " + cfgName);
@@ -639,8 +646,8 @@ namespace SW_API.DocumentManager
 
                                 try
                                 {
-                                    // As at document level, an existing newName means the old
-                                    // property is removed without being replaced.
+                                    // As at document level, an existing newName leaves the old
+                                    // property in place without being replaced.
                                     if (!cPropNames.Any(n => n.ToLower() == newName.ToLower()))
                                     {
                                         SWLogger.Debug("Adding custom property " + newName + " to config " + cfgName);
