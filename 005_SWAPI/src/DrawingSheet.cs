@@ -155,9 +155,10 @@ namespace SW_API
         {
             get
             {
-                // This is the raw property array, not just the two scale numbers; the setter only
-                // reads the first two entries of the value it is given.
-                return _sheet.GetProperties2() as double[];
+                // Only the two scale numbers are returned; the setter only reads the first two
+                // entries of the value it is given.
+                var props = _sheet.GetProperties2() as double[];
+                return new double[] { props[2], props[3] };
             }
             set
             {
@@ -187,7 +188,7 @@ namespace SW_API
         public IEnumerable<DrawingView> GetViews()
         {
             var views = new List<DrawingView>();
-            foreach (View view in (object[])_sheet.GetViews())
+            foreach (View view in (object[])_sheet.GetViews() ?? new object[0])
             {
                 views.Add(new DrawingView(view, _drawingDoc));
             }
