@@ -44,6 +44,10 @@ namespace SW_API
         public Vertex GetStartVertex()
         {
             dynamic startVertex = _edge.GetStartVertex();
+            if (startVertex == null)
+            {
+                return null;
+            }
             Vertex v = new Vertex(startVertex, _swInstance);
             return v;
         }
@@ -51,6 +55,10 @@ namespace SW_API
         public Vertex GetEndVertex()
         {
             dynamic endVertex = _edge.GetEndVertex();
+            if (endVertex == null)
+            {
+                return null;
+            }
             Vertex v = new Vertex(endVertex, _swInstance);
             return v;
         }
@@ -73,6 +81,11 @@ namespace SW_API
         {
             Vertex startVertex = GetStartVertex();
             Vertex endVertex = GetEndVertex();
+            // A closed edge such as a full circle has no vertices, so it has no direction.
+            if (startVertex == null || endVertex == null)
+            {
+                return null;
+            }
             return (endVertex.GetPoint() - startVertex.GetPoint()).Normalized;
         }
 
