@@ -94,7 +94,7 @@ namespace SW_API
 
         public ModelDocument AsModelDoc() => ModelDocument.FromSldWorksInterop(_entity as R.ModelDoc2, _swInstance);
 
-        public bool IsComponent() => _entity is R.Component;
+        public bool IsComponent() => _entity is R.Component2;
 
         /// <summary>
         /// The As* conversions below do not check the type first; call the matching Is* test before
@@ -330,6 +330,10 @@ namespace SW_API
             else if (IsFeature())
             {
                 dynamic faces = (_entity as R.Feature).GetFaces();
+                if (faces == null)
+                {
+                    return facesList;
+                }
 
                 foreach (dynamic face in faces)
                 {
