@@ -115,15 +115,11 @@ namespace SW_API
         }
 
         /// <summary>
-        /// The cookie argument is not used; the count comes from the tessellation of the owning
-        /// body.
+        /// The count of tracking IDs that the face holds for the given cookie.
         /// </summary>
         public int GetTrackingIDsCount(int cookie)
         {
-            // Rount about way to get the trackingIDs
-            Body2 body = _face.GetBody() as Body2;
-            Tessellation tessellation = body.GetTessellation(null) as Tessellation;
-            return tessellation.IGetFaceFacets2(this._face);
+            return _face.GetTrackingIDsCount(cookie);
         }
 
         public Body GetBody()

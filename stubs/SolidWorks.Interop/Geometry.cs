@@ -337,7 +337,6 @@ namespace SolidWorks.Interop.sldworks
         public int GetFeatureCount() => default;
         public dynamic GetFirstFace() => default;
         public string GetSelectionId() => default;
-        public object GetTessellation(object p0) => default;
         public dynamic GetTexture(string configName) => default;
         public bool HasMaterialPropertyValues() => default;
         public void Hide(object _component) { }
@@ -409,6 +408,7 @@ namespace SolidWorks.Interop.sldworks
         public object GetTessNorms() => default;
         public object GetTessTextures() => default;
         public int GetTessTriangleCount() => default;
+        public int GetTrackingIDsCount(int cookie) => default;
         public object GetTessTriangles(bool convert = default) => default;
         public object GetTessTriStripEdges() => default;
         public object GetTessTriStripNorms() => default;
@@ -454,10 +454,6 @@ namespace SolidWorks.Interop.sldworks
     {
         public object UProperties { get; set; }
         public object VProperties { get; set; }
-    }
-    public partial class Tessellation
-    {
-        public int IGetFaceFacets2(Face2 _face) => default;
     }
     public partial class Vertex : Entity
     {
