@@ -103,7 +103,7 @@ namespace SW_API
             dynamic prop = modelDoc._modelDoc.get_LightSourcePropertyValues(ID);
 
             SourceName = modelDoc._modelDoc.GetLightSourceName(ID);
-            UserName = modelDoc._modelDoc[ID];
+            UserName = modelDoc._modelDoc.get_LightSourceUserName(ID);
             FeatureID = featureId;
 
             Type = (LightType)Unpack.AsInt(prop[0]);
@@ -183,6 +183,15 @@ namespace SW_API
             ret.PVSoftEdge = PVSoftEdge;
             ret.PVSpotLightRadius = PVSpotLightRadius;
             ret.PVPointLightRadius = PVPointLightRadius;
+            ret.NorthDirection = NorthDirection;
+            ret.DateTime = DateTime;
+            ret.NorthLatitude = NorthLatitude;
+            ret.EastLongitude = EastLongitude;
+            ret.TimeZone = TimeZone;
+            ret.Haze = Haze;
+            ret.SunDiameter = SunDiameter;
+            ret.GroundAlbedo = GroundAlbedo;
+            ret.SkyGamma = SkyGamma;
             return ret;
         }
     }

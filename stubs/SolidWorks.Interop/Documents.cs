@@ -79,7 +79,7 @@ namespace SolidWorks.Interop.sldworks
         public event Func<object, int> LightingDialogCreateNotify;
 
         /// <summary>The user name of the light with the given id; lights are not modelled.</summary>
-        public string this[int lightId] => null;
+        public string get_LightSourceUserName(int lightId) => null;
 
         public string GetPathName() => PathName;
         public string GetTitle() => Title ?? Path.GetFileName(PathName);
