@@ -153,9 +153,9 @@ namespace SW_API
                 if (!_swInstance.IsSame(_view.Camera, value._camera))
                 {
                     _view.Camera = value._camera;
-                    // A second wrapper is made around the caller's camera, so the cache and value
-                    // are separate objects sharing one COM reference.
-                    _camera = new Camera(value._camera, _swInstance);
+                    // The cache wraps its own reference fetched from the view, so the cache and
+                    // value can be released independently.
+                    _camera = new Camera(_view.Camera, _swInstance);
                 }
             }
         }
