@@ -25,9 +25,9 @@ namespace SW_API
         /// <summary>
         /// Normals of the default planes, for comparing with Normal to recognise a system plane.
         /// </summary>
-        public static Vector3 TopPlaneNormal = new Vector3(0d, 0d, 1d);
+        public static Vector3 TopPlaneNormal = new Vector3(0d, 1d, 0d);
 
-        public static Vector3 FrontPlaneNormal = new Vector3(0d, 1d, 0d);
+        public static Vector3 FrontPlaneNormal = new Vector3(0d, 0d, 1d);
 
         public static Vector3 RightPlaneNormal = new Vector3(1d, 0d, 0d);
 
