@@ -320,10 +320,11 @@ namespace SW_API
         /// <returns></returns>
         public bool DeleteMaterial()
         {
-            if (Component != null)
+            if (Component != null && Level != MaterialLevel.ML_ASSEMBLY_COMPONENT)
             {
-                // A component material is deleted through the component's own document, and any
-                // other material through the root document, matching the document that owns it.
+                // A part-level material is deleted through the component's own document, and any
+                // other material, component-level included, through the root document, matching
+                // the document that owns it.
                 return Component.ModelDocument.DeleteRenderMaterial(ID);
             }
             else
@@ -1761,7 +1762,7 @@ namespace SW_API
         public void setEntitiesFrom(RenderMaterial rm)
         {
             // Native entities are added directly and IsComponentLevelMaterial is left unchanged.
-            foreach (var e in rm.GetEntitiesNative())
+            foreach (var e in rm.GetEntitiesNative() ?? new object[0])
             {
                 AddEntityNative(e);
             }
@@ -1774,7 +1775,7 @@ namespace SW_API
         public List<string> GetLinkedDisplayStates()
         {
             object result = _rm.GetLinkedDisplayStates();
-            string[] strList = result as string[];
+            string[] strList = result as string[] ?? new string[0];
             var vs = new List<string>();
             // The native string array is copied into a new list, so the caller can change it
             // without affecting the material.
