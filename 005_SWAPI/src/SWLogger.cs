@@ -57,7 +57,7 @@ namespace SW_API
         public static void InitFileLogging(string outputFile)
         {
             var dir = Path.GetDirectoryName(outputFile);
-            if(!Directory.Exists(dir))
+            if(!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
                 Directory.CreateDirectory(dir);
             if (LogManager.Configuration != null)
                 if (LogManager.Configuration.ConfiguredNamedTargets.Where(trg => trg.Name == "SW_API").Any())
