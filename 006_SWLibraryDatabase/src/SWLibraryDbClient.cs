@@ -314,7 +314,7 @@ PRAGMA INTEGRITY_CHECK;";
         {
             if (!File.Exists(absolutePath))
                 return false;
-            var p = Path.GetFullPath(Path.GetDirectoryName(GetDbPath()));
+            var p = Path.GetDirectoryName(Path.GetFullPath(GetDbPath()));
             absolutePath = Path.GetFullPath(absolutePath);
             var checksum = SystemEx.Cryptography.MD5ChecksumString(absolutePath);
             // The file is accepted if any document has the same MD5, whatever its path.
