@@ -161,6 +161,7 @@ namespace System
                 IPAddress[] addresses = Dns.GetHostEntry(TimeServer).AddressList;
                 IPEndPoint ipEndPoint = new IPEndPoint(addresses[0], 123);
                 Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                socket.ReceiveTimeout = Timeout;
 
                 socket.Connect(ipEndPoint);
                 socket.Send(ntpData);
