@@ -131,7 +131,7 @@ namespace SystemEx
             // GetDirectoryName is empty for a bare file name; the destination folder is created if
             // missing.
             string destinationDir = Path.GetDirectoryName(destinationPath);
-            if (!Directory.Exists(destinationDir))
+            if (!string.IsNullOrEmpty(destinationDir) && !Directory.Exists(destinationDir))
                 Directory.CreateDirectory(destinationDir);
 
             File.Copy(sourcePath, destinationPath, overwrite);
