@@ -24,10 +24,8 @@ namespace SystemEx
         /// </summary>
         public Log(bool global = false)
         {
-            // The global logger is the only one set here; with global false the logger field stays
-            // null and every log call through it throws.
-            if (global)
-                logger = LogManager.GetLogger(typeof(Log));
+            // Both the global and the non-global instance get the logger named after this type.
+            logger = LogManager.GetLogger(typeof(Log));
 
             // This is basically equivalent of XML configuration in web.config files.
             BasicConfigurator.Configure();
