@@ -70,9 +70,16 @@ namespace SystemEx
             double D = FreeTerm;
             // With all three normal parts nonzero, the points are where the plane crosses the
             // three axes, from n·p + D = 0, e.g. normal (1,1,1), D = -3 gives (3,0,0), (0,3,0),
-            // (0,0,3). When D is zero all three points coincide at the origin.
+            // (0,0,3). When D is zero the origin and two in-plane points built from the normal are used.
             if (!norm.X.isZero() && !norm.Y.isZero() && !norm.Z.isZero())
             {
+                if (D.isZero())
+                {
+                    points[0] = new Vector3(0.0, 0.0, 0.0);
+                    points[1] = new Vector3(-norm.Y, norm.X, 0.0);
+                    points[2] = new Vector3(0.0, -norm.Z, norm.Y);
+                    return points;
+                }
                 double k = (-D) / norm.Z;
                 points[0] = new Vector3(0.0, 0.0, k);
                 double l = (-D) / norm.Y;
@@ -259,7 +266,11 @@ namespace SystemEx
 
         public static bool operator ==(Plane v, Plane w)
         {
-            // Both operands are dereferenced, so comparing with null throws.
+            // Null operands are equal only to null.
+            if (ReferenceEquals(v, w))
+                return true;
+            if (ReferenceEquals(v, null) || ReferenceEquals(w, null))
+                return false;
             if (!(v.FreeTerm.eqEps(w.FreeTerm)))
                 return false;
 
