@@ -257,10 +257,8 @@ namespace SW_API
                     case DrawingSheetAnchorPoint.Custom:
                         var pos = new double[2] { x, y };
                         Sheet drawingSheet = (Sheet)_sheet;
-                        // The table type's integer value is used as an index into the sheet's
-                        // table annotations, so it has to match the position of that table in the
-                        // returned array.
-                        var table = (object)drawingSheet.ReturnTableAnnotations()[(int)tableType];
+                        // The first of the sheet's table annotations whose type is the one given.
+                        var table = ((object[])drawingSheet.ReturnTableAnnotations()).First(t => ((SolidWorks.Interop.sldworks.TableAnnotation)t).Type == (int)tableType);
                         var tableAnnotation = (SolidWorks.Interop.sldworks.TableAnnotation)table;
                         tableAnnotation.Position = pos;
                         break;

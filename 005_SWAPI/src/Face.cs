@@ -190,7 +190,7 @@ namespace SW_API
             if (myFace is null || otherFace is null)
                 return false;
 
-            return _swInstance.IsSame(myFace, otherFace);
+            return _swInstance?.IsSame(myFace, otherFace) ?? IsSame(face2);
         }
 
         /// <summary>

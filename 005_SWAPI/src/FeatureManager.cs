@@ -850,9 +850,8 @@ namespace SW_API {
 
                 if (cutDirection != null) {
                     selectData.Mark = 16;
-                    // Select(false, ...) here replaces the whole selection, so the sketch selected
-                    // with mark 4 just above is deselected when cutDirection is given.
-                    cutDirection.Select(false, selectData);
+                    // Appended, so the sketch selected with mark 4 just above stays selected.
+                    cutDirection.Select(true, selectData);
                 }
                 var res = _featureManager.SW_CreateFeatureCut(depthOfCut, reverseDirection);
                 if (res == null) {
@@ -893,9 +892,8 @@ namespace SW_API {
                 sketch.Select(false, 4);
                 if (cutDirection != null) {
                     selectData.Mark = 16;
-                    // As in CreateBlindCut, this replacing Select drops the sketch selection made
-                    // with mark 4.
-                    cutDirection.Select(false, selectData);
+                    // As in CreateBlindCut, appended to the sketch selected with mark 4.
+                    cutDirection.Select(true, selectData);
                 }
                 var res = _featureManager.SW_CreateFeatureCutThin(widthOfCut, depthOfCut, reverseDirection);
                 if (res == null) {

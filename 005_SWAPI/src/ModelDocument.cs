@@ -152,7 +152,7 @@ namespace SW_API
 
 		public bool MultiSelect(List<Entity> entities, bool append)
 		{
-			return _modelDoc.Extension.MultiSelect2(entities.ToArray(), append, SelectionManager.CreateSelectData()) > 0;
+			return _modelDoc.Extension.MultiSelect2(entities.Select(e => e.AsNativeObject()).ToArray(), append, SelectionManager.CreateSelectData()) > 0;
 		}
 
 		public override bool Select(bool append, SelectData selectData)
@@ -2478,9 +2478,9 @@ namespace SW_API
 		{
 			try
 			{
-				// The planes are the first three RefPlane features in tree order, stored as top,
-				// front and right. The walk stops at the feature named Origin, so planes after it
-				// are never reached. If fewer than three planes come before it, the remaining
+				// The planes are the first three RefPlane features in tree order (front, top and
+				// right), stored as top, front and right. The walk stops at the feature named
+				// Origin, so planes after it are never reached. If fewer than three planes come before it, the remaining
 				// slots stay null.
 				_basicPlanes = new RefPlane[3];
 				_featureOrigin = null;
@@ -2496,11 +2496,11 @@ namespace SW_API
 						// Add it to the planes array
 						if (planeCount == 0)
 						{
-							_basicPlanes[0] = basef.GetSpecificFeature<RefPlane>(true);
+							_basicPlanes[1] = basef.GetSpecificFeature<RefPlane>(true);
 						}
 						else if (planeCount == 1)
 						{
-							_basicPlanes[1] = basef.GetSpecificFeature<RefPlane>(true);
+							_basicPlanes[0] = basef.GetSpecificFeature<RefPlane>(true);
 						}
 						else if (planeCount == 2)
 						{

@@ -871,8 +871,8 @@ namespace SW_API {
 					SW.SketchContour segs  = obj as SW.SketchContour;
 					foreach ( dynamic segPreCast in segs.GetSketchSegments() as IEnumerable<dynamic> ) {
 						dynamic seg = segPreCast as SW.SketchSegment;
-						// Segment ids are two ints joined without separator, e.g. 12 and 3 give
-						// "123", so different pairs such as 1 and 23 build the same id.
+						// Segment ids are two ints joined with a separator, as the segments build
+						// them, so 12 and 3 give "12-3" and 1 and 23 give "1-23".
 						int [] segId = seg.GetID();
 						string typeName = string.Empty;
 						switch ( ( swSketchSegments_e )( ( ISketchSegment )seg ).GetType() ) {
@@ -882,7 +882,7 @@ namespace SW_API {
 							// whole search with an exception.
 							default: throw new SWAPIException( "Not yet implemented!" );
 						}
-						string id = $"{typeName}-{sketchName}-{Convert.ToString( segId[ 0 ] ) + Convert.ToString( segId[ 1 ] )}";
+						string id = $"{typeName}-{sketchName}-{Convert.ToString( segId[ 0 ] ) + "-" + Convert.ToString( segId[ 1 ] )}";
 						if ( id == ssUniqueId ) {
 							return segs;
 						}

@@ -31,9 +31,8 @@ namespace SW_API
 			}
 
 			_id = GetID();
-			// The two id parts are joined with no separator. For example, ids {1,23} and {12,3}
-			// both produce "123".
-			_uniqueId = string.Format("{0}-{1}-{2}", "swSketchPOINT", _sketch != null ? _sketch.Name : "", Convert.ToString(_id[0]) + Convert.ToString(_id[1]));
+			// The two id parts are joined with a separator, so ids {1,23} and {12,3} stay apart.
+			_uniqueId = string.Format("{0}-{1}-{2}", "swSketchPOINT", _sketch != null ? _sketch.Name : "", Convert.ToString(_id[0]) + "-" + Convert.ToString(_id[1]));
 		}
 
 		public double X

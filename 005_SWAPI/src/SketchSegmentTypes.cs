@@ -17,9 +17,9 @@ namespace SW_API
             : base(sketchArc as SolidWorks.Interop.sldworks.SketchSegment, sketch)
         {
             _sketchArc = sketchArc;
-            // Built as type name, sketch name and both _id parts joined with no separator, e.g.
-            // ids 1 and 23 give "swSketchARC-Sketch1-123".
-            _uniqueId = $"{Enum.GetName(typeof(swSketchSegments_e), swSketchSegments_e.swSketchARC)}-{Sketch.Name}-{Convert.ToString(_id[0]) + Convert.ToString(_id[1])}";
+            // Built as type name, sketch name and both _id parts joined with a separator, e.g.
+            // ids 1 and 23 give "swSketchARC-Sketch1-1-23".
+            _uniqueId = $"{Enum.GetName(typeof(swSketchSegments_e), swSketchSegments_e.swSketchARC)}-{Sketch.Name}-{Convert.ToString(_id[0]) + "-" + Convert.ToString(_id[1])}";
         }
 
         public Vector3 CenterPoint
@@ -213,8 +213,8 @@ namespace SW_API
             : base(sketchLine as SolidWorks.Interop.sldworks.SketchSegment, sketch)
         {
             _sketchLine = sketchLine;
-            // Same format as the arc id, e.g. ids 4 and 5 give "swSketchLINE-Sketch1-45".
-            _uniqueId = $"{Enum.GetName(typeof(swSketchSegments_e), swSketchSegments_e.swSketchLINE)}-{Sketch.Name}-{Convert.ToString(_id[0]) + Convert.ToString(_id[1])}";
+            // Same format as the arc id, e.g. ids 4 and 5 give "swSketchLINE-Sketch1-4-5".
+            _uniqueId = $"{Enum.GetName(typeof(swSketchSegments_e), swSketchSegments_e.swSketchLINE)}-{Sketch.Name}-{Convert.ToString(_id[0]) + "-" + Convert.ToString(_id[1])}";
         }
 
         public Vector3 StartGlobalPoint

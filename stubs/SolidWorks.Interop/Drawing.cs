@@ -149,6 +149,7 @@ namespace SolidWorks.Interop.sldworks
         public int AnchorType { get; set; }
         public dynamic GetAnnotation() => default;
         public double[] Position { get; set; }
+        public int Type { get; set; }
     }
     public partial class TextFormat
     {

@@ -270,12 +270,12 @@ namespace SolidWorks.Interop.sldworks
 
     public partial class ModelDoc2
     {
-        /// <summary>The planes a new part or assembly starts with, in the order the project reads them (top, front, right), and its origin.</summary>
+        /// <summary>The planes a new part or assembly starts with, in the host's tree order (front, top, right), and its origin.</summary>
         internal void AddDefaultPlanes()
         {
             double[] x = { 1, 0, 0 }, y = { 0, 1, 0 }, z = { 0, 0, 1 };
-            AddFeature(new RefPlane { Name = "Top Plane", TypeName = "RefPlane" }.Place(new double[3], x, y));
             AddFeature(new RefPlane { Name = "Front Plane", TypeName = "RefPlane" }.Place(new double[3], z, x));
+            AddFeature(new RefPlane { Name = "Top Plane", TypeName = "RefPlane" }.Place(new double[3], x, y));
             AddFeature(new RefPlane { Name = "Right Plane", TypeName = "RefPlane" }.Place(new double[3], y, z));
             AddFeature("Origin", "OriginProfileFeature");
         }

@@ -79,13 +79,13 @@ namespace dordeza.AdvancedExport
         }
 
         /// <summary>
-        /// Adds one entry for a model and its active configuration, skipping duplicates and, when
-        /// filtering is on, documents without Export=Yes.
+        /// Adds one entry for a model and the given configuration (else its active one), skipping
+        /// duplicates and, when filtering is on, documents without Export=Yes.
         /// </summary>
-        public void GatherModelExportData(ModelDocument swDoc)
+        public void GatherModelExportData(ModelDocument swDoc, string configuration = null)
         {
             string filePath = swDoc.PathName;
-            string config = swDoc.ActiveConfigurationName();
+            string config = configuration ?? swDoc.ActiveConfigurationName();
             bool isPart = swDoc.IsPart;
             // The key joins path and configuration, so the same file in two configurations counts
             // twice. String hashes can collide, and a collision silently skips a document.
@@ -168,7 +168,7 @@ namespace dordeza.AdvancedExport
             foreach (var comp in comps)
             {
                 ModelDocument swDoc = comp.ModelDocument;
-                GatherModelExportData(swDoc);
+                GatherModelExportData(swDoc, comp.ReferencedConfiguration);
             }
         }
 

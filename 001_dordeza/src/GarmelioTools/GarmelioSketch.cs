@@ -82,8 +82,8 @@ namespace dordeza.GarmelioTools
                     var arcStart = AddPoint(swArc.StartGlobalPoint);
                     var arcEnd = AddPoint(swArc.EndGlobalPoint);
                     var arcCenter = AddPoint(swArc.CenterGlobalPoint);
-                    // The flag is always false here.
-                    bool invert = false;
+                    // The host gives -1 for an arc that runs clockwise.
+                    bool invert = swArc.RotationDirection == -1;
                     var garmelioArc = new GarmelioSketchArc();
                     garmelioArc.Name = $"Arc-{this.SketchSegments.Count}";
                     garmelioArc.StartPointRef = arcStart;

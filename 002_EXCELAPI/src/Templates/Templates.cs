@@ -29,9 +29,8 @@ namespace EXCEL_API.Templates
                 sheet = workbook.AddSheet(SheetName);
             }
 
-            // CustomData must not be null here. Each autofit call refits the whole sheet, not one
-            // cell.
-            foreach (var kdt in CustomData)
+            // CustomData may be null. Each autofit call refits the whole sheet, not one cell.
+            foreach (var kdt in CustomData ?? Enumerable.Empty<KeyDataTemplate>())
             {
                 if (kdt.HeaderPos != null)
                 {

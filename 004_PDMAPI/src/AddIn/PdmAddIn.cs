@@ -55,6 +55,7 @@ namespace PDM_API.AddIn
                 var cmd = new PdmAddInCmd(poCmd, ppoData);
                 PdmVault = cmd.PdmVault;
                 OnCmd((CmdType)poCmd.meCmdType, cmd);
+                poCmd.mbCancel = cmd._edmCmd.mbCancel;
             }
             catch (Exception ex)
             {

@@ -63,7 +63,7 @@ namespace PDM_API.AddIn
 
             set
             {
-                // The struct is held as a copy, so this change is made on that copy.
+                // The struct is held as a copy; OnCmd hands its Cancel back to the vault.
                 _edmCmd.mbCancel = Convert.ToInt16(value);
             }
         }

@@ -52,6 +52,8 @@ namespace SW_API.FeatureData
         private TabAndSlotFeature(SolidWorks.Interop.sldworks.Feature feature, SldWorks swInstance)
         {
             _createdFeature = new Feature(feature, swInstance, SWComObject.ReleaseMode.RM_RELEASE);
+            // The feature is reached through the active part, which CreateFeature and the groups use.
+            _part = swInstance.GetActiveDocument() as PartDocument;
 
             if (_createdFeature == null)
             {
